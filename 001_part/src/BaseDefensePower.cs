@@ -1,0 +1,8 @@
+using System;
+/// <summary>
+/// Adds nothing to BasePower.
+/// </summary>
+[Serializable]
+public class BaseDefensePower : BasePower
+{
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+[System.Serializable]
+public class Boss7Trigger : MonoBehaviour
+{
+	public Boss7Trigger()
+	{
+	}
+    public virtual IEnumerator OnTriggerEnter(Collider other)
+    {
+        // Only the player triggers this. The 3-second wait lets the loading transition play before
+        // Boss7 loads.
+        if (other.CompareTag("Player"))
+        {
+            Instantiate(Resources.Load("Transitions/LoadingScreenEnd"), new Vector3(.5f, .5f, 1), Quaternion.identity);
+            yield return new WaitForSeconds(3);
+            Application.LoadLevel("Boss7");
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+[Serializable]
+public class LandmineController : MonoBehaviour
+{
+	/// <summary>
+	/// Starts the animation after a random delay of 1 to 4 seconds, so mines do not pulse in sync.
+	/// </summary>
+	public virtual IEnumerator Start()
+	{
+		((Component)this).animation.Stop();
+		yield return new WaitForSeconds(Random.Range(1f, 4f));
+		((Component)this).animation.Play();
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		// The player takes 50 damage through GotHit. Any object carrying a MineDetonator also sets
+		// the mine off.
+		if (((Component)other).CompareTag("Player"))
+		{
+			((Component)other).SendMessage("GotHit", 50);
+			Detonate();
+		}
+		if ((MineDetonator)(object)((Component)other).GetComponent(typeof(MineDetonator)) != (Object)null)
+		{
+			Detonate();
+		}
+	}
+
+	public virtual void Explode()
+	{
+		Detonate();
+	}
+
+	/// <summary>
+	/// Every detonation adds mine score and spawns the explosion at the mine's pose before
+	/// destroying it. Explode reaches this same path by message.
+	/// </summary>
+	public virtual void Detonate()
+	{
+		ScoreManager.AddScore(ScoreType.mine);
+		Object.Instantiate(Resources.Load("NoBlastExplosion"), ((Component)this).gameObject.transform.position, ((Component)this).gameObject.transform.rotation);
+		Object.Destroy((Object)((Component)this).gameObject);
+	}
+}

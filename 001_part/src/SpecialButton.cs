@@ -1,0 +1,35 @@
+using UnityEngine;
+
+[System.Serializable]
+[RequireComponent(typeof(GUITexture))]
+public class SpecialButton : MonoBehaviour {
+	private GUITexture gui;
+	private PlayerAttackController characterAC;
+	public GameObject numberText;
+	
+	public virtual void Start() {
+		gui = (GUITexture)this.GetComponent(typeof(GUITexture));
+		GameObject character = GameObject.FindGameObjectWithTag("Player");
+		characterAC = (PlayerAttackController)character.GetComponent("PlayerAttackController");
+	}
+	
+	public virtual void Update() {
+		int i = Input.touchCount;
+		
+		// There is no touch phase check, so Special is sent every frame for every touch inside the
+		// button, held touches included.
+		for ( int j = 0; j < i; j += 1 )
+		{
+			Touch touch = Input.GetTouch(j);
+			Vector2 position = touch.position;
+			if ( gui.HitTest(touch.position) )
+			{
+				characterAC.SendMessage("Special");
+			}
+		}
+	}
+	
+	public virtual void Main() {
+	}
+	
+}
