@@ -24,7 +24,7 @@ public class BaseLevelManager : MonoBehaviour {
 		}
 	}
 
-	public void Start () {
+	public virtual void Start () {
 		(PO.GetComponent<PowersObject>()).Load();
 	}
 
@@ -42,7 +42,18 @@ public class BaseLevelManager : MonoBehaviour {
 		ShowControls ();
 	}
 
-	public void RespawnPlayer () {
+	public virtual void RespawnPlayer () {
+	}
+
+	public virtual System.Collections.IEnumerator ActuallyStart () {
+		yield break;
+	}
+
+	public virtual System.Collections.IEnumerator SwitchToGameMode () {
+		yield break;
+	}
+
+	public virtual void Main () {
 	}
 
 	public void ShowControls () {

@@ -12,4 +12,10 @@ public class BasePrimaryPower : BasePower
     public virtual void Attack()
     {
     }
+    public virtual void RemoveAttack()
+    {
+    }
+    public virtual void KillPrefab()
+    {
+    }
 }

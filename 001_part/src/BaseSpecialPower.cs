@@ -31,4 +31,7 @@ public class BaseSpecialPower : BasePower
     public virtual void CancelPowerAndReset()
     {
     }
+    public virtual void RemoveAttack()
+    {
+    }
 }

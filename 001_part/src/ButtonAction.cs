@@ -6,7 +6,15 @@ using UnityEngine;
 /// </summary>
 public class ButtonAction : MonoBehaviour 
 {
+	public virtual void Start()
+	{
+	}
+
 	public virtual void OnAction()
+	{
+	}
+
+	public virtual void Main()
 	{
 	}
 }

@@ -170,14 +170,6 @@ public enum specialPowers
 }
 
 [System.Serializable]
-public enum strafeState
-{
-	still = 0,
-	left = 1,
-	right = 2
-}
-
-[System.Serializable]
 public enum stretchBossState
 {
 	Attack = 0,

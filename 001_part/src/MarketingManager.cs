@@ -77,7 +77,7 @@ public class MarketingManager : MonoBehaviour
 		}
 		string textData = download.text;
 		string[] splitStrings = textData.Split("#"[0]);
-		if (((Array)splitStrings).Length > 1)
+		if (((System.Array)splitStrings).Length > 1)
 		{
 			int sbid = default(int);
 			sbid = UnityBuiltins.parseInt(splitStrings[1]);
@@ -103,12 +103,12 @@ public class MarketingManager : MonoBehaviour
 		}
 		string adData = download.text;
 		string[] splitStrings = adData.Split("#"[0]);
-		if (((Array)splitStrings).Length > 5)
+		if (((System.Array)splitStrings).Length > 5)
 		{
 			adLink = splitStrings[1];
 			adText = splitStrings[2];
 			adTitle = splitStrings[3];
-			if (((Array)splitStrings).Length > 6)
+			if (((System.Array)splitStrings).Length > 6)
 			{
 				imageNumber = splitStrings[6];
 				StartCoroutine_Auto(LoadImage());
