@@ -141,6 +141,7 @@ public class StoreMenu : MonoBehaviour
     
     public virtual void  BuySomething(string productID, int quanity)
     {
+        PlayerData.Buy(this, productID, quanity);
     }
     public virtual void  UpdateBusy()
     {

@@ -1,0 +1,25 @@
+// Stand-in for the Unity 4 engine: Rect.
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		public float x, y, width, height;
+
+		public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
+
+		public float xMin { get { return x; } }
+		public float yMin { get { return y; } }
+		public float xMax { get { return x + width; } }
+		public float yMax { get { return y + height; } }
+
+		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
+		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+		}
+	}
+}
