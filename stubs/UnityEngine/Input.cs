@@ -16,12 +16,13 @@ namespace UnityEngine
 	public static class Input
 	{
 		// Fed by the host; held until changed.
-		internal static Vector2[] s_FedTouches = new Vector2[0];
+		// Fed touches by finger id.
+		internal static SortedDictionary<int, Vector2> s_FedTouches = new SortedDictionary<int, Vector2>();
 		internal static Vector2 s_FedMouse;
 		internal static bool s_FedMouseDown;
 		internal static HashSet<string> s_PendingButtons = new HashSet<string>();
 		// Latched for the current frame.
-		static Vector2[] s_Held = new Vector2[0];
+		static SortedDictionary<int, Vector2> s_Held = new SortedDictionary<int, Vector2>();
 		static Touch[] s_Touches = new Touch[0];
 		static Vector2 s_Mouse;
 		static bool s_MouseHeld, s_MouseDown;
@@ -44,15 +45,16 @@ namespace UnityEngine
 		internal static void Internal_BeginFrame()
 		{
 			List<Touch> list = new List<Touch>();
-			for (int i = 0; i < s_FedTouches.Length; i++)
+			foreach (KeyValuePair<int, Vector2> fed in s_FedTouches)
 			{
-				Vector2 p = s_FedTouches[i];
-				TouchPhase phase = i >= s_Held.Length ? TouchPhase.Began : p.x == s_Held[i].x && p.y == s_Held[i].y ? TouchPhase.Stationary : TouchPhase.Moved;
-				list.Add(new Touch { fingerId = i, position = p, phase = phase });
+				Vector2 p = fed.Value, held;
+				TouchPhase phase = !s_Held.TryGetValue(fed.Key, out held) ? TouchPhase.Began : p.x == held.x && p.y == held.y ? TouchPhase.Stationary : TouchPhase.Moved;
+				list.Add(new Touch { fingerId = fed.Key, position = p, phase = phase });
 			}
-			for (int i = s_FedTouches.Length; i < s_Held.Length; i++) list.Add(new Touch { fingerId = i, position = s_Held[i], phase = TouchPhase.Ended });
+			foreach (KeyValuePair<int, Vector2> held in s_Held)
+				if (!s_FedTouches.ContainsKey(held.Key)) list.Add(new Touch { fingerId = held.Key, position = held.Value, phase = TouchPhase.Ended });
 			s_Touches = list.ToArray();
-			s_Held = s_FedTouches;
+			s_Held = new SortedDictionary<int, Vector2>(s_FedTouches);
 			s_Mouse = s_FedMouse;
 			s_MouseDown = s_FedMouseDown && !s_MouseHeld;
 			s_MouseHeld = s_FedMouseDown;
@@ -65,7 +67,8 @@ namespace UnityEngine
 
 		internal static void Internal_Reset()
 		{
-			s_FedTouches = s_Held = new Vector2[0];
+			s_FedTouches.Clear();
+			s_Held.Clear();
 			s_Touches = new Touch[0];
 			s_FedMouse = s_Mouse = Vector2.zero;
 			s_FedMouseDown = s_MouseHeld = s_MouseDown = false;

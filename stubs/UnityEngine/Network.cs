@@ -451,12 +451,7 @@ namespace UnityEngine
 		{
 			Transform parent = t.parent;
 			if (parent == null) return t.gameObject.name;
-			int sibling = 0;
-			foreach (Transform child in parent) {
-				if (child == t) break;
-				sibling++;
-			}
-			return PlaceOf(parent) + "/" + t.gameObject.name + "[" + sibling + "]";
+			return PlaceOf(parent) + "/" + t.gameObject.name + "[" + parent.Internal_Children.IndexOf(t) + "]";
 		}
 
 		static int Hash(string s)
@@ -509,8 +504,7 @@ namespace UnityEngine
 			Object template = prefab is Component ? ((Component)prefab).gameObject : prefab;
 			string path;
 			if (templatePaths.TryGetValue(template, out path)) return path;
-			string root = Path.Combine(EngineHost.ResourcesRoot, "Resources");
-			if (!Directory.Exists(root)) root = EngineHost.ResourcesRoot;
+			string root = EngineHost.ResourcesRoot;
 			if (Directory.Exists(root)) {
 				IEnumerable<string> files = Directory.GetFiles(root, "*.prefab", SearchOption.AllDirectories)
 					.OrderBy(f => Path.GetFileNameWithoutExtension(f) == template.name ? 0 : 1);
@@ -579,7 +573,7 @@ namespace UnityEngine
 			try {
 				result = m.Invoke(mb, a);
 			} catch (TargetInvocationException e) {
-				Debug.Log(e.InnerException.ToString());
+				Debug.Internal_LogException(e.InnerException);
 				return;
 			}
 			IEnumerator routine = result as IEnumerator;

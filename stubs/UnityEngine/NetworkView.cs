@@ -9,6 +9,10 @@ namespace UnityEngine
 		// The script whose OnSerializeNetworkView is sent from the owner to the others at Network's send rate (none when null).
 		public Component observed;
 
+		// A prefab's text names the observed script by its type ("observedScript = NetworkPlayerJ"), as a path there
+		// can only name an object.
+		string observedScript { set { observed = gameObject.GetComponent(value); } }
+
 		// A scene object's view gets its id the first time it is needed (see Network.Internal_AssignSceneIDs).
 		public NetworkViewID viewID
 		{

@@ -7,7 +7,18 @@ namespace UnityEngine
 	{
 		public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
 		// Touch positions (bottom-left origin), held until changed; none = no touches.
-		public static void SetTouches(params Vector2[] positions) { Input.s_FedTouches = (Vector2[])(positions ?? new Vector2[0]).Clone(); }
+		// SetTouches gives the fingers 0, 1, ... these positions and lifts the others.
+		public static void SetTouches(params Vector2[] positions)
+		{
+			Input.s_FedTouches.Clear();
+			for (int i = 0; i < positions.Length; i++) Input.s_FedTouches[i] = positions[i];
+		}
+		// One finger down (or moved) at a position, or lifted with null.
+		public static void SetTouch(int fingerId, Vector2? position)
+		{
+			if (position.HasValue) Input.s_FedTouches[fingerId] = position.Value;
+			else Input.s_FedTouches.Remove(fingerId);
+		}
 		public static void SetMouse(Vector2 pos, bool down) { Input.s_FedMouse = pos; Input.s_FedMouseDown = down; }
 		// GetButtonDown(name) is true during the next frame only.
 		public static void PressButton(string name) { Input.s_PendingButtons.Add(name); }

@@ -1,0 +1,27 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in's state is static: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// What the tests share: a fresh engine, and Level 1 loaded through play/'s scene builder.
+/// </summary>
+public static class TestGame
+{
+	public static void Fresh()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+	}
+
+	// Loads Level 1 as play/ does and steps until its loading wait is over; returns the player.
+	public static GameObject Level1(float seconds = 3.5f)
+	{
+		Fresh();
+		EngineHost.RegisterScene("Level1", Level1Scene.Build);
+		Application.LoadLevel("Level1");
+		EngineHost.Run(seconds, 0.02f);
+		return GameObject.FindGameObjectWithTag("Player");
+	}
+}
