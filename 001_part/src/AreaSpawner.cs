@@ -39,7 +39,7 @@ public class AreaSpawner : MonoBehaviour {
 			return;
 			
 		// Checked every frame until the player first comes within spawnDistance; afterwards the
-		// spawner deactivates itself and stops checking.
+		// spawner hides its renderer and stops checking.
 		distToPlayer = Vector3.Distance( gameObject.transform.position, player.transform.position );
 		
 		if(distToPlayer < spawnDistance)
@@ -51,8 +51,9 @@ public class AreaSpawner : MonoBehaviour {
 				index.Enable();
 			}
 			
-			(transform.GetComponent(typeof(Renderer))).active = false;
-			transform.active = false;
+			// Deactivating the object would deactivate the children just enabled with it.
+			((Renderer)transform.GetComponent(typeof(Renderer))).enabled = false;
+			enabled = false;
 		}
 	}
 }

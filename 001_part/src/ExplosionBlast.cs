@@ -1,9 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class explosionBlast : MonoBehaviour {
-	public float radius;
-	public float force;
+public class explosionBlast : AngledExplosionBlast {
 	
 	public explosionBlast() {
 		radius = 50;

@@ -198,7 +198,8 @@ public void Die() {
 	Transform shadow = gameObject.transform.FindChild("shadow");
 	shadow.active = false;	
 	
-	networkView.RPC("Die",  RPCMode.All);
+	// Only the owner tells the other peers; RPCMode.All would call this method again at once.
+	if (networkView.isMine) networkView.RPC("Die", RPCMode.Others);
 	
 	// ZombieSync listens for DidDie and stops interpolating the body.
 	SendMessage("DidDie");

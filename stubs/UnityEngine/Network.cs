@@ -134,7 +134,7 @@ namespace UnityEngine
 		// ---- objects
 
 		// Creates the prefab here and, buffered, on every other peer (the prefab travels as its Resources path), with
-		// view ids allocated by this peer; OnNetworkInstantiate goes to the new object's scripts everywhere.
+		// view ids allocated by this peer and the views in the given group; OnNetworkInstantiate goes to the new object's scripts everywhere.
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
 		{
 			if (!connected) {
@@ -150,6 +150,7 @@ namespace UnityEngine
 			for (int i = 0; i < ids.Length; i++) {
 				ids[i] = new NetworkViewID(me, ++lastSerial, 0);
 				Internal_SetID(list[i], ids[i]);
+				list[i].group = group;
 			}
 			MemoryStream ms = Begin(Spawn);
 			BinaryWriter w = new BinaryWriter(ms);
@@ -365,7 +366,10 @@ namespace UnityEngine
 				}
 				GameObject go = (GameObject)Object.Instantiate(template, m.position, m.rotation);
 				List<NetworkView> list = ViewsIn(go);
-				for (int i = 0; i < list.Count && i < m.ids.Length; i++) Internal_SetID(list[i], m.ids[i]);
+				for (int i = 0; i < list.Count && i < m.ids.Length; i++) {
+					Internal_SetID(list[i], m.ids[i]);
+					list[i].group = m.group;
+				}
 				RaiseOn(go, "OnNetworkInstantiate", new NetworkMessageInfo(new NetworkPlayer(m.sender), list.Count > 0 ? list[0] : null));
 				break;
 			case Kill:

@@ -22,7 +22,8 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
-			Task.Run(() => Fetch(url, form));
+			string target = Map(url);
+			Task.Run(() => Fetch(target, form));
 		}
 
 		public bool isDone { get { return done; } }
@@ -48,7 +49,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Map(url));
+				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
 				if (form != null)
 					request.Content = new FormUrlEncodedContent(form.Internal_Fields);
 				using (HttpResponseMessage response = client.Send(request))

@@ -34,19 +34,25 @@ public class AdTests : IDisposable
 		File.Delete(prefs);
 	}
 
-	// A start of the game: the marketing object, stepped until done() or a few seconds have passed.
-	static AdPopup Launch(Func<AdPopup, bool> done)
+	// Frames until done() (the answers come over real HTTP) or a few seconds have passed, then a few more.
+	static void StepUntil(Func<bool> done)
 	{
-		GameObject go = new GameObject("Marketing");
-		go.AddComponent<MarketingManager>();
-		AdPopup popup = go.AddComponent<AdPopup>();
 		Stopwatch clock = Stopwatch.StartNew();
-		while (!done(popup) && clock.ElapsedMilliseconds < 5000)
+		while (!done() && clock.ElapsedMilliseconds < 5000)
 		{
 			EngineHost.Step(0.02f);
 			Thread.Sleep(1);
 		}
 		EngineHost.Run(0.2f);
+	}
+
+	// A start of the game: the object holding MarketingManager and AdPopup.
+	static AdPopup Launch(Func<AdPopup, bool> done)
+	{
+		GameObject go = new GameObject("Marketing");
+		go.AddComponent<MarketingManager>();
+		AdPopup popup = go.AddComponent<AdPopup>();
+		StepUntil(() => done(popup));
 		return popup;
 	}
 
@@ -54,13 +60,13 @@ public class AdTests : IDisposable
 	public void FirstStartLogsTheUserAndTheNextStartShowsAnAd()
 	{
 		AdPopup popup = Launch(p => PlayerPrefs.GetInt("SBID") > 0);
-		Assert.Equal("LogUser device " + iPhoneSettings.uniqueIdentifier + " game 31 type 1 -> user 1", server.Log.Single());
+		Assert.Equal(new[] { "LogUser device " + iPhoneSettings.uniqueIdentifier + " game 31 type 1 -> user 1" }, server.Log);
 		Assert.Equal("SBID=1", File.ReadAllText(prefs).Trim());
 		Assert.False(popup.enabled);
 
 		EngineHost.Reset();
 		EngineHost.SetPrefsFile(prefs);
-		popup = Launch(p => p.enabled);
+		popup = Launch(p => p.adImage != null);
 		Assert.True(popup.enabled);
 		Assert.Equal("Outrun the horde in our new free game. Have a look?", popup.addText);
 		Assert.Equal(new[] { 320, 100 }, new[] { ((Texture2D)popup.adImage).width, ((Texture2D)popup.adImage).height });
@@ -73,15 +79,10 @@ public class AdTests : IDisposable
 	public void YesOpensTheLinkAndAnswers2_NoAnswers1(float buttonAt, string response)
 	{
 		PlayerPrefs.SetInt("SBID", 4);
-		AdPopup popup = Launch(p => p.enabled);
+		AdPopup popup = Launch(p => p.adImage != null);
 		Vector2 click = new Vector2(popup.windowRect.x + popup.windowRect.width / 2, Screen.height - (popup.windowRect.y + popup.windowRect.height * buttonAt));
 		EngineHost.SetMouse(click, true);
-		Stopwatch clock = Stopwatch.StartNew();
-		while (!server.Log.Last().StartsWith("RespondToAd") && clock.ElapsedMilliseconds < 5000)
-		{
-			EngineHost.Step(0.02f);
-			Thread.Sleep(1);
-		}
+		StepUntil(() => server.Log.Last().StartsWith("RespondToAd"));
 		Assert.False(popup.enabled);
 		Assert.Equal("RespondToAd user 4 game 31 ad 1 response " + response, server.Log.Last());
 		Assert.Equal(response == "2" ? new[] { "http://www.example.com/apps/zombie-run" } : new string[0], EngineHost.OpenedUrls);

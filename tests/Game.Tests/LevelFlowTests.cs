@@ -1,5 +1,7 @@
+using System;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class LevelFlowTests
 {
@@ -29,5 +31,262 @@ public class LevelFlowTests
 		GameObject[] spawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
 		Assert.Single(spawners);
 		Assert.True(spawners[0].transform.position.z > 90);
+	}
+
+	// Level n as play/ builds Level 1, with level n's objects and manager in place of Level 1's; steps `seconds`.
+	static GameObject LoadLevel(int level, float seconds, int progress = 1)
+	{
+		TestGame.Fresh();
+		PlayerPrefs.SetInt("progress", progress);
+		EngineHost.RegisterScene("Level" + level, () =>
+		{
+			Level1Scene.Build();
+			if (level == 1)
+				return;
+			Object.DestroyImmediate(GameObject.FindGameObjectWithTag("LevelObjects"));
+			Object.DestroyImmediate(GameObject.FindGameObjectWithTag("LevelManager"));
+			Object.Instantiate(Resources.Load("Level" + level + "/Level" + level + "Objects"), Vector3.zero, Quaternion.identity);
+			GameObject manager = new GameObject("LevelManager");
+			manager.tag = "LevelManager";
+			manager.AddComponent(typeof(BaseLevelManager).Assembly.GetType("Level" + level + "Manager"));
+		});
+		Application.LoadLevel("Level" + level);
+		EngineHost.Run(seconds);
+		return GameObject.FindGameObjectWithTag("Player");
+	}
+
+	// A finger down on the named GUITexture and up again; buttons act on the frame after the lift.
+	static void Tap(string name)
+	{
+		EngineHost.SetTouches(Program.PadPoint(name, Vector2.zero));
+		EngineHost.Step(0.02f);
+		EngineHost.SetTouches();
+		EngineHost.Step(0.02f);
+		EngineHost.Step(0.02f);
+	}
+
+	static void NoExceptions()
+	{
+		Assert.DoesNotContain(EngineHost.Logged, line => line.Contains("Exception"));
+	}
+
+	static GameObject Trigger(Type script, Vector3 at)
+	{
+		GameObject trigger = new GameObject(script.Name);
+		trigger.transform.position = at;
+		trigger.AddComponent<BoxCollider>().isTrigger = true;
+		trigger.AddComponent(script);
+		return trigger;
+	}
+
+	// Issue 7, level start: each manager resets the score for its level under the loading screen; levels 2-7
+	// then pause with the power menu open; the tutorial stays on only while progress is 1.
+	[Theory]
+	[InlineData(1, 1)]
+	[InlineData(1, 2)]
+	[InlineData(2, 1)]
+	[InlineData(3, 1)]
+	[InlineData(4, 1)]
+	[InlineData(5, 1)]
+	[InlineData(6, 1)]
+	[InlineData(7, 1)]
+	public void LevelManagerStartsItsLevel(int level, int progress)
+	{
+		ScoreManager.currentScore = 900;
+		GameObject player = LoadLevel(level, 0.04f, progress);
+		Assert.Equal(level, ScoreManager.currentLevel);
+		Assert.Equal(0, ScoreManager.currentScore);
+		Assert.NotNull(GameObject.Find("LoadingScreenStart(Clone)"));
+
+		EngineHost.Run(3.1f);
+		Assert.Null(GameObject.Find("LoadingScreenStart(Clone)"));
+		Assert.Equal(level > 1, BaseLevelManager.paused);
+		Assert.Equal(level > 1 ? 0f : 1f, Time.timeScale);
+		Assert.Equal(level > 1, GameObject.Find("PowerMenu(Clone)") != null);
+		Assert.Equal(progress == 1, ((PlayerStats)player.GetComponent(typeof(PlayerStats))).tutorialMode);
+		NoExceptions();
+	}
+
+	// Issue 7, spawning: Level1Setup's initial spawn makes the grunt its marker names, an area spawner shows its
+	// Spawnables once the player is near, and an InGameSpawner (placed by an InitialSpawner) makes grunts below its
+	// beam top, in its own group.
+	[Fact]
+	public void SpawnersCreateTheEnemiesTheyName()
+	{
+		GameObject player = TestGame.Level1(0.1f);
+		Assert.Null(GameObject.Find("GruntSpawn"));
+		Assert.True(Vector3.Distance(new Vector3(0, 0, 15), GameObject.Find("Grunt(Clone)").transform.position) < 0.5f);
+
+		Assert.Null(GameObject.Find("Grunt1"));
+		player.transform.position = new Vector3(0, 1, 35);
+		EngineHost.Step(0.02f);
+		Assert.NotNull(GameObject.Find("Grunt1"));
+		Assert.False(GameObject.Find("AreaSpawner1").renderer.enabled);
+
+		GameObject group = GameObject.FindGameObjectWithTag("LevelObjects");
+		GameObject marker = new GameObject("SpawnerSpawn");
+		marker.transform.position = new Vector3(0, 0, 100);
+		marker.transform.parent = group.transform;
+		marker.AddComponent<InitialSpawner>().type = spawnType.spawner;
+		marker.SendMessage("Spawn");
+		GameObject spawner = GameObject.Find("InGameSpawner(Clone)");
+		spawner.transform.parent = group.transform;
+		int before = GameObject.FindGameObjectsWithTag("Enemy").Length;
+		EngineHost.Run(1.3f);
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		Assert.Equal(before + 1, enemies.Length);
+		Assert.Contains(enemies, e => e.transform.parent == group.transform && Vector3.Distance(e.transform.position, new Vector3(0, 2, 100)) < 0.5f);
+		NoExceptions();
+	}
+
+	// An InitialSpawner makes what its type names and always removes its marker, also for a type it has no case for.
+	[Theory]
+	[InlineData(spawnType.elite, "ElitePrefab(Clone)")]
+	[InlineData(spawnType.turret, "Turret(Clone)")]
+	[InlineData(spawnType.cityGrunt, null)]
+	public void InitialSpawnerMakesWhatItsTypeNames(spawnType type, string made)
+	{
+		TestGame.Level1(0.1f);
+		GameObject marker = new GameObject("Marker");
+		marker.transform.position = new Vector3(0, 0, 50);
+		marker.AddComponent<InitialSpawner>().type = type;
+		Func<int> clones = () => Array.FindAll(Object.FindObjectsOfType(typeof(GameObject)), o => o.name.EndsWith("(Clone)")).Length;
+		int before = clones();
+		marker.SendMessage("Spawn");
+		Assert.Equal(before + (made == null ? 0 : 1), clones());
+		if (made != null)
+			Assert.Equal(marker.transform.position, GameObject.Find(made).transform.position);
+		EngineHost.Step(0.02f);
+		Assert.Null(GameObject.Find("Marker"));
+	}
+
+	// An InGameSpawner holds off while the player is nearer than minSpawnDistance or six enemies are around it.
+	[Fact]
+	public void InGameSpawnerWaitsForRoomAndDistance()
+	{
+		GameObject player = TestGame.Level1(0.1f);
+		Object.Destroy(GameObject.Find("Grunt(Clone)"));
+		GameObject spawner = (GameObject)Object.Instantiate(Resources.Load("InGameSpawner"), new Vector3(0, 0, 100), Quaternion.identity);
+		GameObject[] crowd = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			crowd[i] = new GameObject("Crowd");
+			crowd[i].tag = "Enemy";
+			crowd[i].transform.position = new Vector3(i * 5, 0, 120);
+		}
+		EngineHost.Run(2f);
+		Assert.Null(GameObject.Find("Grunt(Clone)"));
+
+		Object.Destroy(crowd[0]);
+		player.transform.position = new Vector3(0, 1, 70);
+		EngineHost.Run(6f);
+		Assert.Null(GameObject.Find("Grunt(Clone)"));
+		player.transform.position = new Vector3(0, 1, 50);
+		EngineHost.Run(1.5f);
+		Assert.NotNull(GameObject.Find("Grunt(Clone)"));
+	}
+
+	// Issue 7, checkpoints: the player entering one moves its respawn point there and shows the checkpoint popup,
+	// which fades in and out and goes; another body entering does nothing.
+	[Fact]
+	public void CheckPointMovesThePlayersRespawnPointAndShowsItsPopup()
+	{
+		GameObject player = TestGame.Level1(0.2f);
+		Vector3 at = new Vector3(0, 1, 40);
+		Trigger(typeof(CheckPointController), at);
+		GameObject other = new GameObject("Other");
+		other.transform.position = at;
+		other.AddComponent<CharacterController>();
+		EngineHost.Step(0.02f);
+		Assert.NotNull(GameObject.Find("CheckPointController"));
+
+		player.transform.position = at;
+		EngineHost.Step(0.02f);
+		Assert.Null(GameObject.Find("CheckPointController"));
+		Assert.Equal(at, ((PlayerStats)player.GetComponent(typeof(PlayerStats))).initalPos);
+		Assert.NotNull(GameObject.Find("CheckPointPopup(Clone)"));
+		EngineHost.Run(4.1f);
+		Assert.Null(GameObject.Find("CheckPointPopup(Clone)"));
+		NoExceptions();
+	}
+
+	// Issue 7, death and respawn: hits take health, a hit leaving exactly 0 does not kill, the next does (popup,
+	// "Die", die clip); four seconds later the player is back at full health at the last checkpoint and Level 1's
+	// RespawnPlayer has rebuilt its objects, dropping the spawner behind it.
+	[Fact]
+	public void PlayerDiesAndRespawnsAtTheLastCheckPointFourSecondsLater()
+	{
+		GameObject player = TestGame.Level1(0.2f);
+		Object.Destroy(GameObject.Find("Grunt(Clone)"));
+		PlayerStats stats = (PlayerStats)player.GetComponent(typeof(PlayerStats));
+		GameObject checkPoint = new GameObject("CheckPoint");
+		checkPoint.transform.position = new Vector3(0, 1, 70);
+		stats.CheckPointReached(checkPoint.transform);
+		GameObject oldObjects = GameObject.FindGameObjectWithTag("LevelObjects");
+
+		stats.GotHit(60);
+		stats.GotHit(40);
+		Assert.Equal(0f, stats.health);
+		Assert.False(stats.dead);
+		Assert.StartsWith("get_hit", player.animation.Internal_Current);
+		stats.GotHit(1);
+		Assert.True(stats.dead);
+		Assert.Equal("die", player.animation.Internal_Current);
+		Assert.NotNull(GameObject.Find("YouDiedPopup(Clone)"));
+
+		EngineHost.Run(3.9f);
+		Assert.True(stats.dead);
+		EngineHost.Run(0.2f);
+		Assert.False(stats.dead);
+		Assert.Equal(100f, stats.health);
+		Assert.Equal(70f, player.transform.position.z, 2);
+		Assert.True(oldObjects == null);
+		GameObject[] spawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
+		Assert.Single(spawners);
+		Assert.Equal(120f, spawners[0].transform.position.z);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void FallingBelowMinusTenKills()
+	{
+		GameObject player = TestGame.Level1(0.2f);
+		PlayerStats stats = (PlayerStats)player.GetComponent(typeof(PlayerStats));
+		player.transform.position = new Vector3(0, -10.5f, 0);
+		EngineHost.Step(0.02f);
+		Assert.True(stats.dead);
+		Assert.Equal(-1f, stats.health);
+	}
+
+	// Issue 7, boss triggers: only the player sets one off; the boss triggers load their scene three seconds later
+	// under the closing loading screen, the cutscene trigger loads Level 1 at once.
+	[Theory]
+	[InlineData(typeof(Boss1Trigger), "Boss1Entrance")]
+	[InlineData(typeof(Boss2Trigger), "Boss2")]
+	[InlineData(typeof(Boss3Trigger), "Boss3")]
+	[InlineData(typeof(Boss4Trigger), "Boss4")]
+	[InlineData(typeof(Boss5Trigger), "Boss5")]
+	[InlineData(typeof(Boss6Trigger), "Boss6")]
+	[InlineData(typeof(Boss7Trigger), "Boss7")]
+	[InlineData(typeof(Boss1CutsceneTrigger), "Level1")]
+	public void BossTriggerLoadsItsScene(Type trigger, string scene)
+	{
+		TestGame.Fresh();
+		Trigger(trigger, Vector3.zero);
+		new GameObject("Other").AddComponent<CharacterController>();
+		EngineHost.Step(0.02f);
+		Assert.Null(GameObject.Find("LoadingScreenEnd(Clone)"));
+
+		GameObject player = new GameObject("Player");
+		player.tag = "Player";
+		player.AddComponent<CharacterController>();
+		EngineHost.Step(0.02f);
+		bool waits = trigger != typeof(Boss1CutsceneTrigger);
+		Assert.Equal(waits, GameObject.Find("LoadingScreenEnd(Clone)") != null);
+		EngineHost.Run(2.9f);
+		Assert.Equal(waits ? "" : scene, Application.loadedLevelName);
+		EngineHost.Run(0.2f);
+		Assert.Equal(scene, Application.loadedLevelName);
+		NoExceptions();
 	}
 }

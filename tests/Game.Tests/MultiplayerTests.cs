@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Issue 12: this process hosts through the lobby; clients are NetPeer processes joining it over loopback.
+public class MultiplayerTests : IDisposable
+{
+	const float Dt = 0.05f;
+	readonly List<Process> clients = new List<Process>();
+	readonly int port;
+
+	public MultiplayerTests()
+	{
+		EngineHost.Reset();
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		Environment.SetEnvironmentVariable("GAME_PORT", port.ToString());
+		MultiplayerScenes.Register();
+		Application.LoadLevel("MultiplayerLobby");
+		EngineHost.Run(2 * Dt, Dt);
+		Click(110, 35);
+		Assert.True(Network.isServer);
+	}
+
+	public void Dispose()
+	{
+		foreach (Process p in clients)
+		{
+			if (!p.HasExited) p.Kill();
+			p.Dispose();
+		}
+		Environment.SetEnvironmentVariable("GAME_PORT", null);
+		File.WriteAllLines("/tmp/net/host.txt", EngineHost.Logged);
+		EngineHost.Reset();
+	}
+
+	// A click at a GUI point (y down), as the lobby's buttons read it.
+	static void Click(float x, float y)
+	{
+		Vector2 at = new Vector2(x, Screen.height - y);
+		EngineHost.SetMouse(at, true);
+		EngineHost.Step(Dt);
+		EngineHost.SetMouse(at, false);
+		EngineHost.Step(Dt);
+	}
+
+	// NetworkLevelLoad's first world button (construction), halved on the 480-wide screen.
+	static void PickConstructionWorld() { Click(125, 150); }
+
+	// A NetPeer process joining this host; its output lines are collected as they come.
+	ConcurrentQueue<string> Join()
+	{
+		var lines = new ConcurrentQueue<string>();
+		var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet",
+			"\"" + Path.Combine(AppContext.BaseDirectory, "NetPeer.dll") + "\" 60");
+		start.RedirectStandardOutput = true;
+		start.RedirectStandardError = true;
+		start.Environment["GAME_PORT"] = port.ToString();
+		Process p = Process.Start(start);
+		int n = clients.Count;
+		p.OutputDataReceived += (s, e) => { if (e.Data != null) { lines.Enqueue(e.Data); File.AppendAllText("/tmp/net/c" + n + ".txt", e.Data + "\n"); } };
+		p.ErrorDataReceived += (s, e) => { if (e.Data != null) File.AppendAllText("/tmp/net/e" + n + ".txt", e.Data + "\n"); };
+		p.BeginOutputReadLine();
+		p.BeginErrorReadLine();
+		clients.Add(p);
+		return lines;
+	}
+
+	// Steps this peer (while the others run on their own) until done, or fails after some seconds.
+	static void Until(Func<bool> done, string what)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!done())
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < 30, "timed out waiting for " + what);
+			EngineHost.Step(Dt);
+			Thread.Sleep(5);
+		}
+	}
+
+	static bool Saw(ConcurrentQueue<string> lines, Func<string, bool> what) { return lines.Any(what); }
+
+	static string Last(ConcurrentQueue<string> lines) { return lines.Last(l => l.StartsWith("seen: ")); }
+
+	static int Count(string line, string part) { return line.Split(' ').Count(w => w.StartsWith(part)); }
+
+	[Fact]
+	public void HostAndClientPlayTheSameWorldAndItsZombieWave()
+	{
+		ConcurrentQueue<string> client = Join();
+		Until(() => Saw(client, l => l == "peer: Client"), "the client to connect");
+		PickConstructionWorld();
+
+		Until(() => GameObject.Find("NetworkPlayer(Clone)Remote") != null, "the client's player on the host");
+		GameObject mine = GameObject.Find("NetworkPlayer(Clone)"), theirs = GameObject.Find("NetworkPlayer(Clone)Remote");
+		Assert.True(mine.networkView.isMine);
+		Assert.False(theirs.networkView.isMine);
+		Assert.False(((PlayerStats)theirs.GetComponent(typeof(PlayerStats))).enabled);
+		Until(() => ((PlayerControl)mine.GetComponent(typeof(PlayerControl))).enabled, "the host's controls");
+
+		// The host's player moves; the client's copy follows the state the host sends.
+		mine.transform.position = new Vector3(6, 1, 6);
+		Until(() => Saw(client, l => l.Contains("NetworkPlayer(Clone)Remote@6,6")), "the host's player to move on the client");
+
+		// The wave: each zombie is made by the peer whose spawn timer runs out first (EnemyAdded resets the others').
+		Until(() => GameObject.FindGameObjectsWithTag("Enemy").Length > 0 && Saw(client, l => l.Contains("NetworkZombie")), "a zombie wave on both");
+		foreach (GameObject z in GameObject.FindGameObjectsWithTag("Enemy"))
+			Assert.Equal(z.networkView.isMine, ((ZombieLocalController)z.GetComponent(typeof(ZombieLocalController))).enabled);
+
+		// A zombie of the host's dies there and on the client, and the host's Network.Destroy removes it everywhere.
+		((MultiplayerLevelManager)GameObject.Find("MultiplayerLevelManager").GetComponent(typeof(MultiplayerLevelManager))).Spawn();
+		GameObject zombie = GameObject.FindGameObjectsWithTag("Enemy").First(z => z.networkView.isMine);
+		EngineHost.Run(0.5f, Dt);
+		((EnemyStats)zombie.GetComponent(typeof(EnemyStats))).GotHit(1000);
+		Until(() => Saw(client, l => l.Contains("NetworkZombie(Clone)Remote dead")), "the zombie to die on the client");
+		Until(() => zombie == null, "the dead zombie to be destroyed");
+		Until(() => !Last(client).Contains("Remote dead"), "the dead zombie to go on the client");
+	}
+
+	[Fact]
+	public void LateJoinersGetTheBufferedWorldButNotALeaversPlayer()
+	{
+		PickConstructionWorld();
+		Until(() => GameObject.Find("NetworkPlayer(Clone)") != null, "the host's player");
+
+		ConcurrentQueue<string> first = Join();
+		Until(() => GameObject.Find("NetworkPlayer(Clone)Remote") != null, "the late joiner's player on the host");
+		Until(() => Saw(first, l => l.Contains("NetworkPlayer(Clone)Remote@")), "the host's player on the late joiner");
+		Assert.Contains("Loading level construction with prefix 1", first);
+
+		// The leaver's player goes, and its buffered instantiation with it (Instantiate.OnPlayerDisconnected).
+		clients[0].Kill();
+		Until(() => GameObject.Find("NetworkPlayer(Clone)Remote") == null, "the leaver's player to go");
+
+		ConcurrentQueue<string> second = Join();
+		Until(() => Saw(second, l => l.Contains("NetworkPlayer(Clone)Remote@")), "the host's player on the second joiner");
+		EngineHost.Run(10 * Dt, Dt);
+		Assert.All(second.Where(l => l.StartsWith("seen: ")), l => Assert.True(Count(l, "NetworkPlayer(Clone)Remote") <= 1, l));
+	}
+}
