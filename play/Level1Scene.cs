@@ -25,5 +25,6 @@ public static class Level1Scene
 		manager.tag = "LevelManager";
 		manager.AddComponent<Level1Manager>();
 		manager.AddComponent<Level1Setup>();
+		manager.AddComponent<GameManager>();
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 		}
 
 		public bool isWriting { get { return writing; } }
-		public bool isReading { get { return !writing; } }
 
 		internal byte[] Internal_Bytes() { return data.ToArray(); }
 

@@ -54,9 +54,9 @@ namespace UnityEngine
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
 		public static NetworkPeerType peerType { get { return peer; } }
-		public static bool isServer { get { return peer == NetworkPeerType.Server; } }
-		public static bool isClient { get { return peer == NetworkPeerType.Client; } }
-		public static NetworkPlayer player { get { return new NetworkPlayer(me); } }
+		static bool isServer { get { return peer == NetworkPeerType.Server; } }
+		static bool isClient { get { return peer == NetworkPeerType.Client; } }
+		internal static NetworkPlayer player { get { return new NetworkPlayer(me); } }
 
 		public static bool isMessageQueueRunning
 		{
@@ -393,7 +393,7 @@ namespace UnityEngine
 		internal static void Internal_EndFrame()
 		{
 			if (!connected || Time.time < nextSend) return;
-			nextSend = Time.time + 1f / SendRate;
+			nextSend = Math.Max(nextSend + 1f / SendRate, Time.time);
 			foreach (NetworkView view in views.Values.ToList()) {
 				if (view == null || !view.enabled || !view.gameObject.Internal_ActiveInHierarchy || !view.isMine) continue;
 				MonoBehaviour observer = view.observed as MonoBehaviour;

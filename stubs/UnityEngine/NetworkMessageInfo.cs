@@ -3,12 +3,9 @@ namespace UnityEngine
 {
 	public struct NetworkMessageInfo
 	{
-		NetworkPlayer from;
-		NetworkView view;
+		internal NetworkPlayer sender;
+		internal NetworkView networkView;
 
-		internal NetworkMessageInfo(NetworkPlayer sender, NetworkView view) { from = sender; this.view = view; }
-
-		public NetworkPlayer sender { get { return from; } }
-		public NetworkView networkView { get { return view; } }
+		internal NetworkMessageInfo(NetworkPlayer sender, NetworkView view) { this.sender = sender; networkView = view; }
 	}
 }

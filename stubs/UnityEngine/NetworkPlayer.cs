@@ -6,7 +6,5 @@ namespace UnityEngine
 		internal int index;
 
 		internal NetworkPlayer(int index) { this.index = index; }
-
-		public override string ToString() { return index.ToString(); }
 	}
 }

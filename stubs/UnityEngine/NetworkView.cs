@@ -17,12 +17,9 @@ namespace UnityEngine
 		public NetworkViewID viewID
 		{
 			get { if (!id.isAssigned) Network.Internal_AssignSceneIDs(); return id; }
-			set { Network.Internal_SetID(this, value); }
 		}
 
 		public int group { get { return viewGroup; } set { viewGroup = value; } }
-
-		public NetworkPlayer owner { get { return new NetworkPlayer(viewID.ownerIndex); } }
 
 		public bool isMine { get { return viewID.ownerIndex == Network.player.index; } }
 

@@ -34,6 +34,7 @@ public class BossTests
 				c = new GameObject(name).transform;
 				c.parent = t;
 				c.localPosition = Vector3.zero;
+				c.localRotation = Quaternion.identity;
 			}
 			t = c;
 		}
@@ -58,6 +59,7 @@ public class BossTests
 		Obj("PlayerDummy", 0, 1, -20);
 
 		GameObject boss = Obj("Boss", 0, 0, 20, "Boss");
+		boss.transform.rotation = Quaternion.Euler(0, 180, 0);
 		boss.layer = 9;
 		CharacterController cc = boss.AddComponent<CharacterController>();
 		cc.radius = 1.5f;
@@ -81,7 +83,7 @@ public class BossTests
 			GameObject targets = Obj("BossTargets", 0, 0, 0, "BossTarget");
 			Part(targets, "A", -30, 0, 30);
 			Part(targets, "B", 30, 0, 30);
-			Part(targets, "C", 0, 0, -40);
+			Part(targets, "C", 40, 0, -30);
 		}
 		switch (n)
 		{
@@ -107,7 +109,7 @@ public class BossTests
 				Trigger<Boss2RunOverController>(Part(boss, "RunOver", 0, 2, 0), 2);
 				break;
 			case 3:
-				Part(boss, "bosswave/girder/waveman_girder", 0, 6, 0);
+				Part(boss, "bosswave/girder/waveman_girder", 0, 3, 4);
 				Trigger<FistCollider>(Part(boss, "bosswave/waveman/ribs/chest/arm_l/forearm_l/hand_l/fingers1_l/fingers2_l/Fist", -1, 2, 2.5f), 1);
 				Trigger<FistCollider>(Part(boss, "bosswave/waveman/ribs/chest/arm_r/forearm_r/hand_r/fingers1_r/fingers2_r/Fist", 1, 2, 2.5f), 1);
 				break;
@@ -328,7 +330,7 @@ public class BossTests
 		boss.jumpTime = 0;
 		Assert.True(Until(() => boss.state == waveBossState.Run, 1));
 		Assert.True(Until(() => boss.state == waveBossState.Attack, 2));
-		Assert.Equal(new Vector2(0, -40), Flat(boss.gameObject));
+		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject));
 		NoExceptions();
 	}
 
@@ -350,7 +352,7 @@ public class BossTests
 		Assert.True(Until(() => boss.state == lavaBossState.Run, 1));
 		Assert.Null(boss.fireAttack);
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
-		Assert.Equal(new Vector2(0, -40), Flat(boss.gameObject) / 10 * 10);
+		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject) / 10 * 10);
 		NoExceptions();
 	}
 
@@ -365,7 +367,7 @@ public class BossTests
 		Assert.True(Until(() => boss.state == stretchBossState.Run, 1));
 		Assert.Equal("stretch_hide", boss.animationPart.animation.Internal_Current);
 		Assert.True(Until(() => boss.state == stretchBossState.Attack, 3));
-		Assert.Equal(new Vector2(0, -40), Flat(boss.gameObject));
+		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject));
 		NoExceptions();
 	}
 
@@ -397,7 +399,7 @@ public class BossTests
 		boss.jumpTime = 0;
 		Assert.True(Until(() => boss.state == lavaBossState.Run, 1));
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
-		Assert.Equal(new Vector2(0, -40), Flat(boss.gameObject) / 10 * 10);
+		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject) / 10 * 10);
 		NoExceptions();
 	}
 

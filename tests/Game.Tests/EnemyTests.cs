@@ -47,7 +47,7 @@ public class EnemyTests
 	static EnemyStats Enemy(GameObject go) { return (EnemyStats)go.GetComponent(typeof(EnemyStats)); }
 	internal static int Count<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Length; }
 	static int Explosions() { return Object.FindObjectsOfType(typeof(RemoveAfterAnimation)).Length; }
-	internal static void NoExceptions() { Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception")); }
+	internal static void NoErrors() { Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception") || l.Contains("no receiver")); }
 
 	[Fact]
 	public void Level1GruntChasesAndPunchesThePlayerAndDiesToTheElectricAttackForItsScore()
@@ -56,7 +56,7 @@ public class EnemyTests
 		GameObject grunt = GameObject.FindGameObjectWithTag("Enemy");
 		Assert.Equal("Grunt(Clone)", grunt.name);
 		EngineHost.Run(3.5f);
-		Assert.True(Vector3.Distance(grunt.transform.position, player.transform.position) < 3, "grunt at " + grunt.transform.position + string.Join("|", EngineHost.Logged));
+		Assert.True(Vector3.Distance(grunt.transform.position, player.transform.position) < 3, "grunt at " + grunt.transform.position);
 		Assert.True(Stats(player).health < 100);
 		Assert.Equal("grunt_attack_melee", grunt.animation.Internal_Current);
 
@@ -68,7 +68,7 @@ public class EnemyTests
 		EngineHost.Run(3.5f);
 		Assert.True(grunt == null);
 		Assert.Equal(100, ScoreManager.currentScore);
-		NoExceptions();
+		NoErrors();
 	}
 
 	[Fact]
@@ -96,7 +96,7 @@ public class EnemyTests
 		Assert.Equal(1, Explosions());
 		EngineHost.Run(1.3f);
 		Assert.True(barrel == null);
-		NoExceptions();
+		NoErrors();
 	}
 
 	// The known gap: explosionBlast hands itself to Explosion(AngledExplosionBlast); it now is one, with its own reach.
@@ -111,7 +111,7 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(Enemy(grunt).stunnedCount > 3 && Enemy(elite).stunnedCount > 1);
 		Assert.True(grunt.transform.position.z > gruntAt.z + 1);
-		NoExceptions();
+		NoErrors();
 	}
 
 	[Fact]
@@ -130,7 +130,7 @@ public class EnemyTests
 		EngineHost.Run(3.1f);
 		Assert.True(elite == null);
 		Assert.Equal(200, ScoreManager.currentScore);
-		NoExceptions();
+		NoErrors();
 	}
 
 	// An enemy bolt hurts no enemy, a player's bolt does; a reflector turns it, an ignore marker lets it through.
@@ -179,7 +179,7 @@ public class EnemyTests
 		Assert.True(turret == null);
 		Assert.Equal(0, Count<EnergyBolt>());
 		Assert.Equal(score, ScoreManager.currentScore);
-		NoExceptions();
+		NoErrors();
 	}
 
 	[Fact]
@@ -222,7 +222,7 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(laser.dead && start == null);
 		Assert.Equal(200, ScoreManager.currentScore);
-		NoExceptions();
+		NoErrors();
 	}
 
 	// The tank's hits land on its collider child, whose DetonatorRelay hands the death to the tank.
@@ -254,7 +254,7 @@ public class EnemyTests
 		Assert.True(tank == null);
 		Assert.Equal(400, ScoreManager.currentScore);
 		Assert.Equal(1, Explosions());
-		NoExceptions();
+		NoErrors();
 	}
 
 	[Fact]
@@ -284,7 +284,7 @@ public class EnemyTests
 		// One not yet loaded scores nothing.
 		((MissileLauncherController)Make("Empty", new Vector3(0, 0, 40), typeof(MissileLauncherController)).GetComponent(typeof(MissileLauncherController))).Detonate();
 		Assert.Equal(150, ScoreManager.currentScore);
-		NoExceptions();
+		NoErrors();
 	}
 
 	[Fact]
@@ -336,7 +336,7 @@ public class EnemyTests
 		Assert.Equal(50, ScoreManager.currentScore);
 		EngineHost.Run(1.3f);
 		Assert.True(tube == null && grunt != null);
-		NoExceptions();
+		NoErrors();
 	}
 
 	// A chokepoint blocks the way until destroyed; it goes off once, and a breakable with EnemyStats ignores blasts.
@@ -360,7 +360,7 @@ public class EnemyTests
 		Assert.True(player.transform.position.z > 5);
 		EngineHost.Run(1.3f);
 		Assert.True(choke == null);
-		NoExceptions();
+		NoErrors();
 	}
 
 	// EnemyStats: a kill needs health below zero and happens once; disabled stats take no damage but flash;
@@ -396,6 +396,6 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(other == null);
 		Assert.Equal(at, GameObject.Find("IceBlock(Clone)").transform.position);
-		NoExceptions();
+		NoErrors();
 	}
 }

@@ -36,8 +36,6 @@ public class JoystickTests
 		GameObject player = TestGame.Level1();
 		PlayerControl control = (PlayerControl)player.GetComponent(typeof(PlayerControl));
 		PlayerAttackController attacks = (PlayerAttackController)player.GetComponent(typeof(PlayerAttackController));
-		// The model's power material, which the electric attack switches.
-		player.transform.Find("christian").gameObject.AddComponent<PowerMaterialChange>();
 		EngineHost.SetTouches(RightPad + new Vector2(45, 0));
 		EngineHost.Run(0.2f);
 		Assert.True(attacks.hasAttacked);

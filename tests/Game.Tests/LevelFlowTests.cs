@@ -67,7 +67,7 @@ public class LevelFlowTests
 
 	static void NoExceptions()
 	{
-		Assert.DoesNotContain(EngineHost.Logged, line => line.Contains("Exception"));
+		Assert.Empty(EngineHost.Logged.FindAll(line => line.Contains("Exception")));
 	}
 
 	static GameObject Trigger(Type script, Vector3 at)
@@ -288,5 +288,95 @@ public class LevelFlowTests
 		EngineHost.Run(0.2f);
 		Assert.Equal(scene, Application.loadedLevelName);
 		NoExceptions();
+	}
+
+	// Issue 7, pause and power menu: the pause button pauses the level and opens the power menu, an owned power's
+	// button chooses it through PowersObject, and the continue button gives it to the player and resumes.
+	[Fact]
+	public void PauseButtonOpensThePowerMenuAndContinueResumesWithTheChosenPower()
+	{
+		GameObject player = TestGame.Level1(0.2f);
+		PlayerPrefs.SetInt("power4", 1);
+		Tap("PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.NotNull(GameObject.Find("PowerMenu(Clone)"));
+
+		Tap("Primary_laser");
+		Assert.Equal(primaryPowers.laser, ((PowersObject)GameObject.FindGameObjectWithTag("Powers").GetComponent(typeof(PowersObject))).primary);
+		Tap("ContinueButton");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(GameObject.Find("PowerMenu(Clone)"));
+		EngineHost.Run(0.1f);
+		Assert.NotNull(player.GetComponent(typeof(LaserPrimaryPower)));
+		Assert.Null(player.GetComponent(typeof(ElectricPrimaryPower)));
+		NoExceptions();
+	}
+
+	// A power button chooses its power only when it is owned (after a purchase refreshes the menu); powers 20 and
+	// up, counted charges, can be chosen with none.
+	[Theory]
+	[InlineData("Primary_fire", "power6", typeof(FirePrimaryPower))]
+	[InlineData("Defensive_vortex", "powerPack", typeof(VortexDefensivePower))]
+	[InlineData("Special_barrier", "powerPack", typeof(BarrierSpecialPower))]
+	[InlineData("Special_SteelRain", null, typeof(SteelRainSpecialPower))]
+	public void PowerButtonChoosesOnlyAnOwnedPower(string button, string key, Type power)
+	{
+		TestGame.Level1(0.2f);
+		GameObject menu = (GameObject)Object.Instantiate(Resources.Load("Menus/PowerMenu/PowerMenu"), new Vector3(0.5f, 0.5f, 1), Quaternion.identity);
+		GameObject powers = GameObject.FindGameObjectWithTag("Powers");
+		Tap(button);
+		Assert.Equal(key == null, powers.GetComponent(power) != null);
+		if (key == null)
+			return;
+		PlayerPrefs.SetInt(key, 1);
+		((PowerInfoController)menu.GetComponentInChildren(typeof(PowerInfoController))).RefreshPowerMenu();
+		Tap(button);
+		Assert.NotNull(powers.GetComponent(power));
+	}
+
+	// Issue 7, tutorials: in Level 1's tutorial the pulse trigger unlocks the pulse, gives back the defense button
+	// and shows its tutorial, which pauses the level; the tutorial's continue button resumes and removes it.
+	[Fact]
+	public void TutorialTriggerShowsItsTutorialAndContinueResumes()
+	{
+		GameObject player = TestGame.Level1(0.2f);
+		Assert.Null(GameObject.Find("DefenseButton"));
+		GameObject trigger = new GameObject("PulseTrigger");
+		trigger.transform.position = player.transform.position;
+		trigger.AddComponent<SphereCollider>().isTrigger = true;
+		trigger.AddComponent<TutorialTrigger>().tutorialType = TutorialType.Pulse;
+		EngineHost.Run(0.06f);
+		Assert.Null(GameObject.Find("PulseTrigger"));
+		Assert.Equal(1, PlayerData.checkPower(1));
+		Assert.NotNull(GameObject.Find("DefenseButton"));
+		Assert.Equal(0f, Time.timeScale);
+
+		Tap("ContinueButton");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(GameObject.Find("PulseTutorial(Clone)"));
+		NoExceptions();
+	}
+
+	// The move trigger fires after four seconds inside, unlocking the first power, and shows its help only to a
+	// player still within 2 of the start; in a replay (tutorial off) a trigger just removes itself.
+	[Theory]
+	[InlineData(1, 0f, true)]
+	[InlineData(1, 3f, false)]
+	[InlineData(2, 0f, false)]
+	public void MoveTutorialTriggerWaitsFourSecondsAndOnlyHelpsAPlayerAtTheStart(int progress, float moved, bool help)
+	{
+		GameObject player = LoadLevel(1, 0.2f, progress);
+		Object.Destroy(GameObject.Find("Grunt(Clone)"));
+		player.transform.position += new Vector3(moved, 0, 0);
+		GameObject trigger = new GameObject("MoveTrigger");
+		trigger.transform.position = player.transform.position;
+		trigger.AddComponent<SphereCollider>().isTrigger = true;
+		trigger.AddComponent<TutorialTrigger>().tutorialType = TutorialType.Move;
+		EngineHost.Run(3.9f);
+		Assert.Equal(progress == 1, GameObject.Find("MoveTrigger") != null);
+		EngineHost.Run(0.2f);
+		Assert.Null(GameObject.Find("MoveTrigger"));
+		Assert.Equal(progress == 1 ? 1 : 0, PlayerData.checkPower(0));
+		Assert.Equal(help, GameObject.Find("MoveTutorial(Clone)") != null);
 	}
 }

@@ -29,7 +29,7 @@ public class MultiplayerTests : IDisposable
 		Application.LoadLevel("MultiplayerLobby");
 		EngineHost.Run(2 * Dt, Dt);
 		Click(110, 35);
-		Assert.True(Network.isServer);
+		Assert.Equal(NetworkPeerType.Server, Network.peerType);
 	}
 
 	public void Dispose()
@@ -40,7 +40,7 @@ public class MultiplayerTests : IDisposable
 			p.Dispose();
 		}
 		Environment.SetEnvironmentVariable("GAME_PORT", null);
-		File.WriteAllLines("/tmp/net/host.txt", EngineHost.Logged);
+		GameManager.SetMultiplayer(false);
 		EngineHost.Reset();
 	}
 
@@ -67,9 +67,8 @@ public class MultiplayerTests : IDisposable
 		start.RedirectStandardError = true;
 		start.Environment["GAME_PORT"] = port.ToString();
 		Process p = Process.Start(start);
-		int n = clients.Count;
-		p.OutputDataReceived += (s, e) => { if (e.Data != null) { lines.Enqueue(e.Data); File.AppendAllText("/tmp/net/c" + n + ".txt", e.Data + "\n"); } };
-		p.ErrorDataReceived += (s, e) => { if (e.Data != null) File.AppendAllText("/tmp/net/e" + n + ".txt", e.Data + "\n"); };
+		p.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Enqueue(e.Data); };
+		p.ErrorDataReceived += (s, e) => {};
 		p.BeginOutputReadLine();
 		p.BeginErrorReadLine();
 		clients.Add(p);

@@ -126,11 +126,7 @@ public class PlayerDataTests
 	public void ChargesAreSpentByTheirPowerAndRefusedAtZero(specialPowers power, int id, string product)
 	{
 		GameObject player = TestGame.Level1();
-		// What the level's scene gives these powers: the special button's count label and the model's power material.
-		Transform controls = GameObject.FindGameObjectWithTag("Controls").transform;
-		GameObject number = controls.Find("SpecialAttackNumber").gameObject;
-		((SpecialButton)controls.Find("SpecialButton").GetComponent(typeof(SpecialButton))).numberText = number;
-		player.transform.Find("christian").gameObject.AddComponent<PowerMaterialChange>();
+		GameObject number = GameObject.FindGameObjectWithTag("Controls").transform.Find("SpecialAttackNumber").gameObject;
 		Buy(product, true);
 		EngineHost.Step(0.02f);
 		PlayerData.HideStore();

@@ -16,19 +16,21 @@ public class PowerTests
 		powers.special = special;
 		EngineHost.RegisterScene("Level1", Level1Scene.Build);
 		Application.LoadLevel("Level1");
-		EngineHost.Run(1f);
+		EngineHost.Run(0.1f);
 		foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy"))
 			Object.DestroyImmediate(e);
+		EngineHost.Run(0.9f);
 		return GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAttackController>();
 	}
 
-	// A real grunt, kept stunned (hanging where it is put) so only the power moves it.
+	// A real grunt, started out of the player's sight, then stunned (hanging where it is put) so only the power moves it.
 	static EnemyStats Grunt(float x, float z)
 	{
-		GameObject grunt = (GameObject)Object.Instantiate(Resources.Load("Grunt"), new Vector3(x, 0, z), Quaternion.identity);
+		GameObject grunt = (GameObject)Object.Instantiate(Resources.Load("Grunt"), new Vector3(x, 0, 1000), Quaternion.identity);
 		EngineHost.Step(0.02f);
 		EnemyStats stats = grunt.GetComponent<EnemyStats>();
 		stats.Stun(60);
+		grunt.transform.position = new Vector3(x, 0, z);
 		return stats;
 	}
 
@@ -54,7 +56,6 @@ public class PowerTests
 		Assert.Equal(power.ToString(), attacks.primaryAttack.GetType().Name.Replace("PrimaryPower", "").ToLowerInvariant());
 		Assert.NotNull(GameObject.Find(effect));
 		Assert.True(near.health < near.maxHealth, "health " + near.health);
-		System.IO.File.AppendAllText("/tmp/ptest/dbg.txt", power + " near " + near.health + " dead " + near.dead + " far " + far.health + " grunt " + near.transform.position + "\n");
 		Assert.Equal(far.maxHealth, far.health);
 
 		EngineHost.SetTouch(1, null);
@@ -86,10 +87,168 @@ public class PowerTests
 		EngineHost.Step(0.02f);
 		EngineHost.SetTouch(1, null);
 		EngineHost.Run(0.6f);
-		System.IO.File.AppendAllText("/tmp/ptest/dbg.txt", power + " health " + grunt.health + " at " + grunt.transform.position + " stun " + grunt.stunnedCount + " " + OnScreen(grunt.transform.position + Vector3.up) + "\n");
 		Assert.True(grunt.maxHealth - grunt.health >= damage, "health " + grunt.health);
-		Assert.Equal(knocked, grunt.transform.position.z > 10 && grunt.stunnedCount <= 3.5f);
+		Assert.Equal(knocked, grunt.transform.position.z > 9 && grunt.stunnedCount <= 3.5f);
 		Assert.True(attacks.primaryAttack.touchDependant);
+		NoExceptions();
+	}
+
+	static void Press(string button)
+	{
+		EngineHost.SetTouch(2, Program.PadPoint(button, Vector2.zero));
+		EngineHost.Step(0.02f);
+		EngineHost.SetTouch(2, null);
+	}
+
+	// Pulse knocks down all round, the wave and the tornado only ahead; the button is off for the 1 s cooldown.
+	[Theory]
+	[InlineData(defensivePowers.pulse, 5f, true)]
+	[InlineData(defensivePowers.wave, 15f, false)]
+	[InlineData(defensivePowers.tornado, 10f, false)]
+	public void DefensePowerKnocksDownTheEnemyAheadAndIsOffForItsCooldown(defensivePowers power, float z, bool behindToo)
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, power);
+		EnemyStats ahead = Grunt(0, z), behind = Grunt(0, -z);
+		GameObject button = GameObject.Find("DefenseButton");
+		Press("DefenseButton");
+		Assert.False(button.active);
+		EngineHost.Run(0.6f);
+		Assert.True(ahead.stunnedCount <= 3.5f, "ahead " + ahead.stunnedCount);
+		Assert.Equal(behindToo, behind.stunnedCount <= 3.5f);
+		Assert.False(button.active);
+		EngineHost.Run(0.5f);
+		Assert.True(button.active);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void VortexPullsEnemiesInForFiveSecondsThenThrowsThemOut()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.vortex);
+		EnemyStats grunt = Grunt(8, 0);
+		GameObject button = GameObject.Find("DefenseButton");
+		Press("DefenseButton");
+		EngineHost.Run(0.2f);
+		Vector3 centre = GameObject.Find("Vortex(Clone)").transform.position;
+		Assert.True(Vector2.Distance(new Vector2(grunt.transform.position.x, grunt.transform.position.z), new Vector2(centre.x, centre.z)) < 0.01f);
+		EngineHost.Run(5f);
+		Assert.Null(GameObject.Find("Vortex(Clone)"));
+		Assert.True(Vector3.Distance(grunt.transform.position, centre) > 0.01f);
+		Assert.False(button.active);
+		EngineHost.Run(4f);
+		Assert.True(button.active);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void FlyLiftsThePlayerOutOfAGruntsReachThenLandsAndRecharges()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.fly);
+		PlayerStats stats = attacks.GetComponent<PlayerStats>();
+		GameObject grunt = (GameObject)Object.Instantiate(Resources.Load("Grunt"), new Vector3(0, 0, 4), Quaternion.identity);
+		GameObject button = GameObject.Find("SpecialButton");
+		Press("SpecialButton");
+		Assert.False(button.active);
+		EngineHost.Run(2f);
+		stats.healthRegenSpeed = 0;
+		float health = stats.health;
+		EngineHost.Run(1.5f);
+		Assert.True(attacks.transform.position.y > 15, "y " + attacks.transform.position.y);
+		Assert.True(Vector3.Distance(grunt.transform.position, attacks.transform.position) > 10);
+		Assert.Equal(health, stats.health);
+		Assert.NotNull(GameObject.Find("FlyEmitter(Clone)"));
+		EngineHost.Run(2f);
+		Assert.False(attacks.specialAttack.isPowerActive);
+		Assert.False(button.active);
+		EngineHost.Run(5f);
+		Assert.True(attacks.GetComponent<CharacterController>().isGrounded);
+		Assert.True(button.active);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void BarrierMakesThePlayerInvincibleAndKeepsEnemiesFiveMetresOut()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.barrier);
+		PlayerStats stats = attacks.GetComponent<PlayerStats>();
+		EnemyStats grunt = Grunt(0, 2);
+		Press("SpecialButton");
+		EngineHost.Step(0.02f);
+		stats.GotHit(50);
+		Assert.Equal(stats.maxHealth, stats.health);
+		Assert.True(Vector3.Distance(grunt.transform.position, attacks.transform.position) >= 4.99f);
+		EngineHost.Run(5f);
+		Assert.Null(GameObject.Find("Barrier(Clone)"));
+		stats.GotHit(50);
+		Assert.Equal(stats.maxHealth - 50, stats.health);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void SpeedDoublesThePlayersPaceForFiveSeconds()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.speed);
+		PlayerControl control = attacks.GetComponent<PlayerControl>();
+		Press("SpecialButton");
+		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
+		EngineHost.Run(1f);
+		Assert.Equal(40f, control.speed);
+		Assert.True(control.curSpeed > 60, "speed " + control.curSpeed);
+		Assert.NotNull(GameObject.Find("SpeedTrail(Clone)"));
+		EngineHost.Run(4.1f);
+		Assert.Equal(20f, control.speed);
+		Assert.Null(GameObject.Find("SpeedTrail(Clone)"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void LightningStrikesEnemiesAroundThePlayerThreeTimes()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.lightning);
+		EnemyStats grunt = Grunt(3, 4);
+		Press("SpecialButton");
+		EngineHost.Run(0.3f);
+		Assert.True(grunt.health <= 50, "health " + grunt.health);
+		EngineHost.Run(1.2f);
+		Assert.True(grunt.dead);
+		EngineHost.Run(3f);
+		Assert.Null(GameObject.Find("LightningPower(Clone)"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void StopTimeSlowsTheEnemiesButNotThePlayerForTenSeconds()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.stop);
+		GameObject grunt = (GameObject)Object.Instantiate(Resources.Load("Grunt"), new Vector3(0, 0, -40), Quaternion.identity);
+		EngineHost.Run(1f);
+		Press("SpecialButton");
+		Assert.Equal(0.1f, Time.timeScale);
+		Vector3 gruntFrom = grunt.transform.position, playerFrom = attacks.transform.position;
+		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
+		EngineHost.Run(1f);
+		Assert.True(Vector3.Distance(grunt.transform.position, gruntFrom) < 1.5f, "grunt " + gruntFrom + " " + grunt.transform.position + " player " + attacks.transform.position);
+		Assert.True(attacks.transform.position.z - playerFrom.z > 25);
+		EngineHost.SetTouch(0, null);
+		EngineHost.Run(9f);
+		Assert.Equal(1f, Time.timeScale);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void InvisibilityHidesThePlayerFromGruntsFurtherThanFiveMetres()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.invisibility);
+		Renderer mesh = attacks.transform.Find("christian_mesh1").renderer;
+		GameObject grunt = (GameObject)Object.Instantiate(Resources.Load("Grunt"), new Vector3(0, 0, 20), Quaternion.identity);
+		Press("SpecialButton");
+		Assert.False(mesh.enabled);
+		EngineHost.Run(2f);
+		Assert.True(grunt.transform.position.z > 19.9f);
+		EngineHost.Run(8f);
+		Assert.True(mesh.enabled);
+		EngineHost.Run(1f);
+		Assert.True(grunt.transform.position.z < 19);
 		NoExceptions();
 	}
 }

@@ -13,6 +13,8 @@ public static class TestGame
 	{
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
+		// A new start of the game: no multiplayer flag left from an earlier test.
+		GameManager.SetMultiplayer(false);
 	}
 
 	// Loads Level 1 as play/ does and steps until its loading wait is over; returns the player.
