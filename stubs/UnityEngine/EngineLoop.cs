@@ -35,15 +35,12 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			InputBeginFrame();
 			NetworkBeginFrame();
-			foreach (MonoBehaviour mb in Behaviours())
-				if (Runs(mb) && mb.Internal_Awoken && !mb.Internal_Started)
-				{
-					mb.Internal_Started = true;
-					Invoke(mb, "Start");
-				}
+			Starts();
 			if (Time.deltaTime > 0f) CallAll("FixedUpdate");
 			PhysicsStep(Time.deltaTime);
 			CallAll("Update");
+			// As the engine's delayed calls: what was made before or during Update starts before this frame's coroutines.
+			Starts();
 			Resume(false);
 			CallAll("LateUpdate");
 			GuiBeginFrame();
@@ -57,6 +54,16 @@ namespace UnityEngine
 			if (s_PendingLevel != null) LoadLevel();
 			NetworkEndFrame();
 			InputEndFrame();
+		}
+
+		static void Starts()
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+				if (Runs(mb) && mb.Internal_Awoken && !mb.Internal_Started)
+				{
+					mb.Internal_Started = true;
+					Invoke(mb, "Start");
+				}
 		}
 
 		static void LoadLevel()

@@ -293,11 +293,10 @@ namespace UnityEngine
 
 		internal static void Internal_BeginFrame()
 		{
+			if (link == null) return;
 			Internal_AssignSceneIDs();
-			if (link != null) {
-				NetworkLink.Item item;
-				while (link.incoming.TryDequeue(out item)) held.Enqueue(item);
-			}
+			NetworkLink.Item item;
+			while (link.incoming.TryDequeue(out item)) held.Enqueue(item);
 			while (queueRunning && held.Count > 0) Handle(held.Dequeue());
 		}
 
@@ -433,6 +432,7 @@ namespace UnityEngine
 		// same scene names its views alike. Ids are given at the start of the frame after the objects appear (before
 		// their Start, so before scripts move them), or earlier when a view's id is first asked for. Two views at the
 		// same place get the next hash of the place in the order they are found. Such views belong to the server.
+		// (While not connected, ids are only given when asked for.)
 		internal static void Internal_AssignSceneIDs()
 		{
 			foreach (GameObject go in GameObject.Internal_All.ToList()) {

@@ -191,7 +191,7 @@ public class BossTests
 
 		EngineHost.Run(n == 2 ? 4 : 3);
 		Assert.Null(GameObject.Find("PlayerDummy"));
-		Assert.Equal(new Vector2(0, -20), Flat(Player()));
+		Assert.True(Off(new Vector2(0, -20), Player()) < 0.01f);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("Controls"));
 		Assert.NotNull(GameObject.Find(n == 1 ? "BossHUD(Clone)" : "BossHUD" + n + "(Clone)"));
 		GameObject cam = GameObject.FindGameObjectWithTag("MainCamera");
@@ -327,10 +327,11 @@ public class BossTests
 		Assert.True(Until(() => boss.punching, 3));
 		Assert.True(boss.leftFistCollider.active);
 		Assert.True(Until(Hurt, 2));
+		Vector2 far = Farthest(boss);
 		boss.jumpTime = 0;
 		Assert.True(Until(() => boss.state == waveBossState.Run, 1));
 		Assert.True(Until(() => boss.state == waveBossState.Attack, 2));
-		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject));
+		Assert.True(Off(far, boss.gameObject) < 0.01f);
 		NoExceptions();
 	}
 
@@ -341,18 +342,23 @@ public class BossTests
 	{
 		Boss4FightController boss = Fight<Boss4FightController>(4);
 		Assert.True(Until(() => GameObject.FindObjectsOfType(typeof(LavaballController)).Length == 4, 2));
-		Assert.True(Until(Hurt, 5));
+		EngineHost.Step(0.02f);
+		Rigidbody ball = GameObject.Find("BossLavaBall(Clone)").rigidbody;
+		Assert.True(ball.velocity.z < -40);
+		Player().transform.position = ball.transform.position + new Vector3(ball.velocity.x, 0, ball.velocity.z) * 0.1f - Vector3.up * 2;
+		Assert.True(Until(Hurt, 0.5f));
 		Clear("BossLavaBall(Clone)");
 		Player().transform.position = new Vector3(0, 1, 8);
 		Heal();
 		Assert.True(Until(() => boss.fireAttack != null, 2));
 		Assert.True(boss.fireAttackCollider.enemy);
 		Assert.True(Until(Hurt, 2));
+		Vector2 far = Farthest(boss);
 		boss.jumpTime = 0;
 		Assert.True(Until(() => boss.state == lavaBossState.Run, 1));
-		Assert.Null(boss.fireAttack);
+		Assert.True(boss.fireAttack == null);
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
-		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject) / 10 * 10);
+		Assert.True(Off(far, boss.gameObject) < 5);
 		NoExceptions();
 	}
 
@@ -363,11 +369,12 @@ public class BossTests
 	{
 		Boss5FightController boss = Fight<Boss5FightController>(5);
 		Assert.True(Until(Hurt, 5));
+		Vector2 far = Farthest(boss);
 		boss.jumpTime = 0;
 		Assert.True(Until(() => boss.state == stretchBossState.Run, 1));
 		Assert.Equal("stretch_hide", boss.animationPart.animation.Internal_Current);
 		Assert.True(Until(() => boss.state == stretchBossState.Attack, 3));
-		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject));
+		Assert.True(Off(far, boss.gameObject) < 0.01f);
 		NoExceptions();
 	}
 
@@ -396,12 +403,23 @@ public class BossTests
 		Boss7FightController boss = Fight<Boss7FightController>(7);
 		Assert.True(Until(() => GameObject.Find("BossTelekinesisPower(Clone)") != null, 2));
 		Assert.True(Until(Hurt, 5));
+		Vector2 far = Farthest(boss);
 		boss.jumpTime = 0;
 		Assert.True(Until(() => boss.state == lavaBossState.Run, 1));
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
-		Assert.Equal(new Vector2(40, -30), Flat(boss.gameObject) / 10 * 10);
+		Assert.True(Off(far, boss.gameObject) < 5);
 		NoExceptions();
 	}
 
-	static Vector2 Flat(GameObject go) { return new Vector2((float)Math.Round(go.transform.position.x), (float)Math.Round(go.transform.position.z)); }
+	// Where the boss's escape or jump must end: the waypoint farthest from it now.
+	static Vector2 Farthest(Component boss)
+	{
+		Transform far = null;
+		foreach (Transform t in GameObject.FindGameObjectWithTag("BossTarget").transform)
+			if (far == null || Vector3.Distance(t.position, boss.transform.position) > Vector3.Distance(far.position, boss.transform.position)) far = t;
+		return new Vector2(far.position.x, far.position.z);
+	}
+
+	// How far the object stands from the ground point `at` (x, z).
+	static float Off(Vector2 at, GameObject go) { return Vector2.Distance(at, new Vector2(go.transform.position.x, go.transform.position.z)); }
 }

@@ -247,6 +247,29 @@ public class LevelFlowTests
 		NoExceptions();
 	}
 
+	// Each level's own RespawnPlayer rebuilds that level's objects and drops the spawners behind the player.
+	[Theory]
+	[InlineData(2)]
+	[InlineData(3)]
+	[InlineData(4)]
+	[InlineData(5)]
+	[InlineData(6)]
+	[InlineData(7)]
+	public void LevelManagerRespawnRebuildsItsOwnObjects(int level)
+	{
+		GameObject player = LoadLevel(level, 0.1f);
+		GameObject oldObjects = GameObject.FindGameObjectWithTag("LevelObjects");
+		player.transform.position = new Vector3(0, 1, 90);
+		((BaseLevelManager)GameObject.FindGameObjectWithTag("LevelManager").GetComponent(typeof(BaseLevelManager))).RespawnPlayer();
+		EngineHost.Step(0.02f);
+		Assert.True(oldObjects == null);
+		Assert.NotNull(GameObject.Find("Level" + level + "Objects(Clone)"));
+		GameObject[] spawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
+		Assert.Single(spawners);
+		Assert.Equal(120f, spawners[0].transform.position.z);
+		NoExceptions();
+	}
+
 	[Fact]
 	public void FallingBelowMinusTenKills()
 	{

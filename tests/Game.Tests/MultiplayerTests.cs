@@ -121,6 +121,8 @@ public class MultiplayerTests : IDisposable
 		GameObject zombie = GameObject.FindGameObjectsWithTag("Enemy").First(z => z.networkView.isMine);
 		EngineHost.Run(0.5f, Dt);
 		((EnemyStats)zombie.GetComponent(typeof(EnemyStats))).GotHit(1000);
+		EnemyStats es = (EnemyStats)zombie.GetComponent(typeof(EnemyStats));
+		System.IO.File.WriteAllText("/tmp/net/dbg.txt", "pos " + zombie.transform.position + " dead " + es.dead + " health " + es.health + " en " + es.enabled + "\n" + string.Join("\n", client) + "\n" + string.Join("\n", EngineHost.Logged));
 		Until(() => Saw(client, l => l.Contains("NetworkZombie(Clone)Remote dead")), "the zombie to die on the client");
 		Until(() => zombie == null, "the dead zombie to be destroyed");
 		Until(() => !Last(client).Contains("Remote dead"), "the dead zombie to go on the client");

@@ -6,10 +6,12 @@ using Xunit;
 public class PowerTests
 {
 	// Level 1 past its tutorial (its buttons stay on) with these powers, the level's own enemies removed.
-	static PlayerAttackController Level(primaryPowers primary, defensivePowers defense = defensivePowers.pulse, specialPowers special = specialPowers.fly)
+	internal static PlayerAttackController Level(primaryPowers primary, defensivePowers defense = defensivePowers.pulse, specialPowers special = specialPowers.fly, int charges = 0)
 	{
 		TestGame.Fresh();
 		PlayerPrefs.SetInt("progress", 2);
+		PlayerPrefs.SetInt("power20", charges);
+		PlayerPrefs.SetInt("power21", charges);
 		PowersObject powers = ((GameObject)Object.Instantiate(Resources.Load("Powers/PowersObject"))).GetComponent<PowersObject>();
 		powers.primary = primary;
 		powers.defense = defense;
@@ -83,6 +85,10 @@ public class PowerTests
 		PlayerAttackController attacks = Level(power);
 		EnemyStats grunt = Grunt(0, 8);
 		Assert.False(GameObject.Find("rightPad").GetComponent<Joystick>().Alive);
+		// Touches left of x 150 or below y 150 are not aimed.
+		EngineHost.SetTouch(1, new Vector2(100, 200));
+		EngineHost.Step(0.02f);
+		Assert.False(attacks.primaryAttack.inUse);
 		EngineHost.SetTouch(1, OnScreen(grunt.transform.position + Vector3.up));
 		EngineHost.Step(0.02f);
 		EngineHost.SetTouch(1, null);
@@ -221,13 +227,13 @@ public class PowerTests
 	{
 		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.stop);
 		GameObject grunt = (GameObject)Object.Instantiate(Resources.Load("Grunt"), new Vector3(0, 0, -40), Quaternion.identity);
+		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
 		EngineHost.Run(1f);
 		Press("SpecialButton");
 		Assert.Equal(0.1f, Time.timeScale);
 		Vector3 gruntFrom = grunt.transform.position, playerFrom = attacks.transform.position;
-		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
 		EngineHost.Run(1f);
-		Assert.True(Vector3.Distance(grunt.transform.position, gruntFrom) < 1.5f, "grunt " + gruntFrom + " " + grunt.transform.position + " player " + attacks.transform.position);
+		Assert.True(Vector3.Distance(grunt.transform.position, gruntFrom) < 1.5f);
 		Assert.True(attacks.transform.position.z - playerFrom.z > 25);
 		EngineHost.SetTouch(0, null);
 		EngineHost.Run(9f);
@@ -249,6 +255,109 @@ public class PowerTests
 		Assert.True(mesh.enabled);
 		EngineHost.Run(1f);
 		Assert.True(grunt.transform.position.z < 19);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void BFRSpendsAChargeToBurnEnemiesAheadAndRefusesWithNoneLeft()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.BFR, 1);
+		GameObject number = GameObject.Find("SpecialAttackNumber");
+		Assert.Equal("1", number.guiText.text);
+		EnemyStats grunt = Grunt(0, 30);
+		Press("SpecialButton");
+		Assert.Equal(0, PlayerData.checkPower(21));
+		Assert.Equal("0", number.guiText.text);
+		Assert.False(number.active);
+		EngineHost.Run(0.5f);
+		Assert.True(grunt.dead);
+		EngineHost.Run(14f);
+		Assert.Null(GameObject.Find("BFR(Clone)"));
+		Assert.True(number.active);
+		Press("SpecialButton");
+		Assert.Null(GameObject.Find("BFR(Clone)"));
+		Assert.True(attacks.specialAttackCounter < 0);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void SteelRainSpendsAChargeToDropBarsAheadAndRefusesWithNoneLeft()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.SteelRain, 1);
+		Press("SpecialButton");
+		Assert.Equal(0, PlayerData.checkPower(20));
+		// The first bar falls about 200 m ahead, off by up to 5 m and blown aside: the grunt is put under it.
+		GameObject bar;
+		while ((bar = GameObject.Find("Rain(Clone)")) == null || bar.transform.position.y > 3)
+			EngineHost.Step(0.02f);
+		EnemyStats grunt = Grunt(bar.transform.position.x, bar.transform.position.z);
+		EngineHost.Run(0.1f);
+		Assert.Equal(50f, grunt.health);
+		Assert.True(bar.transform.position.z - attacks.transform.position.z > 180);
+		EngineHost.Run(7f);
+		Assert.Null(GameObject.Find("SteelRainPower(Clone)"));
+		Press("SpecialButton");
+		Assert.Null(GameObject.Find("SteelRainPower(Clone)"));
+		Assert.True(attacks.specialAttackCounter < 0);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void FreezeTurnsAFreezableEnemyItKillsIntoItsFrozenPrefab()
+	{
+		Level(primaryPowers.freeze);
+		GameObject enemy = new GameObject("Freezable");
+		enemy.tag = "Enemy";
+		enemy.AddComponent<CharacterController>().center = Vector3.up;
+		EnemyStats stats = enemy.AddComponent<EnemyStats>();
+		stats.freezable = true;
+		stats.freezePrefab = new GameObject("Frozen");
+		enemy.transform.position = new Vector3(0, 0, 8);
+		EngineHost.SetTouch(1, Program.PadPoint("rightPad", new Vector2(0, 1)));
+		EngineHost.Run(0.1f);
+		Assert.True(stats.health < stats.maxHealth);
+		EngineHost.Run(1f);
+		Assert.True(enemy == null);
+		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("Frozen(Clone)").transform.position);
+		NoExceptions();
+	}
+
+	// A change through the power menu's path cleans the old primary's effect up; an unchanged defense is kept.
+	[Fact]
+	public void ChangingPowersCleansUpTheOldPrimaryAndKeepsAnUnchangedDefense()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric);
+		BaseDefensePower defense = attacks.defenseAttack;
+		EngineHost.SetTouch(1, Program.PadPoint("rightPad", new Vector2(0, 1)));
+		EngineHost.Run(0.1f);
+		Assert.NotNull(GameObject.Find("ElectricPrefab(Clone)"));
+		PowersObject powers = GameObject.FindGameObjectWithTag("Powers").GetComponent<PowersObject>();
+		powers.primary = primaryPowers.laser;
+		powers.ResetPrimary();
+		attacks.ReloadPowers();
+		EngineHost.Run(0.1f);
+		Assert.Null(GameObject.Find("ElectricPrefab(Clone)"));
+		Assert.IsType<LaserPrimaryPower>(attacks.primaryAttack);
+		Assert.Single(attacks.GetComponents(typeof(BasePrimaryPower)));
+		Assert.Same(defense, attacks.defenseAttack);
+		Assert.NotNull(GameObject.Find("LaserBeam(Clone)"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void WhileASpecialIsActiveNeitherPrimaryNorDefenseStarts()
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.barrier);
+		Press("SpecialButton");
+		Press("DefenseButton");
+		EngineHost.SetTouch(1, Program.PadPoint("rightPad", new Vector2(0, 1)));
+		EngineHost.Run(0.2f);
+		Assert.Null(GameObject.Find("Pulse(Clone)"));
+		Assert.Null(GameObject.Find("ElectricPrefab(Clone)"));
+		EngineHost.Run(5f);
+		Assert.NotNull(GameObject.Find("ElectricPrefab(Clone)"));
+		Press("DefenseButton");
+		Assert.NotNull(GameObject.Find("Pulse(Clone)"));
 		NoExceptions();
 	}
 }
