@@ -26,10 +26,10 @@ public static class Program
 		EngineHost.RegisterScene("Level1", Level1Scene.Build);
 		Application.LoadLevel("Level1");
 		if (keys)
-			Console.WriteLine("w a s d move, i j k l attack, e defense, q special, p pause, x quit");
+			Console.WriteLine("w a s d move, i j k l attack, e defense, q special, p pause, c continue, x quit");
 
 		Vector2 move = Vector2.zero, aim = Vector2.zero;
-		float moveHeld = 0, aimHeld = 0, defenseHeld = 0, specialHeld = 0, pauseHeld = 0, nextStatus = 1;
+		float moveHeld = 0, aimHeld = 0, defenseHeld = 0, specialHeld = 0, pauseHeld = 0, continueHeld = 0, nextStatus = 1;
 		Stopwatch clock = Stopwatch.StartNew();
 		double elapsed = 0;
 		while (seconds < 0 || elapsed < seconds)
@@ -50,6 +50,7 @@ public static class Program
 					case 'e': defenseHeld = HoldSeconds; break;
 					case 'q': specialHeld = HoldSeconds; break;
 					case 'p': pauseHeld = 0.1f; break;
+					case 'c': continueHeld = 0.1f; break;
 					case 'x': return;
 				}
 			}
@@ -58,8 +59,9 @@ public static class Program
 			EngineHost.SetTouch(2, defenseHeld > 0 ? PadPoint("DefenseButton", Vector2.zero) : (Vector2?)null);
 			EngineHost.SetTouch(3, specialHeld > 0 ? PadPoint("SpecialButton", Vector2.zero) : (Vector2?)null);
 			EngineHost.SetTouch(4, pauseHeld > 0 ? PadPoint("PauseButton", Vector2.zero) : (Vector2?)null);
+			EngineHost.SetTouch(5, continueHeld > 0 ? PadPoint("ContinueButton", Vector2.zero) : (Vector2?)null);
 			EngineHost.Step(Step);
-			moveHeld -= Step; aimHeld -= Step; defenseHeld -= Step; specialHeld -= Step; pauseHeld -= Step;
+			moveHeld -= Step; aimHeld -= Step; defenseHeld -= Step; specialHeld -= Step; pauseHeld -= Step; continueHeld -= Step;
 
 			elapsed += Step;
 			if (elapsed >= nextStatus)

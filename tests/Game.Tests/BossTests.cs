@@ -352,6 +352,8 @@ public class BossTests
 		Heal();
 		Assert.True(Until(() => boss.fireAttack != null, 2));
 		Assert.True(boss.fireAttackCollider.enemy);
+		Clear("BossLavaBall(Clone)");
+		Heal();
 		Assert.True(Until(Hurt, 2));
 		Vector2 far = Farthest(boss);
 		boss.jumpTime = 0;
@@ -408,6 +410,20 @@ public class BossTests
 		Assert.True(Until(() => boss.state == lavaBossState.Run, 1));
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
 		Assert.True(Off(far, boss.gameObject) < 5);
+		NoExceptions();
+	}
+
+	// The player's primary power hurts the boss through its EnemyStats; when its health runs out the boss dies.
+	[Fact]
+	public void ThePlayersPowerWearsTheBossDown()
+	{
+		BossFightController fight = Fight<BossFightController>(1);
+		EnemyStats stats = fight.GetComponent<EnemyStats>();
+		Player().transform.position = new Vector3(0, 0, 14);
+		EngineHost.SetTouch(1, Program.PadPoint("rightPad", new Vector2(0, 1)));
+		Assert.True(Until(() => stats.health < stats.maxHealth, 1));
+		Assert.False(fight.dead);
+		Assert.True(Until(() => fight.dead, 4));
 		NoExceptions();
 	}
 

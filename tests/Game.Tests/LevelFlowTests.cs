@@ -166,7 +166,7 @@ public class LevelFlowTests
 	{
 		GameObject player = TestGame.Level1(0.1f);
 		Object.Destroy(GameObject.Find("Grunt(Clone)"));
-		GameObject spawner = (GameObject)Object.Instantiate(Resources.Load("InGameSpawner"), new Vector3(0, 0, 100), Quaternion.identity);
+		Object.Instantiate(Resources.Load("InGameSpawner"), new Vector3(0, 0, 100), Quaternion.identity);
 		GameObject[] crowd = new GameObject[6];
 		for (int i = 0; i < 6; i++)
 		{
@@ -270,6 +270,7 @@ public class LevelFlowTests
 		NoExceptions();
 	}
 
+	// Falling below y = -10 kills at once.
 	[Fact]
 	public void FallingBelowMinusTenKills()
 	{

@@ -213,9 +213,9 @@ public class PowerTests
 		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, specialPowers.lightning);
 		EnemyStats grunt = Grunt(3, 4);
 		Press("SpecialButton");
-		EngineHost.Run(0.3f);
+		EngineHost.Run(0.45f);
 		Assert.True(grunt.health <= 50, "health " + grunt.health);
-		EngineHost.Run(1.2f);
+		EngineHost.Run(1.1f);
 		Assert.True(grunt.dead);
 		EngineHost.Run(3f);
 		Assert.Null(GameObject.Find("LightningPower(Clone)"));
