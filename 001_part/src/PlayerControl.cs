@@ -107,8 +107,8 @@ public class PlayerControl : MonoBehaviour
 			return;
 		}
 		Vector2 vector2 = new Vector2(Mathf.Abs(moveJoystick.position.x), Mathf.Abs(moveJoystick.position.y));
-		// Speed follows the smaller of the two absolute stick axes, times 2; for example with
-		// x=0.5, y=0.8 it becomes 20*0.5*2=20.
+		// Speed follows the larger of the two absolute stick axes, times 2; for example with
+		// x=0.5, y=0.8 it becomes 20*0.8*2=32.
 		float num = speed * ((!(vector2.x <= vector2.y)) ? vector2.x : vector2.y) * 2;
 		// Lerping with deltaTime*10 eases toward the target speed, reaching it in about a tenth of
 		// a second.

@@ -20,6 +20,6 @@ namespace UnityEngine
 		public bool Equals(NetworkViewID o) { return owner == o.owner && id == o.id && prefix == o.prefix; }
 		public override bool Equals(object o) { return o is NetworkViewID && Equals((NetworkViewID)o); }
 		public override int GetHashCode() { return id ^ (owner << 20) ^ (prefix << 12); }
-		public override string ToString() { return (owner < 0 ? "SceneID: " : "AllocatedID: ") + id + " Prefix: " + prefix; }
+		public override string ToString() { return (owner < 0 ? "SceneID: " + id : "AllocatedID: " + id + " Owner: " + owner) + " Prefix: " + prefix; }
 	}
 }

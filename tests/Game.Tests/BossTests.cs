@@ -12,7 +12,10 @@ public class BossTests
 	static readonly Type[] Fighter = { null, typeof(BossFightController), typeof(Boss2FightController), typeof(Boss3FightController),
 		typeof(Boss4FightController), typeof(Boss5FightController), typeof(Boss6FightController), typeof(Boss7FightController) };
 
-	// --- The boss scenes (not shipped): what their scripts look up. Boss at z 20, the dummy player at z -20. ---
+	// --- The boss scenes (not shipped): the objects their scripts look up. The boss (layer 9, the enemies') stands at
+	// z 20 facing the dummy player at z -20; its body's bones carry the triggers that hurt the player: boss 1's charge
+	// tornado and boss 2's body run it over (Boss2RunOverController), boss 2's laser end burns it (LaserEndCollider),
+	// the fists of bosses 3 and 6 punch it (FistCollider) and boss 5's stretched hands hit it (stretchHandCollider). ---
 
 	static GameObject Obj(string name, float x, float y, float z, string tag = null)
 	{
@@ -56,7 +59,7 @@ public class BossTests
 		GameObject cam = Obj("Main Camera", 0, 8, -40, "MainCamera");
 		cam.AddComponent<Camera>();
 		cam.AddComponent<LookAtObject>();
-		Obj("PlayerDummy", 0, 1, -20);
+		Obj("PlayerDummy", 0, 0, -20);
 
 		GameObject boss = Obj("Boss", 0, 0, 20, "Boss");
 		boss.transform.rotation = Quaternion.Euler(0, 180, 0);
@@ -240,7 +243,11 @@ public class BossTests
 		Assert.NotNull(orb.GetComponent<OrbController>().mainCam);
 		Assert.Equal(orb, cam.GetComponent<LookAtObject>().lookAtObject);
 		Assert.Equal(1, PlayerData.progress);
+		Transform hand = Player().transform.Find("christian/ribs/chest/arm_l/forearm_l/hand_l");
+		float away = Vector3.Distance(orb.transform.position, hand.position);
 		EngineHost.Run(4);
+		Assert.True(Vector3.Distance(orb.transform.position, hand.position) < away / 2);
+		Assert.True(cam.camera.fieldOfView < 20);
 		Assert.Equal(1000, ScoreManager.currentScore);
 		Assert.Equal(n + 1, PlayerData.progress);
 		Assert.Equal(1, PlayerData.checkPower(n + 2));
@@ -282,7 +289,7 @@ public class BossTests
 		Assert.True(Until(() => GameObject.Find("TornadoAttack(Clone)") != null, 1));
 		Assert.True(Until(Hurt, 5));
 		Clear("TornadoAttack(Clone)");
-		Player().transform.position = new Vector3(0, 1, 0);
+		Player().transform.position = new Vector3(0, 0, 0);
 		Heal();
 		Assert.True(Until(() => boss.state == bossState.charge, 1));
 		Assert.True(boss.ChargeTornado.active);
@@ -306,6 +313,7 @@ public class BossTests
 		Assert.True(Until(() => boss.laserObject.active, 5));
 		Assert.NotNull(boss.laserSound);
 		Assert.True(Until(Hurt, 3));
+		Assert.True(Vector3.Distance(boss.laserTargetTransform.position, Player().transform.position) < 2);
 		boss.attackCounter = 0;
 		EngineHost.Run(0.04f);
 		Assert.Equal(laserBossState.Run, boss.state);
@@ -322,7 +330,7 @@ public class BossTests
 		Assert.True(Until(() => GameObject.Find("BossGirder(Clone)") != null, 2));
 		Assert.True(Until(Hurt, 3));
 		Clear("BossGirder(Clone)");
-		Player().transform.position = new Vector3(0, 1, 13);
+		Player().transform.position = new Vector3(0, 0, 13);
 		Heal();
 		Assert.True(Until(() => boss.punching, 3));
 		Assert.True(boss.leftFistCollider.active);
@@ -348,7 +356,7 @@ public class BossTests
 		Player().transform.position = ball.transform.position + new Vector3(ball.velocity.x, 0, ball.velocity.z) * 0.1f - Vector3.up * 2;
 		Assert.True(Until(Hurt, 0.5f));
 		Clear("BossLavaBall(Clone)");
-		Player().transform.position = new Vector3(0, 1, 8);
+		Player().transform.position = new Vector3(0, 0, 8);
 		Heal();
 		Assert.True(Until(() => boss.fireAttack != null, 2));
 		Assert.True(boss.fireAttackCollider.enemy);

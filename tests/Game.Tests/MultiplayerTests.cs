@@ -68,7 +68,7 @@ public class MultiplayerTests : IDisposable
 		start.Environment["GAME_PORT"] = port.ToString();
 		Process p = Process.Start(start);
 		p.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Enqueue(e.Data); };
-		p.ErrorDataReceived += (s, e) => { if (e.Data != null) lines.Enqueue("ERR " + e.Data); };
+		p.ErrorDataReceived += (s, e) => {};
 		p.BeginOutputReadLine();
 		p.BeginErrorReadLine();
 		clients.Add(p);
@@ -81,14 +81,12 @@ public class MultiplayerTests : IDisposable
 		Stopwatch clock = Stopwatch.StartNew();
 		while (!done())
 		{
-			if (clock.Elapsed.TotalSeconds > 30) System.IO.File.WriteAllText("/tmp/net/dbg.txt", string.Join("\n", DbgClient) + "\n----\n" + string.Join("\n", EngineHost.Logged));
 			Assert.True(clock.Elapsed.TotalSeconds < 30, "timed out waiting for " + what);
 			EngineHost.Step(Dt);
 			Thread.Sleep(5);
 		}
 	}
 
-	static ConcurrentQueue<string> DbgClient;
 	static bool Saw(ConcurrentQueue<string> lines, Func<string, bool> what) { return lines.Any(what); }
 
 	static string Last(ConcurrentQueue<string> lines) { return lines.Last(l => l.StartsWith("seen: ")); }
@@ -98,7 +96,7 @@ public class MultiplayerTests : IDisposable
 	[Fact]
 	public void HostAndClientPlayTheSameWorldAndItsZombieWave()
 	{
-		ConcurrentQueue<string> client = Join(); DbgClient = client;
+		ConcurrentQueue<string> client = Join();
 		Until(() => Saw(client, l => l == "peer: Client"), "the client to connect");
 		PickConstructionWorld();
 
@@ -120,9 +118,11 @@ public class MultiplayerTests : IDisposable
 
 		// A zombie of the host's dies there and on the client, and the host's Network.Destroy removes it everywhere.
 		((MultiplayerLevelManager)GameObject.Find("MultiplayerLevelManager").GetComponent(typeof(MultiplayerLevelManager))).Spawn();
-		GameObject zombie = GameObject.FindGameObjectsWithTag("Enemy").First(z => z.networkView.isMine);
-		EngineHost.Run(0.5f, Dt);
-		EnemyStats es0 = (EnemyStats)zombie.GetComponent(typeof(EnemyStats)); EngineHost.Logged.Add("before hit dead=" + es0.dead + " dc=" + es0.deadCount + " pos=" + zombie.transform.position + " zombies=" + string.Join(",", GameObject.FindGameObjectsWithTag("Enemy").Select(z => z.name + z.networkView.viewID + ((EnemyStats)z.GetComponent(typeof(EnemyStats))).dead)));
+		GameObject[] hosts = GameObject.FindGameObjectsWithTag("Enemy").Where(z => z.networkView.isMine).ToArray();
+		Until(() => Count(Last(client), "NetworkZombie(Clone)Remote") >= hosts.Length, "the host's zombies on the client");
+		Stopwatch started = Stopwatch.StartNew();
+		Until(() => started.Elapsed.TotalSeconds > 0.5, "the zombies to start on both");
+		GameObject zombie = hosts[0];
 		((EnemyStats)zombie.GetComponent(typeof(EnemyStats))).GotHit(1000);
 		Until(() => Saw(client, l => l.Contains("NetworkZombie(Clone)Remote dead")), "the zombie to die on the client");
 		Until(() => zombie == null, "the dead zombie to be destroyed");

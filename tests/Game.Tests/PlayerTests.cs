@@ -29,7 +29,7 @@ public class PlayerTests
 		Near(Vector3.forward, player.transform.forward, 0.01f);
 		Assert.Equal("run_forward", player.animation.Internal_Current);
 		Assert.True(steps.isPlaying);
-		Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception"));
+		PowerTests.NoExceptions();
 	}
 
 	// Aiming ahead on the right pad while moving sideways or back picks the strafe and back-up clips.
@@ -92,6 +92,7 @@ public class PlayerTests
 		player.transform.position = new Vector3(0, -11, 20);
 		EngineHost.Step(0.02f);
 		Assert.True(stats.dead);
+		PowerTests.NoExceptions();
 	}
 
 	[Fact]
@@ -137,5 +138,6 @@ public class PlayerTests
 		Assert.Equal(seat.transform.position, look.transform.position);
 		Near(new Vector3(-5, -5, 5).normalized, look.transform.forward, 0.01f);
 		Near(new Vector3(10, -18.2f, 10).normalized, overhead.transform.forward, 0.01f);
+		PowerTests.NoExceptions();
 	}
 }

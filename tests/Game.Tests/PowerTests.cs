@@ -36,7 +36,7 @@ public class PowerTests
 		return stats;
 	}
 
-	static void NoExceptions()
+	internal static void NoExceptions()
 	{
 		Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception"));
 	}
