@@ -1,12 +1,14 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
 /// <summary>
 /// Plays Level 1 in the terminal: keys become the touches the pads and buttons read, and a status line
-/// is printed each second. `--seconds N` runs without a terminal for N seconds.
+/// is printed each second. `--seconds N` runs without a terminal for N seconds. `--host` and `--join`
+/// open the multiplayer lobby instead (as LevelSelectScript does) and press its Host or Join button.
 /// </summary>
 public static class Program
 {
@@ -20,18 +22,31 @@ public static class Program
 		if (at >= 0)
 			seconds = float.Parse(args[at + 1], System.Globalization.CultureInfo.InvariantCulture);
 		bool keys = seconds < 0 && !Console.IsInputRedirected;
+		bool host = Array.IndexOf(args, "--host") >= 0, join = Array.IndexOf(args, "--join") >= 0;
 
 		EngineHost.Reset();
 		EngineHost.SetPrefsFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game.prefs"));
 		EngineHost.RegisterScene("Level1", Level1Scene.Build);
-		Application.LoadLevel("Level1");
+		MultiplayerScenes.Register();
+		if (host || join)
+		{
+			Application.LoadLevel("MultiplayerLobby");
+			EngineHost.Step(Step);
+			EngineHost.Step(Step);
+			// UDPConnectionGUI's Host and Join buttons.
+			Click(new Vector2(110, host ? 35 : 95));
+		}
+		else
+			Application.LoadLevel("Level1");
 		if (keys)
-			Console.WriteLine("w a s d move, i j k l attack, e defense, q special, p pause, c continue, x quit");
+			Console.WriteLine("w a s d move, i j k l attack, e defense, q special, p pause, c continue, 1 2 3 world (host), x quit");
 
 		Vector2 move = Vector2.zero, aim = Vector2.zero;
 		float moveHeld = 0, aimHeld = 0, defenseHeld = 0, specialHeld = 0, pauseHeld = 0, continueHeld = 0, nextStatus = 1;
 		Stopwatch clock = Stopwatch.StartNew();
 		double elapsed = 0;
+		NetworkPeerType peer = Network.peerType;
+		string seen = null;
 		while (seconds < 0 || elapsed < seconds)
 		{
 			while (keys && Console.KeyAvailable)
@@ -51,6 +66,10 @@ public static class Program
 					case 'q': specialHeld = HoldSeconds; break;
 					case 'p': pauseHeld = 0.1f; break;
 					case 'c': continueHeld = 0.1f; break;
+					case '1': case '2': case '3':
+						// NetworkLevelLoad's world buttons, as laid out on a 480-wide screen.
+						Click(new Vector2(125 + 100 * (c - '1'), 150));
+						break;
 					case 'x': return;
 				}
 			}
@@ -69,12 +88,40 @@ public static class Program
 				nextStatus += 1;
 				PrintStatus(elapsed);
 			}
-			if (keys)
+			if (host || join)
 			{
-				double wait = elapsed - clock.Elapsed.TotalSeconds;
-				if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
+				if (Network.peerType != peer)
+				{
+					peer = Network.peerType;
+					Console.WriteLine("peer: " + peer);
+					if (peer == NetworkPeerType.Disconnected) return;
+				}
+				string now = Seen();
+				if (now != seen)
+					Console.WriteLine("seen: " + (seen = now));
 			}
+			double wait = elapsed - clock.Elapsed.TotalSeconds;
+			if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
 		}
+	}
+
+	// A mouse click at a GUI point (y down from the top of the screen).
+	static void Click(Vector2 guiPoint)
+	{
+		Vector2 at = new Vector2(guiPoint.x, Screen.height - guiPoint.y);
+		EngineHost.SetMouse(at, true);
+		EngineHost.Step(Step);
+		EngineHost.SetMouse(at, false);
+	}
+
+	// The players (with where they stand, x and z in whole units) and the zombies (dead ones marked).
+	static string Seen()
+	{
+		var players = GameObject.FindGameObjectsWithTag("Player")
+			.Select(p => p.name + "@" + Math.Round(p.transform.position.x) + "," + Math.Round(p.transform.position.z));
+		var enemies = GameObject.FindGameObjectsWithTag("Enemy")
+			.Select(e => e.name + (((ZombieSync)e.GetComponent(typeof(ZombieSync))).dead ? " dead" : ""));
+		return string.Join(" ", players.OrderBy(n => n, StringComparer.Ordinal)) + " | " + string.Join(" ", enemies.OrderBy(n => n, StringComparer.Ordinal));
 	}
 
 	// A screen point inside the named pad or button, pushed towards `direction` (each axis -1..1).

@@ -42,7 +42,7 @@ namespace UnityEngine
 		}
 
 		static NetworkPeerType peer = NetworkPeerType.Disconnected;
-		static int me, lastPlayer, lastSerial, levelPrefix;
+		static int me, lastPlayer, lastSerial, levelPrefix, maxClients;
 		static bool queueRunning = true;
 		static float nextSend;
 		static NetworkLink link;
@@ -80,6 +80,7 @@ namespace UnityEngine
 			peer = NetworkPeerType.Server;
 			me = 0;
 			lastPlayer = 0;
+			maxClients = connections;
 			return NetworkConnectionError.NoError;
 		}
 
@@ -303,6 +304,10 @@ namespace UnityEngine
 		static void Handle(NetworkLink.Item item)
 		{
 			if (item.kind == NetworkLink.Accepted) {
+				if (link.Peers().Count >= maxClients) {
+					item.client.Close();
+					return;
+				}
 				int p = ++lastPlayer;
 				link.Add(p, item.client);
 				MemoryStream ms = Begin(Welcome);
@@ -319,7 +324,7 @@ namespace UnityEngine
 					bool wasConnected = connected;
 					EndSession();
 					if (wasConnected) Raise("OnDisconnectedFromServer");
-					else Debug.Log("The connection to the server was closed before it answered.");
+					else Debug.Log("The server closed the connection before answering (it may be full).");
 				}
 			} else {
 				Message m = Read(item.body);

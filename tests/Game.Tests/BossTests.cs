@@ -178,9 +178,9 @@ public class BossTests
 		Assert.True(errors == "", errors);
 	}
 
-	// Each manager plays the intro (loading screen, the boss's intro clip, its title), then swaps the dummy for the
-	// player with controls, the boss HUD and the free-look camera, and hands the boss to its fight controller; a dead
-	// player respawns by reloading the boss scene, which plays the intro again.
+	// Each manager plays the intro (the boss's intro clip, then its title), then swaps the dummy for the player with
+	// controls, the boss HUD and the free-look camera, and hands the boss to its fight controller; over a dead player
+	// the boss idles, and the player respawns by reloading the boss scene, which plays the intro again.
 	[Theory]
 	[InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)] [InlineData(7)]
 	public void IntroStartsTheFightAndADeadPlayerRestartsIt(int n)
@@ -206,7 +206,9 @@ public class BossTests
 		NoExceptions();
 
 		Stats().GotHit(1000);
-		EngineHost.Run(4.2f);
+		EngineHost.Run(0.1f);
+		Assert.Equal(Clip[n] + "_idle", body.animation.Internal_Current);
+		EngineHost.Run(4.1f);
 		Assert.Equal(Scene[n], Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("PlayerDummy"));
 		Assert.Null(GameObject.FindGameObjectWithTag("Boss").GetComponent(Fighter[n]));
@@ -227,6 +229,7 @@ public class BossTests
 		ScoreManager.Reset(n);
 		boss.GetComponent<EnemyStats>().GotHit(1000);
 		EngineHost.Step(0.02f);
+		boss.GetComponent<EnemyStats>().GotHit(1000);
 		Assert.Equal(Vector3.one * 100, GameObject.FindGameObjectWithTag("Controls").transform.position);
 		Assert.True(Stats().noControl);
 		GameObject body = Body[n] == "" ? boss : boss.transform.Find(Body[n]).gameObject;
@@ -261,6 +264,18 @@ public class BossTests
 		Assert.False(GameObject.Find("Level" + (n + 2)).GetComponent<LevelButtonController>().levelActive);
 		Assert.False(GameObject.Find("Power" + (n + 2)).GetComponent<PowerBttn>().locked);
 		Assert.True(GameObject.Find("Power" + (n + 3)).GetComponent<PowerBttn>().locked);
+	}
+
+	// Beating an earlier boss again scores and unlocks its power but never lowers the progress already made.
+	[Fact]
+	public void ReplayingAnEarlierBossKeepsTheProgress()
+	{
+		GameObject boss = Load(2, true, 2.5f);
+		PlayerData.UpdateProgress(6);
+		boss.GetComponent<EnemyStats>().GotHit(1000);
+		EngineHost.Run(15.1f);
+		Assert.Equal(6, PlayerData.progress);
+		Assert.Equal(1, PlayerData.checkPower(4));
 	}
 
 	// The next scene's buttons for the given levels and powers (level select's map buttons, the power menu's buttons).

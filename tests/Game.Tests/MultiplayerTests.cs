@@ -10,7 +10,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: this process hosts through the lobby; clients are NetPeer processes joining it over loopback.
+// Issue 12: this process hosts through the lobby; clients are play/ processes (--join) joining it over loopback.
 public class MultiplayerTests : IDisposable
 {
 	const float Dt = 0.05f;
@@ -57,12 +57,12 @@ public class MultiplayerTests : IDisposable
 	// NetworkLevelLoad's first world button (construction), halved on the 480-wide screen.
 	static void PickConstructionWorld() { Click(125, 150); }
 
-	// A NetPeer process joining this host; its output lines are collected as they come.
+	// A play/ process joining this host; its output lines are collected as they come.
 	ConcurrentQueue<string> Join()
 	{
 		var lines = new ConcurrentQueue<string>();
 		var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet",
-			"\"" + Path.Combine(AppContext.BaseDirectory, "NetPeer.dll") + "\" 60");
+			"\"" + Path.Combine(AppContext.BaseDirectory, "play.dll") + "\" --join --seconds 60");
 		start.RedirectStandardOutput = true;
 		start.RedirectStandardError = true;
 		start.Environment["GAME_PORT"] = port.ToString();
@@ -120,6 +120,7 @@ public class MultiplayerTests : IDisposable
 		((MultiplayerLevelManager)GameObject.Find("MultiplayerLevelManager").GetComponent(typeof(MultiplayerLevelManager))).Spawn();
 		GameObject[] hosts = GameObject.FindGameObjectsWithTag("Enemy").Where(z => z.networkView.isMine).ToArray();
 		Until(() => Count(Last(client), "NetworkZombie(Clone)Remote") >= hosts.Length, "the host's zombies on the client");
+		// Their Start (which resets ZombieSync.dead) must have run on the client, as it has long before a real kill.
 		Stopwatch started = Stopwatch.StartNew();
 		Until(() => started.Elapsed.TotalSeconds > 0.5, "the zombies to start on both");
 		GameObject zombie = hosts[0];
@@ -148,5 +149,9 @@ public class MultiplayerTests : IDisposable
 		Until(() => Saw(second, l => l.Contains("NetworkPlayer(Clone)Remote@")), "the host's player on the second joiner");
 		EngineHost.Run(10 * Dt, Dt);
 		Assert.All(second.Where(l => l.StartsWith("seen: ")), l => Assert.True(Count(l, "NetworkPlayer(Clone)Remote") <= 1, l));
+
+		// The host leaves: the client is told (OnDisconnectedFromServer).
+		Network.Disconnect();
+		Until(() => Saw(second, l => l == "peer: Disconnected"), "the client to see the host go");
 	}
 }
