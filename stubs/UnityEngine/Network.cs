@@ -50,7 +50,6 @@ namespace UnityEngine
 		static readonly List<Buffered> buffer = new List<Buffered>();
 		static readonly HashSet<int> muted = new HashSet<int>();
 		static readonly Dictionary<NetworkViewID, NetworkView> views = new Dictionary<NetworkViewID, NetworkView>();
-		static readonly Dictionary<Object, string> templatePaths = new Dictionary<Object, string>(ReferenceEqualityComparer.Instance);
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
 		public static NetworkPeerType peerType { get { return peer; } }
@@ -426,7 +425,6 @@ namespace UnityEngine
 			nextSend = 0f;
 			muted.Clear();
 			views.Clear();
-			templatePaths.Clear();
 		}
 
 		// ---- view ids
@@ -506,27 +504,11 @@ namespace UnityEngine
 
 		// ---- prefabs travel as their Resources path
 
-		// Resources.Load keeps one template per path, so the path of a template is found by loading the prefab files
-		// (those named like the template first) until one gives the same object. Anything else travels as its name.
+		// A template travels as the Resources path it was loaded from; anything else as its name.
 		static string PathOf(Object prefab)
 		{
 			Object template = prefab is Component ? ((Component)prefab).gameObject : prefab;
-			string path;
-			if (templatePaths.TryGetValue(template, out path)) return path;
-			string root = EngineHost.ResourcesRoot;
-			if (Directory.Exists(root)) {
-				IEnumerable<string> files = Directory.GetFiles(root, "*.prefab", SearchOption.AllDirectories)
-					.OrderBy(f => Path.GetFileNameWithoutExtension(f) == template.name ? 0 : 1);
-				foreach (string file in files) {
-					string p = Path.ChangeExtension(Path.GetRelativePath(root, file), null).Replace('\\', '/');
-					Object loaded = Resources.Load(p);
-					if ((object)loaded == null) continue;
-					templatePaths[loaded] = p;
-					if ((object)loaded == template) return p;
-				}
-			}
-			templatePaths[template] = template.name;
-			return template.name;
+			return Resources.Internal_PathOf(template) ?? template.name;
 		}
 
 		// ---- calling scripts

@@ -48,6 +48,14 @@ namespace UnityEngine
 
 		internal static void Internal_Clear() { s_Cache.Clear(); }
 
+		// The path a template was loaded from, or null.
+		internal static string Internal_PathOf(Object template)
+		{
+			foreach (KeyValuePair<string, Object> entry in s_Cache)
+				if ((object)entry.Value == template) return entry.Key;
+			return null;
+		}
+
 		static GameObject ParsePrefab(string path, string file)
 		{
 			GameObject root = null, current = null;
