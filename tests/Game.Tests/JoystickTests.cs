@@ -1,34 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the touch pads (Joystick) steering and attacking in Level 1, and the fading popups (FadeController).
+// Issue 5: the touch pads (Joystick) attacking in Level 1 (steering is in PlayerTests), and the fading popups
+// (FadeController).
 public class JoystickTests
 {
-	// Level 1's pads on the 480x320 screen: 100x100 squares centred at (72,80) and (408,80).
-	static readonly Vector2 LeftPad = new Vector2(72, 80), RightPad = new Vector2(408, 80);
-
-	[Fact]
-	public void TouchHeldOnTheLeftPadMovesThePlayerTheWayTheCameraFaces()
-	{
-		GameObject player = TestGame.Level1();
-		// The grunt that ran up to the player would block its way.
-		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
-			Object.DestroyImmediate(enemy);
-		Vector3 start = player.transform.position;
-		EngineHost.SetTouches(LeftPad + new Vector2(0, 40));
-		EngineHost.Run(1f);
-		Joystick pad = (Joystick)GameObject.Find("leftPad").GetComponent(typeof(Joystick));
-		Assert.Equal(0.8f, pad.position.y, 3);
-		Vector3 moved = player.transform.position - start;
-		Assert.True(moved.z > 5 && Mathf.Abs(moved.x) < 0.5f, "moved " + moved);
-
-		EngineHost.SetTouches();
-		EngineHost.Run(0.5f);
-		Assert.Equal(Vector2.zero, pad.position);
-		Vector3 stopped = player.transform.position;
-		EngineHost.Run(0.5f);
-		Assert.True((player.transform.position - stopped).magnitude < 0.2f);
-	}
+	// Level 1's right pad on the 480x320 screen: a 100x100 square centred at (408,80).
+	static readonly Vector2 RightPad = new Vector2(408, 80);
 
 	[Fact]
 	public void TouchOnTheRightPadAttacksThatWayAndItsReleaseStops()

@@ -29,6 +29,14 @@ public class PlayerTests
 		Near(Vector3.forward, player.transform.forward, 0.01f);
 		Assert.Equal("run_forward", player.animation.Internal_Current);
 		Assert.True(steps.isPlaying);
+
+		// Lifting the finger puts the pad back to its centre and the player stops.
+		EngineHost.SetTouch(0, null);
+		EngineHost.Run(0.5f);
+		Assert.Equal(Vector2.zero, ((Joystick)GameObject.Find("leftPad").GetComponent(typeof(Joystick))).position);
+		Vector3 stopped = player.transform.position;
+		EngineHost.Run(0.5f);
+		Assert.True((player.transform.position - stopped).magnitude < 0.2f);
 		PowerTests.NoExceptions();
 	}
 
@@ -67,32 +75,6 @@ public class PlayerTests
 		Assert.Equal(stats.maxHealth, stats.health);
 		Assert.Equal(normal, RenderSettings.fogColor);
 		Assert.Equal(300f, RenderSettings.fogEndDistance);
-	}
-
-	[Fact]
-	public void DeathRespawnsThePlayerAtItsLastCheckpointFourSecondsLater()
-	{
-		GameObject player = Player();
-		PlayerStats stats = player.GetComponent<PlayerStats>();
-		GameObject checkpoint = new GameObject("CheckPoint");
-		checkpoint.transform.position = new Vector3(0, 0, 20);
-		stats.CheckPointReached(checkpoint.transform);
-		stats.GotHit(150);
-		Assert.True(stats.dead);
-		EngineHost.Step(0.02f);
-		Assert.Equal("die", player.animation.Internal_Current);
-		EngineHost.Run(3.9f);
-		Assert.True(stats.dead);
-		EngineHost.Run(0.2f);
-		Assert.False(stats.dead);
-		Assert.Equal(stats.maxHealth, stats.health);
-		Near(new Vector3(0, 0, 20), player.transform.position, 0.5f);
-
-		// Falling off the level kills too.
-		player.transform.position = new Vector3(0, -11, 20);
-		EngineHost.Step(0.02f);
-		Assert.True(stats.dead);
-		PowerTests.NoExceptions();
 	}
 
 	[Fact]

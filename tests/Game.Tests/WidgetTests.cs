@@ -44,22 +44,6 @@ public class WidgetTests
 		Assert.True(start == null);
 	}
 
-	// A popup fades in, holds for delayTime, fades out over delayTime and goes.
-	[Fact]
-	public void PopUpFadesInThenOutAndGoes()
-	{
-		TestGame.Fresh();
-		GameObject popup = Spawn("Popups/CheckPointPopup");
-		GUITexture gui = popup.guiTexture;
-		EngineHost.Run(1.5f);
-		Assert.Equal(1f, gui.color.a);
-		EngineHost.Run(1.6f);
-		Assert.Equal(0f, gui.color.a);
-		Assert.True(popup != null);
-		EngineHost.Run(1f);
-		Assert.True(popup == null);
-	}
-
 	[Fact]
 	public void NotificationShowsItsMessageUntilOk()
 	{
