@@ -34,7 +34,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { Sync(); foreach (AnimationState s in m_States.Values) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { return this[name].enabled; }
 
 		// The clip playing: the enabled state not being faded out on the highest layer, latest started among equals.
@@ -61,7 +60,6 @@ namespace UnityEngine
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return CrossFadeQueued(animation, fadeLength, queue, PlayMode.StopSameLayer); }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return Start(this[animation], fadeLength, mode, true); }
 
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
 		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
 		public void Blend(string animation, float targetWeight, float fadeLength)
 		{

@@ -27,19 +27,16 @@ namespace UnityEngine
 
 		internal byte[] Internal_Bytes() { return data.ToArray(); }
 
-		// A read past the end of what was sent leaves the value as it is.
-		bool CanRead(int bytes) { return data.Length - data.Position >= bytes; }
-
 		public void Serialize(ref float value)
 		{
 			if (writing) writer.Write(value);
-			else if (CanRead(4)) value = reader.ReadSingle();
+			else value = reader.ReadSingle();
 		}
 
 		public void Serialize(ref Vector3 value)
 		{
 			if (writing) { writer.Write(value.x); writer.Write(value.y); writer.Write(value.z); }
-			else if (CanRead(12)) value = new Vector3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
+			else value = new Vector3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
 		}
 	}
 }

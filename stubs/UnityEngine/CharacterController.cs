@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public bool isGrounded { get { return m_Grounded; } }
 		public Vector3 velocity { get { return m_Velocity; } }
-		public CollisionFlags collisionFlags { get { return m_Flags; } }
 
 		internal override bool Internal_Shape(out Vector3 c, out Vector3 half)
 		{

@@ -16,10 +16,7 @@ namespace UnityEngine
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -29,7 +26,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return Internal_GameObject.GetComponent<T>(); }
 		public Component[] GetComponents(Type type) { return Internal_GameObject.GetComponents(type); }
 		public Component GetComponentInChildren(Type type) { return Internal_GameObject.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() { return Internal_GameObject.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return Internal_GameObject.GetComponentsInChildren(type); }
 
 		public void SendMessage(string methodName) { Internal_GameObject.SendMessage(methodName); }
@@ -37,13 +33,8 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { Internal_GameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Internal_GameObject.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { Internal_GameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { Internal_GameObject.BroadcastMessage(methodName, parameter); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Internal_GameObject.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Internal_GameObject.BroadcastMessage(methodName, parameter, options); }
 		public void SendMessageUpwards(string methodName) { Internal_GameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { Internal_GameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Internal_GameObject.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Internal_GameObject.SendMessageUpwards(methodName, value, options); }
 
 		// Called on each copy made by Instantiate after fields were copied and references remapped.
 		protected internal virtual void Internal_Cloned(Component original) {}

@@ -11,22 +11,15 @@ namespace UnityEngine
 		public static List<string> OpenedUrls { get; } = new List<string>();
 
 		static string s_ResourcesRoot;
-		// The Resources folder: env GAME_RESOURCES, else the first Resources/ found walking up from the program.
+		// The Resources folder: the first Resources/ found walking up from the program.
 		public static string ResourcesRoot
 		{
 			get
 			{
 				if (s_ResourcesRoot != null) return s_ResourcesRoot;
-				string env = Environment.GetEnvironmentVariable("GAME_RESOURCES");
-				if (!string.IsNullOrEmpty(env)) return s_ResourcesRoot = env;
 				for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
 					if (Directory.Exists(Path.Combine(d.FullName, "Resources"))) return s_ResourcesRoot = Path.Combine(d.FullName, "Resources");
 				return s_ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-			}
-			set
-			{
-				s_ResourcesRoot = value;
-				Resources.Internal_Clear();
 			}
 		}
 

@@ -250,11 +250,6 @@ namespace UnityEngine
 			s_Routines.RemoveAll(co => co.Internal_Done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in s_Routines)
-				if ((object)co.Internal_Owner == owner) co.Internal_Done = true;
-		}
 		internal static void StopCoroutines(GameObject go)
 		{
 			foreach (Coroutine co in s_Routines)

@@ -42,13 +42,13 @@ namespace UnityEngine
 			foreach (Collider col in Internal_Colliders())
 			{
 				if ((layerMask & (1 << col.gameObject.layer)) == 0) continue;
-				Vector3 c, h, n;
+				Vector3 c, h;
 				float t;
 				bool sphere = col.Internal_Shape(out c, out h);
-				if (!(sphere ? RaySphere(origin, d, c, h.x, out t, out n) : RayBox(origin, d, c - h, c + h, out t, out n))) continue;
+				if (!(sphere ? RaySphere(origin, d, c, h.x, out t) : RayBox(origin, d, c - h, c + h, out t))) continue;
 				if (t > distance || (found && t >= hitInfo.m_Distance)) continue;
 				found = true;
-				hitInfo.m_Distance = t; hitInfo.m_Point = origin + d * t; hitInfo.m_Normal = n; hitInfo.m_Collider = col;
+				hitInfo.m_Distance = t; hitInfo.m_Point = origin + d * t; hitInfo.m_Collider = col;
 			}
 			return found;
 		}
@@ -67,31 +67,28 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t, out Vector3 n)
+		static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t)
 		{
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			int axis = 0;
-			n = Vector3.zero; t = 0f;
+			t = 0f;
 			for (int i = 0; i < 3; i++)
 			{
 				if (d[i] == 0f) { if (o[i] < min[i] || o[i] > max[i]) return false; continue; }
 				float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
 				if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-				if (t1 > tmin) { tmin = t1; axis = i; }
+				if (t1 > tmin) tmin = t1;
 				if (t2 < tmax) tmax = t2;
 			}
 			if (tmin > tmax || tmin < 0f) return false;
 			t = tmin;
-			n[axis] = d[axis] > 0f ? -1f : 1f;
 			return true;
 		}
 
-		static bool RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, out float t, out Vector3 n)
+		static bool RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, out float t)
 		{
 			Vector3 m = o - c;
 			float b = Vector3.Dot(m, d), disc = b * b - (m.sqrMagnitude - r * r);
 			t = disc < 0f ? -1f : -b - Mathf.Sqrt(disc);
-			n = t >= 0f ? (m + d * t) / r : Vector3.zero;
 			return t >= 0f;
 		}
 

@@ -17,14 +17,6 @@ namespace UnityEngine
 			return s_Values.TryGetValue(key, out s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
 		}
 		public static void SetInt(string key, int value) { s_Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static string GetString(string key, string defaultValue = "")
-		{
-			string s;
-			return s_Values.TryGetValue(key, out s) ? s : defaultValue;
-		}
-		public static void SetString(string key, string value) { s_Values[key] = value ?? ""; }
-		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_Values.Remove(key); }
 		public static void DeleteAll() { s_Values.Clear(); }
 		public static void Save()
 		{

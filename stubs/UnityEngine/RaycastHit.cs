@@ -3,14 +3,12 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		internal Vector3 m_Point, m_Normal;
+		internal Vector3 m_Point;
 		internal float m_Distance;
 		internal Collider m_Collider;
 
-		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public Collider collider { get { return m_Collider; } }
+		public Vector3 point { get { return m_Point; } }
+		public float distance { get { return m_Distance; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 	}
 }

@@ -2,12 +2,12 @@
 // Resources/<path>.prefab gives a template GameObject (not in the scene), Resources/<path>.png a blank Texture2D of
 // the PNG's size, anything else a blank placeholder GameObject named after the last path segment. Prefab text:
 //   object Root | object Child | object Child/Grandchild    (first block = root; later ones: parent path from the root)
-//   tag T | layer N | active false | position x y z | rotation x y z (local euler) | scale x y z
+//   tag T | layer N | position x y z | rotation x y z (local euler)
 //   component TypeName                                      (an existing one of that type not yet named is reused)
 //   member = value                                          (field or property of the latest component)
 // Values: numbers, bool, enum names, strings (rest of line), Vector2/Vector3/Color/Rect/Quaternion(euler) as space
 // separated numbers, arrays and List<> comma separated, objects by path from the root ("." = root) or "@resource".
-// Lines starting with "#" are comments, and " #..." ends any line but a string value.
+// Lines starting with "#" are comments.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -76,7 +76,6 @@ namespace UnityEngine
 					values.Add(() => Assign(target, member, value, root, where));
 					continue;
 				}
-				line = Uncomment(line);
 				int sp = line.IndexOfAny(new[] { ' ', '\t' });
 				string key = sp < 0 ? line : line.Substring(0, sp), rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
 				if (key != "object" && current == null) throw new FormatException(where + "expected 'object'");
@@ -102,10 +101,8 @@ namespace UnityEngine
 							break;
 						case "tag": current.tag = rest; break;
 						case "layer": current.layer = int.Parse(rest, CultureInfo.InvariantCulture); break;
-						case "active": current.Internal_SetActiveFlag(bool.Parse(rest)); break;
 						case "position": current.transform.localPosition = (Vector3)Value(rest, typeof(Vector3), root); break;
 						case "rotation": current.transform.localRotation = (Quaternion)Value(rest, typeof(Quaternion), root); break;
-						case "scale": current.transform.localScale = (Vector3)Value(rest, typeof(Vector3), root); break;
 						case "component":
 							Type type = FindType(rest);
 							if (type == null) throw new FormatException("no component type " + rest);
@@ -132,12 +129,6 @@ namespace UnityEngine
 				if (!char.IsLetterOrDigit(c) && c != '_') return false;
 			return true;
 		}
-		static string Uncomment(string s)
-		{
-			for (int i = 1; i < s.Length; i++)
-				if (s[i] == '#' && char.IsWhiteSpace(s[i - 1])) return s.Substring(0, i).Trim();
-			return s;
-		}
 
 		static void Assign(Component comp, string member, string value, GameObject root, string where)
 		{
@@ -154,7 +145,6 @@ namespace UnityEngine
 				}
 				if (f == null && p == null) throw new FormatException(comp.GetType().Name + " has no field " + member);
 				Type type = f != null ? f.FieldType : p.PropertyType;
-				if (type != typeof(string) && type != typeof(string[]) && type != typeof(List<string>)) value = Uncomment(value);
 				object v = Value(value, type, root);
 				if (f != null) f.SetValue(comp, v);
 				else p.SetValue(comp, v);

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public float angularDrag = 0.05f;
 
 		public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; WakeUp(); } }
-		public Vector3 angularVelocity { get { return m_AngularVelocity; } set { m_AngularVelocity = value; WakeUp(); } }
 
 		public bool IsSleeping() { return m_Sleeping; }
 		public void WakeUp() { m_Sleeping = false; m_StillTime = 0f; }

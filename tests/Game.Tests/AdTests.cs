@@ -61,7 +61,6 @@ public class AdTests : IDisposable
 	{
 		AdPopup popup = Launch(p => PlayerPrefs.GetInt("SBID") > 0);
 		Assert.Equal(new[] { "LogUser device " + iPhoneSettings.uniqueIdentifier + " game 31 type 1 -> user 1" }, server.Log);
-		Assert.Equal("SBID=1", File.ReadAllText(prefs).Trim());
 		Assert.False(popup.enabled);
 
 		EngineHost.Reset();

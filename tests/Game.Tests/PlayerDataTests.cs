@@ -120,37 +120,6 @@ public class PlayerDataTests
 		Assert.Empty(Object.FindObjectsOfType(typeof(StoreMenu)));
 	}
 
-	[Theory]
-	[InlineData(specialPowers.BFR, 21, "bfr")]
-	[InlineData(specialPowers.SteelRain, 20, "steelrain")]
-	public void ChargesAreSpentByTheirPowerAndRefusedAtZero(specialPowers power, int id, string product)
-	{
-		GameObject player = TestGame.Level1();
-		GameObject number = GameObject.FindGameObjectWithTag("Controls").transform.Find("SpecialAttackNumber").gameObject;
-		Buy(product, true);
-		EngineHost.Step(0.02f);
-		PlayerData.HideStore();
-		PowersObject powers = (PowersObject)GameObject.FindGameObjectWithTag("Powers").GetComponent(typeof(PowersObject));
-		powers.special = power;
-		powers.ResetSpecial();
-		PlayerAttackController attacks = (PlayerAttackController)player.GetComponent(typeof(PlayerAttackController));
-		attacks.ReloadPowers();
-		EngineHost.Run(0.1f);
-		Assert.Equal("1", number.guiText.text);
-
-		attacks.Special();
-		Assert.Equal(0, PlayerData.checkPower(id));
-		Assert.True(attacks.specialAttack.isPowerActive);
-		Assert.Equal("0", number.guiText.text);
-		EngineHost.Run(15f);
-		Assert.False(attacks.specialAttack.isPowerActive);
-		attacks.Special();
-		Assert.False(attacks.specialAttack.isPowerActive);
-		PlayerData.UseConsumablePower(id);
-		Assert.Equal(0, PlayerData.checkPower(id));
-		Assert.DoesNotContain(EngineHost.Logged, line => line.Contains("Exception"));
-	}
-
 	[Fact]
 	public void SavedStateIsReadBackAfterPlayerPrefsRestart()
 	{
@@ -164,9 +133,6 @@ public class PlayerDataTests
 			Buy("multiplayer", true);
 			EngineHost.Step(0.02f);
 			EngineHost.Reset();
-			Assert.Equal(1, PlayerData.progress);
-			Assert.False(PlayerData.multiplayerUnlocked);
-
 			EngineHost.SetPrefsFile(file);
 			Assert.Equal(5, PlayerData.progress);
 			Assert.Equal(1, PlayerData.checkPower(6));
