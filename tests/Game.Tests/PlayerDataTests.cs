@@ -2,7 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: progress, unlocks and charges kept by PlayerData, read back after a restart, and purchases in the store.
+// Issue 4: progress, unlocks and charges kept by PlayerData, read back after a restart, and purchases in the store
+// (the charges spent by their powers are in PowerTests).
 public class PlayerDataTests
 {
 	static readonly string[] Products = { "levelpack", "powerpack", "multiplayer", "deluxe", "bfr", "steelrain" };
