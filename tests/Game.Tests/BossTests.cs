@@ -172,11 +172,6 @@ public class BossTests
 	static bool Hurt() { return Stats().health < Stats().maxHealth; }
 	static void Clear(string name) { foreach (GameObject go in GameObject.FindObjectsOfType(typeof(GameObject))) if (go.name == name) UnityEngine.Object.DestroyImmediate(go); }
 
-	static void NoExceptions()
-	{
-		string errors = string.Join("\n", EngineHost.Logged.FindAll(l => l.Contains("Exception")));
-		Assert.True(errors == "", errors);
-	}
 
 	// Each manager plays the intro (the boss's intro clip, then its title), then swaps the dummy for the player with
 	// controls, the boss HUD and the free-look camera, and hands the boss to its fight controller; over a dead player
@@ -203,7 +198,7 @@ public class BossTests
 		Assert.Equal(60f, cam.camera.fieldOfView);
 		Assert.NotNull(boss.GetComponent(Fighter[n]));
 		Assert.Null(boss.GetComponent<BossIntroController>());
-		NoExceptions();
+		TestGame.NoExceptions();
 
 		Stats().GotHit(1000);
 		EngineHost.Run(0.1f);
@@ -257,7 +252,7 @@ public class BossTests
 		Assert.Equal(0, PlayerData.checkPower(n + 3));
 		EngineHost.Run(2);
 		Assert.Equal(next, Application.loadedLevelName);
-		NoExceptions();
+		TestGame.NoExceptions();
 
 		EngineHost.Step(0.02f);
 		Assert.True(GameObject.Find("Level" + (n + 1)).GetComponent<LevelButtonController>().levelActive);
@@ -313,7 +308,7 @@ public class BossTests
 		Assert.False(boss.ChargeTornado.active);
 		Assert.True(Until(() => boss.state == bossState.runAtPlayer, 5));
 		Assert.Equal(1.5f, boss.tornadoFiringSpeed);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Boss 2 first runs to its next waypoint, then closes in and fires its laser, whose end burns the player; running
@@ -333,7 +328,7 @@ public class BossTests
 		EngineHost.Run(0.04f);
 		Assert.Equal(laserBossState.Run, boss.state);
 		Assert.False(boss.laserObject.active);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Boss 3 throws girders at a far player; close in it punches, its wave pulling the player in and its fists
@@ -355,7 +350,7 @@ public class BossTests
 		Assert.True(Until(() => boss.state == waveBossState.Run, 1));
 		Assert.True(Until(() => boss.state == waveBossState.Attack, 2));
 		Assert.True(Off(far, boss.gameObject) < 0.01f);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Boss 4 throws volleys of four lava balls at a far player; close in it backs off behind its flamethrower, which
@@ -384,7 +379,7 @@ public class BossTests
 		Assert.True(boss.fireAttack == null);
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
 		Assert.True(Off(far, boss.gameObject) < 5);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Boss 5 closes in leaning forward and its stretched fists hit the player; then it hides and comes out at the
@@ -400,7 +395,7 @@ public class BossTests
 		Assert.Equal("stretch_hide", boss.animationPart.animation.Internal_Current);
 		Assert.True(Until(() => boss.state == stretchBossState.Attack, 3));
 		Assert.True(Off(far, boss.gameObject) < 0.01f);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Boss 6 raises rock spikes under the player; then it dives underground, charges at the player and comes up.
@@ -418,7 +413,7 @@ public class BossTests
 		EngineHost.Run(0.2f);
 		Assert.True(Vector3.Distance(boss.transform.position, Player().transform.position) < far - 5);
 		Assert.True(Until(() => boss.state == earthBossState.Attack, 4));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Boss 7 flings objects at the player by telekinesis; then it escapes to the waypoint farthest away.
@@ -433,7 +428,7 @@ public class BossTests
 		Assert.True(Until(() => boss.state == lavaBossState.Run, 1));
 		Assert.True(Until(() => boss.state == lavaBossState.Attack, 5));
 		Assert.True(Off(far, boss.gameObject) < 5);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// The player's primary power hurts the boss through its EnemyStats; when its health runs out the boss dies.
@@ -447,7 +442,7 @@ public class BossTests
 		Assert.True(Until(() => stats.health < stats.maxHealth, 1));
 		Assert.False(fight.dead);
 		Assert.True(Until(() => fight.dead, 4));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Where the boss's escape or jump must end: the waypoint farthest from it now.

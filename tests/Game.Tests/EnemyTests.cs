@@ -47,7 +47,6 @@ public class EnemyTests
 	static EnemyStats Enemy(GameObject go) { return (EnemyStats)go.GetComponent(typeof(EnemyStats)); }
 	internal static int Count<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Length; }
 	static int Explosions() { return Object.FindObjectsOfType(typeof(RemoveAfterAnimation)).Length; }
-	internal static void NoErrors() { Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception") || l.Contains("no receiver")); }
 
 	[Fact]
 	public void Level1GruntChasesAndPunchesThePlayerAndDiesToTheElectricAttackForItsScore()
@@ -68,7 +67,7 @@ public class EnemyTests
 		EngineHost.Run(3.5f);
 		Assert.True(grunt == null);
 		Assert.Equal(100, ScoreManager.currentScore);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -96,7 +95,7 @@ public class EnemyTests
 		Assert.Equal(1, Explosions());
 		EngineHost.Run(1.3f);
 		Assert.True(barrel == null);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// The known gap: explosionBlast hands itself to Explosion(AngledExplosionBlast); it now is one, with its own reach.
@@ -111,7 +110,7 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(Enemy(grunt).stunnedCount > 3 && Enemy(elite).stunnedCount > 1);
 		Assert.True(grunt.transform.position.z > gruntAt.z + 1);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -130,7 +129,7 @@ public class EnemyTests
 		EngineHost.Run(3.1f);
 		Assert.True(elite == null);
 		Assert.Equal(200, ScoreManager.currentScore);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// An enemy bolt hurts no enemy, a player's bolt does; a reflector turns it, an ignore marker lets it through.
@@ -179,7 +178,7 @@ public class EnemyTests
 		Assert.True(turret == null);
 		Assert.Equal(0, Count<EnergyBolt>());
 		Assert.Equal(score, ScoreManager.currentScore);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -222,7 +221,7 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(laser.dead && start == null);
 		Assert.Equal(200, ScoreManager.currentScore);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// The tank's hits land on its collider child, whose DetonatorRelay hands the death to the tank.
@@ -254,7 +253,7 @@ public class EnemyTests
 		Assert.True(tank == null);
 		Assert.Equal(400, ScoreManager.currentScore);
 		Assert.Equal(1, Explosions());
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -284,7 +283,7 @@ public class EnemyTests
 		// One not yet loaded scores nothing.
 		((MissileLauncherController)Make("Empty", new Vector3(0, 0, 40), typeof(MissileLauncherController)).GetComponent(typeof(MissileLauncherController))).Detonate();
 		Assert.Equal(150, ScoreManager.currentScore);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -336,7 +335,7 @@ public class EnemyTests
 		Assert.Equal(50, ScoreManager.currentScore);
 		EngineHost.Run(1.3f);
 		Assert.True(tube == null && grunt != null);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// A chokepoint blocks the way until destroyed; it goes off once, and a breakable with EnemyStats ignores blasts.
@@ -360,7 +359,7 @@ public class EnemyTests
 		Assert.True(player.transform.position.z > 5);
 		EngineHost.Run(1.3f);
 		Assert.True(choke == null);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// EnemyStats: a kill needs health below zero and happens once; disabled stats take no damage but flash;
@@ -396,6 +395,6 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(other == null);
 		Assert.Equal(at, GameObject.Find("IceBlock(Clone)").transform.position);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 }

@@ -24,7 +24,7 @@ public class HazardTests
 		player.transform.position = new Vector3(0, 1, 10);
 		EngineHost.Run(0.1f);
 		Assert.Equal(100 - 10 * damage, Stats(player).health, 3);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -43,7 +43,7 @@ public class HazardTests
 		Assert.Equal(1, Count<LavaballController>());
 		EngineHost.Run(0.5f);
 		Assert.Equal(0, Count<LavaballController>());
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// The beam's box is laid between the two posts; the bars start off, and come on after offTime.
@@ -88,7 +88,7 @@ public class HazardTests
 		EngineHost.Run(5.5f);
 		Assert.False(ctrl.on || floor.enabled);
 		Assert.True(player.transform.position.y < 2);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]

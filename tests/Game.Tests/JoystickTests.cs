@@ -24,7 +24,7 @@ public class JoystickTests
 		EngineHost.SetTouches();
 		EngineHost.Run(0.1f);
 		Assert.False(attacks.primaryAttack.inUse);
-		Assert.DoesNotContain(EngineHost.Logged, line => line.Contains("Exception"));
+		TestGame.NoExceptions();
 	}
 
 	[Fact]

@@ -65,10 +65,6 @@ public class LevelFlowTests
 		EngineHost.Step(0.02f);
 	}
 
-	static void NoExceptions()
-	{
-		Assert.Empty(EngineHost.Logged.FindAll(line => line.Contains("Exception")));
-	}
 
 	static GameObject Trigger(Type script, Vector3 at)
 	{
@@ -104,7 +100,7 @@ public class LevelFlowTests
 		Assert.Equal(level > 1 ? 0f : 1f, Time.timeScale);
 		Assert.Equal(level > 1, GameObject.Find("PowerMenu(Clone)") != null);
 		Assert.Equal(progress == 1, ((PlayerStats)player.GetComponent(typeof(PlayerStats))).tutorialMode);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Issue 7, spawning: Level1Setup's initial spawn makes the grunt its marker names, an area spawner shows its
@@ -136,7 +132,7 @@ public class LevelFlowTests
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		Assert.Equal(before + 1, enemies.Length);
 		Assert.Contains(enemies, e => e.transform.parent == group.transform && Vector3.Distance(e.transform.position, new Vector3(0, 2, 100)) < 0.5f);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// An InitialSpawner makes what its type names and always removes its marker, also for a type it has no case for.
@@ -207,7 +203,7 @@ public class LevelFlowTests
 		Assert.NotNull(GameObject.Find("CheckPointPopup(Clone)"));
 		EngineHost.Run(4.1f);
 		Assert.Null(GameObject.Find("CheckPointPopup(Clone)"));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Issue 7, death and respawn: hits take health, a hit leaving exactly 0 does not kill, the next does (popup,
@@ -244,7 +240,7 @@ public class LevelFlowTests
 		GameObject[] spawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
 		Assert.Single(spawners);
 		Assert.Equal(120f, spawners[0].transform.position.z);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Each level's own RespawnPlayer rebuilds that level's objects and drops the spawners behind the player.
@@ -267,7 +263,7 @@ public class LevelFlowTests
 		GameObject[] spawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
 		Assert.Single(spawners);
 		Assert.Equal(120f, spawners[0].transform.position.z);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Falling below y = -10 kills at once.
@@ -311,7 +307,7 @@ public class LevelFlowTests
 		Assert.Equal(waits ? "" : scene, Application.loadedLevelName);
 		EngineHost.Run(0.2f);
 		Assert.Equal(scene, Application.loadedLevelName);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Issue 7, pause and power menu: the pause button pauses the level and opens the power menu, an owned power's
@@ -333,7 +329,7 @@ public class LevelFlowTests
 		EngineHost.Run(0.1f);
 		Assert.NotNull(player.GetComponent(typeof(LaserPrimaryPower)));
 		Assert.Null(player.GetComponent(typeof(ElectricPrimaryPower)));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// A power button chooses its power only when it is owned (after a purchase refreshes the menu); powers 20 and
@@ -378,7 +374,7 @@ public class LevelFlowTests
 		Tap("ContinueButton");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(GameObject.Find("PulseTutorial(Clone)"));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// The move trigger fires after four seconds inside, unlocking the first power, and shows its help only to a

@@ -4,7 +4,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static void NoErrors() { Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception") || l.Contains("no receiver")); }
 
 	static Camera MainCamera()
 	{
@@ -80,7 +79,7 @@ public class MenuTests
 		Assert.Equal("LevelSelect", Application.loadedLevelName);
 		Assert.True(menu == null);
 		Assert.Single(GameObject.FindGameObjectsWithTag("PlayerData"));
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// Clicks reach a button too; a press on a menu panel plays its transition; locked multiplayer shows the other panel.
@@ -98,7 +97,7 @@ public class MenuTests
 		Assert.Equal(action == "StartButtonPressed", menu.TitleObject == null);
 		EngineHost.Run(6f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -205,7 +204,7 @@ public class MenuTests
 
 		GuiClick(100, 248);
 		Assert.Equal("menu_return_from_options", GameObject.Find("MainMenu").animation.Internal_Current);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -281,7 +280,7 @@ public class MenuTests
 		Assert.Equal("", Application.loadedLevelName);
 		EngineHost.Run(0.2f);
 		Assert.Equal(scene, Application.loadedLevelName);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -325,7 +324,7 @@ public class MenuTests
 		Assert.True(Vector3.Angle(glide.transform.forward, glide.lookAtObject.transform.position - glide.transform.position) < 0.1f);
 		EngineHost.Run(2f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	[Fact]
@@ -363,7 +362,7 @@ public class MenuTests
 			Assert.Equal("menu_return_from_options", menu.animation.Internal_Current);
 		else
 			Assert.Equal("LevelSelect", Application.loadedLevelName);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// LevelSelectScript's and Power2Bttn's GUI buttons load the scene they name ("Level 1" has none); BackBttn and
@@ -438,7 +437,7 @@ public class MenuTests
 		Assert.Equal("", Application.loadedLevelName);
 		EngineHost.Run(0.2f);
 		Assert.Equal("Level1", Application.loadedLevelName);
-		NoErrors();
+		TestGame.NoErrors();
 	}
 
 	// A touch counts 1.5 s after the last line, and a finger held still counts once.

@@ -37,7 +37,7 @@ public class PlayerTests
 		Vector3 stopped = player.transform.position;
 		EngineHost.Run(0.5f);
 		Assert.True((player.transform.position - stopped).magnitude < 0.2f);
-		PowerTests.NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Aiming ahead on the right pad while moving sideways or back picks the strafe and back-up clips.
@@ -120,6 +120,6 @@ public class PlayerTests
 		Assert.Equal(seat.transform.position, look.transform.position);
 		Near(new Vector3(-5, -5, 5).normalized, look.transform.forward, 0.01f);
 		Near(new Vector3(10, -18.2f, 10).normalized, overhead.transform.forward, 0.01f);
-		PowerTests.NoExceptions();
+		TestGame.NoExceptions();
 	}
 }

@@ -36,10 +36,6 @@ public class PowerTests
 		return stats;
 	}
 
-	internal static void NoExceptions()
-	{
-		Assert.DoesNotContain(EngineHost.Logged, l => l.Contains("Exception"));
-	}
 
 	[Theory]
 	[InlineData(primaryPowers.electric, "ElectricPrefab(Clone)", 5f)]
@@ -63,7 +59,7 @@ public class PowerTests
 		EngineHost.SetTouch(1, null);
 		EngineHost.Run(0.1f);
 		Assert.Null(GameObject.Find(effect));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// Where a world point shows on the screen through the main camera.
@@ -96,7 +92,7 @@ public class PowerTests
 		Assert.True(grunt.maxHealth - grunt.health >= damage, "health " + grunt.health);
 		Assert.Equal(knocked, grunt.transform.position.z > 9 && grunt.stunnedCount <= 3.5f);
 		Assert.True(attacks.primaryAttack.touchDependant);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	static void Press(string button)
@@ -124,7 +120,7 @@ public class PowerTests
 		Assert.False(button.active);
 		EngineHost.Run(0.5f);
 		Assert.True(button.active);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -143,7 +139,7 @@ public class PowerTests
 		Assert.False(button.active);
 		EngineHost.Run(4f);
 		Assert.True(button.active);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -169,7 +165,7 @@ public class PowerTests
 		EngineHost.Run(5f);
 		Assert.True(attacks.GetComponent<CharacterController>().isGrounded);
 		Assert.True(button.active);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -187,7 +183,7 @@ public class PowerTests
 		Assert.Null(GameObject.Find("Barrier(Clone)"));
 		stats.GotHit(50);
 		Assert.Equal(stats.maxHealth - 50, stats.health);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -204,7 +200,7 @@ public class PowerTests
 		EngineHost.Run(4.1f);
 		Assert.Equal(20f, control.speed);
 		Assert.Null(GameObject.Find("SpeedTrail(Clone)"));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -219,7 +215,7 @@ public class PowerTests
 		Assert.True(grunt.dead);
 		EngineHost.Run(3f);
 		Assert.Null(GameObject.Find("LightningPower(Clone)"));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -238,7 +234,7 @@ public class PowerTests
 		EngineHost.SetTouch(0, null);
 		EngineHost.Run(9f);
 		Assert.Equal(1f, Time.timeScale);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -255,7 +251,7 @@ public class PowerTests
 		Assert.True(mesh.enabled);
 		EngineHost.Run(1f);
 		Assert.True(grunt.transform.position.z < 19);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -277,7 +273,7 @@ public class PowerTests
 		Press("SpecialButton");
 		Assert.Null(GameObject.Find("BFR(Clone)"));
 		Assert.True(attacks.specialAttackCounter < 0);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -299,7 +295,7 @@ public class PowerTests
 		Press("SpecialButton");
 		Assert.Null(GameObject.Find("SteelRainPower(Clone)"));
 		Assert.True(attacks.specialAttackCounter < 0);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -319,7 +315,7 @@ public class PowerTests
 		EngineHost.Run(1f);
 		Assert.True(enemy == null);
 		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("Frozen(Clone)").transform.position);
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	// A change through the power menu's path cleans the old primary's effect up; an unchanged defense is kept.
@@ -341,7 +337,7 @@ public class PowerTests
 		Assert.Single(attacks.GetComponents(typeof(BasePrimaryPower)));
 		Assert.Same(defense, attacks.defenseAttack);
 		Assert.NotNull(GameObject.Find("LaserBeam(Clone)"));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 
 	[Fact]
@@ -358,6 +354,6 @@ public class PowerTests
 		Assert.NotNull(GameObject.Find("ElectricPrefab(Clone)"));
 		Press("DefenseButton");
 		Assert.NotNull(GameObject.Find("Pulse(Clone)"));
-		NoExceptions();
+		TestGame.NoExceptions();
 	}
 }

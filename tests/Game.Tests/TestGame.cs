@@ -26,4 +26,16 @@ public static class TestGame
 		EngineHost.Run(seconds, 0.02f);
 		return GameObject.FindGameObjectWithTag("Player");
 	}
+
+	// No script threw: the engine catches exceptions in scripts and logs them.
+	public static void NoExceptions()
+	{
+		Assert.DoesNotContain(EngineHost.Logged, line => line.Contains("Exception"));
+	}
+
+	// No script threw and no message went without a receiver.
+	public static void NoErrors()
+	{
+		Assert.DoesNotContain(EngineHost.Logged, line => line.Contains("Exception") || line.Contains("no receiver"));
+	}
 }
