@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// Plays Level 1 in the terminal: keys become the touches the pads and buttons read, and a status line
 /// is printed each second. `--seconds N` runs without a terminal for N seconds. `--host` and `--join`
-/// open the multiplayer lobby instead (as LevelSelectScript does) and press its Host or Join button.
+/// open the multiplayer lobby instead, once multiplayer is bought, and press its Host or Join button.
 /// </summary>
 public static class Program
 {
@@ -30,11 +30,11 @@ public static class Program
 		MultiplayerScenes.Register();
 		if (host || join)
 		{
-			Application.LoadLevel("MultiplayerLobby");
-			EngineHost.Step(Step);
-			EngineHost.Step(Step);
-			// UDPConnectionGUI's Host and Join buttons.
-			Click(new Vector2(110, host ? 35 : 95));
+			if (!OpenLobby(host))
+			{
+				Console.WriteLine("Multiplayer is locked until it is bought in the store.");
+				return;
+			}
 		}
 		else
 			Application.LoadLevel("Level1");
@@ -103,6 +103,19 @@ public static class Program
 			double wait = elapsed - clock.Elapsed.TotalSeconds;
 			if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
 		}
+	}
+
+	// As the main menu's multiplayer button, only once multiplayer is bought: the lobby, and its Host or Join button.
+	public static bool OpenLobby(bool host)
+	{
+		if (!PlayerData.multiplayerUnlocked)
+			return false;
+		Application.LoadLevel("MultiplayerLobby");
+		EngineHost.Step(Step);
+		EngineHost.Step(Step);
+		// UDPConnectionGUI's Host and Join buttons.
+		Click(new Vector2(110, host ? 35 : 95));
+		return true;
 	}
 
 	// A mouse click at a GUI point (y down from the top of the screen).

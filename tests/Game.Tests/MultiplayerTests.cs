@@ -11,24 +11,35 @@ using UnityEngine;
 using Xunit;
 
 // Issue 12: this process hosts through the lobby; clients are play/ processes (--join) joining it over loopback.
+// Issue 16: multiplayer is bought first (the billing stand-in pays only a test's own call), in a save that the
+// play/ processes read from their home folder.
 public class MultiplayerTests : IDisposable
 {
 	const float Dt = 0.05f;
 	readonly List<Process> clients = new List<Process>();
 	readonly int port;
+	readonly string home = Path.Combine(Path.GetTempPath(), "home-" + Guid.NewGuid().ToString("N"));
 
 	public MultiplayerTests()
 	{
-		EngineHost.Reset();
+		TestGame.Fresh();
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
 		Environment.SetEnvironmentVariable("GAME_PORT", port.ToString());
+		Directory.CreateDirectory(home);
+		EngineHost.SetPrefsFile(Path.Combine(home, ".game.prefs"));
 		MultiplayerScenes.Register();
-		Application.LoadLevel("MultiplayerLobby");
-		EngineHost.Run(2 * Dt, Dt);
-		Click(110, 35);
+	}
+
+	// Buys multiplayer through the store, then hosts as play/ --host does.
+	void Host()
+	{
+		PlayerDataTests.Buy("multiplayer", true);
+		EngineHost.Step(Dt);
+		Assert.True(Program.OpenLobby(true));
+		EngineHost.Step(Dt);
 		Assert.Equal(NetworkPeerType.Server, Network.peerType);
 	}
 
@@ -42,6 +53,8 @@ public class MultiplayerTests : IDisposable
 		Environment.SetEnvironmentVariable("GAME_PORT", null);
 		GameManager.SetMultiplayer(false);
 		EngineHost.Reset();
+		EngineHost.SetPrefsFile(null);
+		Directory.Delete(home, true);
 	}
 
 	// A click at a GUI point (y down), as the lobby's buttons read it.
@@ -57,15 +70,17 @@ public class MultiplayerTests : IDisposable
 	// NetworkLevelLoad's first world button (construction), halved on the 480-wide screen.
 	static void PickConstructionWorld() { Click(125, 150); }
 
-	// A play/ process joining this host; its output lines are collected as they come.
-	ConcurrentQueue<string> Join()
+	// A play/ process (joining this host unless told otherwise) with this test's home folder; its output lines are
+	// collected as they come.
+	ConcurrentQueue<string> Join(string how = "--join")
 	{
 		var lines = new ConcurrentQueue<string>();
 		var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet",
-			"\"" + Path.Combine(AppContext.BaseDirectory, "play.dll") + "\" --join --seconds 60");
+			"\"" + Path.Combine(AppContext.BaseDirectory, "play.dll") + "\" " + how + " --seconds 60");
 		start.RedirectStandardOutput = true;
 		start.RedirectStandardError = true;
 		start.Environment["GAME_PORT"] = port.ToString();
+		start.Environment["HOME"] = home;
 		Process p = Process.Start(start);
 		p.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Enqueue(e.Data); };
 		p.ErrorDataReceived += (s, e) => {};
@@ -96,6 +111,7 @@ public class MultiplayerTests : IDisposable
 	[Fact]
 	public void HostAndClientPlayTheSameWorldAndItsZombieWave()
 	{
+		Host();
 		ConcurrentQueue<string> client = Join();
 		Until(() => Saw(client, l => l == "peer: Client"), "the client to connect");
 		PickConstructionWorld();
@@ -133,6 +149,7 @@ public class MultiplayerTests : IDisposable
 	[Fact]
 	public void LateJoinersGetTheBufferedWorldButNotALeaversPlayer()
 	{
+		Host();
 		PickConstructionWorld();
 		Until(() => GameObject.Find("NetworkPlayer(Clone)") != null, "the host's player");
 
@@ -153,5 +170,14 @@ public class MultiplayerTests : IDisposable
 		// The host leaves: the client is told (OnDisconnectedFromServer).
 		Network.Disconnect();
 		Until(() => Saw(second, l => l == "peer: Disconnected"), "the client to see the host go");
+	}
+
+	[Fact]
+	public void OnAFreshSaveHostingIsLockedUntilBought()
+	{
+		ConcurrentQueue<string> host = Join("--host");
+		Assert.True(clients[0].WaitForExit(30000));
+		clients[0].WaitForExit();
+		Assert.Equal(new[] { "Multiplayer is locked until it is bought in the store." }, host);
 	}
 }

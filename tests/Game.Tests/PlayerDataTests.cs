@@ -10,7 +10,7 @@ public class PlayerDataTests
 
 	// Opens the store and clicks a product's buy button once. At 480x320 the menu is 320x240 at (80,40) and its
 	// rows are 96x24 buttons 28.8 apart from (15.2,31.2) inside it. Returns the menu, busy until the store answers.
-	static StoreMenu Buy(string product, bool paid)
+	internal static StoreMenu Buy(string product, bool paid)
 	{
 		if (paid)
 			AppStore.Billing.PayNextPurchase();
