@@ -2,6 +2,8 @@
 // Resources/<path>.prefab gives a template GameObject (not in the scene), Resources/<path>.png a blank Texture2D of
 // the PNG's size, anything else a blank placeholder GameObject named after the last path segment. Prefab text:
 //   object Root | object Child | object Child/Grandchild    (first block = root; later ones: parent path from the root)
+//   object Child @resource                                  (a copy of Resources/<resource>.prefab under this name;
+//                                                            the lines after it add to the copy or change it)
 //   tag T | layer N | position x y z | rotation x y z (local euler)
 //   component TypeName                                      (an existing one of that type not yet named is reused)
 //   member = value                                          (field or property of the latest component)
@@ -84,18 +86,20 @@ namespace UnityEngine
 					switch (key)
 					{
 						case "object":
+							int at = rest.IndexOf(" @");
+							string copy = at < 0 ? null : rest.Substring(at + 2).Trim();
+							if (at >= 0) rest = rest.Substring(0, at).Trim();
 							if (root == null)
 							{
-								current = root = new GameObject(rest, true);
-								s_Cache[path] = root;
+								current = root = NewObject(rest, copy, null);
+								if (path != null) s_Cache[path] = root;
 							}
 							else
 							{
 								int slash = rest.LastIndexOf('/');
 								Transform parent = slash < 0 ? root.transform : FindPath(root, rest.Substring(0, slash));
 								if ((object)parent == null) throw new FormatException("no parent object " + rest.Substring(0, slash));
-								current = new GameObject(rest.Substring(slash + 1), true);
-								current.transform.Internal_ResetHierarchy(parent);
+								current = NewObject(rest.Substring(slash + 1), copy, parent);
 							}
 							comp = null;
 							break;
@@ -120,6 +124,17 @@ namespace UnityEngine
 			if (root == null) throw new FormatException(file + ": no object");
 			foreach (Action set in values) set();
 			return root;
+		}
+
+		// A new template object, or a fresh copy of the prefab Resources/<copy> (path null: not cached), named `name`.
+		static GameObject NewObject(string name, string copy, Transform parent)
+		{
+			GameObject go = copy == null ? new GameObject(name, true) : ParsePrefab(null, Path.Combine(EngineHost.ResourcesRoot, copy) + ".prefab");
+			List<Transform> children = go.transform.Internal_Children;
+			go.transform.Internal_ResetHierarchy(parent);
+			go.transform.Internal_Children = children;
+			go.name = name;
+			return go;
 		}
 
 		static bool IsName(string s)
