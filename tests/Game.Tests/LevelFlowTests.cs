@@ -103,21 +103,14 @@ public class LevelFlowTests
 		TestGame.NoExceptions();
 	}
 
-	// Issue 7, spawning: Level1Setup's initial spawn makes the grunt its marker names, an area spawner shows its
-	// Spawnables once the player is near, and an InGameSpawner (placed by an InitialSpawner) makes grunts below its
-	// beam top, in its own group.
+	// Issue 7, spawning: Level1Setup's initial spawn makes the grunt its marker names, and an InGameSpawner (placed
+	// by an InitialSpawner) makes grunts below its beam top, in its own group.
 	[Fact]
 	public void SpawnersCreateTheEnemiesTheyName()
 	{
-		GameObject player = TestGame.Level1(0.1f);
+		TestGame.Level1(0.1f);
 		Assert.Null(GameObject.Find("GruntSpawn"));
 		Assert.True(Vector3.Distance(new Vector3(0, 0, 15), GameObject.Find("Grunt(Clone)").transform.position) < 0.5f);
-
-		Assert.Null(GameObject.Find("Grunt1"));
-		player.transform.position = new Vector3(0, 1, 35);
-		EngineHost.Step(0.02f);
-		Assert.NotNull(GameObject.Find("Grunt1"));
-		Assert.False(GameObject.Find("AreaSpawner1").renderer.enabled);
 
 		GameObject group = GameObject.FindGameObjectWithTag("LevelObjects");
 		GameObject marker = new GameObject("SpawnerSpawn");
@@ -133,6 +126,41 @@ public class LevelFlowTests
 		Assert.Equal(before + 1, enemies.Length);
 		Assert.Contains(enemies, e => e.transform.parent == group.transform && Vector3.Distance(e.transform.position, new Vector3(0, 2, 100)) < 0.5f);
 		TestGame.NoExceptions();
+	}
+
+	// Issue 18: a player walking up to an area spawner meets the grunt hidden under it, which runs at it and punches it.
+	[Fact]
+	public void AreaSpawnerShowsItsGruntToAPlayerWalkingUpAndTheGruntAttacks()
+	{
+		GameObject player = EnemyTests.Level();
+		Assert.Null(GameObject.Find("Grunt1"));
+		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
+		EngineHost.Run(1.5f);
+		EngineHost.SetTouch(0, null);
+		GameObject grunt = GameObject.Find("Grunt1");
+		Assert.Equal("Enemy", grunt.tag);
+		Assert.False(GameObject.Find("AreaSpawner1").renderer.enabled);
+		EngineHost.Run(3f);
+		Assert.True(EnemyTests.Stats(player).health < 100);
+		Assert.Equal("grunt_attack_melee", grunt.animation.Internal_Current);
+		TestGame.NoErrors();
+	}
+
+	// Issue 18: an InGameSpawner of each level's own type makes a live enemy of that name.
+	[Theory]
+	[InlineData(spawnType.cityGrunt, "CityGrunt(Clone)")]
+	[InlineData(spawnType.cityElite, "CityElite(Clone)")]
+	[InlineData(spawnType.labElite, "LabElite(Clone)")]
+	public void InGameSpawnerMakesItsLevelsEnemy(spawnType type, string made)
+	{
+		EnemyTests.Level();
+		GameObject spawner = (GameObject)Object.Instantiate(Resources.Load("InGameSpawner"), new Vector3(0, 0, 60), Quaternion.identity);
+		spawner.GetComponent<InGameSpawner>().type = type;
+		EngineHost.Run(1.5f);
+		GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
+		Assert.Equal(made, enemy.name);
+		Assert.Equal(100f, enemy.GetComponent<EnemyStats>().health);
+		TestGame.NoErrors();
 	}
 
 	// An InitialSpawner makes what its type names and always removes its marker, also for a type it has no case for.
@@ -162,6 +190,7 @@ public class LevelFlowTests
 	{
 		GameObject player = TestGame.Level1(0.1f);
 		Object.Destroy(GameObject.Find("Grunt(Clone)"));
+		Object.Destroy(GameObject.FindGameObjectWithTag("LevelObjects"));	// an area spawner's grunt would join the crowd
 		Object.Instantiate(Resources.Load("InGameSpawner"), new Vector3(0, 0, 100), Quaternion.identity);
 		GameObject[] crowd = new GameObject[6];
 		for (int i = 0; i < 6; i++)
