@@ -207,7 +207,6 @@ public class MultiplayerLevelManager : MonoBehaviour
 
 	public virtual void Spawn()
 	{
-		totalEnemies = checked(totalEnemies - 1);
 		((Component)this).networkView.RPC("EnemyAdded", RPCMode.All, new object[0]);
 		// Picks index 0 to activeSpawners minus 1, so at least that many spawner children are
 		// needed.

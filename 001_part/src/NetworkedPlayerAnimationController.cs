@@ -151,7 +151,7 @@ public void Update () {
 		
 		moveAttackAngle = Vector3.Angle(attackVector,movementVector) ;	
 		
-		if ((moveAttackAngle >= (pi3Ov4)) && (moveAttackAngle  <= (piOv4))) {
+		if ((moveAttackAngle >= (piOv4)) && (moveAttackAngle  <= (pi3Ov4))) {
 			//walk_left and right
 			
 			var forwardAngle = Mathf.Atan2(movementVector.x ,movementVector.z) * Mathf.Rad2Deg;
@@ -171,11 +171,11 @@ public void Update () {
 		    animation[activeMoveAnimation].normalizedSpeed = 1.5f * (currentSpeed /  playerController.speed );
 		    
 		}
-		else if ((moveAttackAngle >= (pi5Ov4)) && (moveAttackAngle <= (pi3Ov4))) {
+		else if ((moveAttackAngle > (pi3Ov4)) && (moveAttackAngle <= (pi5Ov4))) {
 		//move back_up
 			activeMoveAnimation = "back_up";
 			animation[activeMoveAnimation].normalizedSpeed = 1.5f * (currentSpeed /  playerController.speed);
-		} else if ((moveAttackAngle >= (pi7Ov4)) && (moveAttackAngle <= (pi5Ov4)) ){
+		} else if (moveAttackAngle < (piOv4)) {
 			if (currentSpeed > playerController.walkSpeed) {
 				activeMoveAnimation = "run_forward";			
 				// Walk is blended out so that the run does not stack on top of it.
@@ -189,8 +189,7 @@ public void Update () {
 			}
 		}
 		
-		// The cross-fade targets whichever move clip was chosen, or the previous one if no branch
-		// matched.
+		// The cross-fade targets whichever move clip was chosen.
 		animation.CrossFade(activeMoveAnimation);
 		
 	} else {

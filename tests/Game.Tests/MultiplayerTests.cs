@@ -154,4 +154,38 @@ public class MultiplayerTests : IDisposable
 		Network.Disconnect();
 		Until(() => Saw(second, l => l == "peer: Disconnected"), "the client to see the host go");
 	}
+
+	// Issue 20: the host's player moving right while aiming ahead strafes, and while aiming left backs up.
+	[Fact]
+	public void NetworkedPlayerStrafesAndBacksUpAcrossItsAim()
+	{
+		PickConstructionWorld();
+		Until(() => GameObject.Find("NetworkPlayer(Clone)") != null, "the host's player");
+		GameObject mine = GameObject.Find("NetworkPlayer(Clone)");
+		Until(() => ((PlayerControl)mine.GetComponent(typeof(PlayerControl))).enabled, "the host's controls");
+		NetworkedPlayerAnimationController clips = mine.GetComponent<NetworkedPlayerAnimationController>();
+		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(1, 0)));
+		EngineHost.SetTouch(1, Program.PadPoint("rightPad", new Vector2(0, 1)));
+		EngineHost.Run(0.5f, Dt);
+		Assert.Equal("walk_right", clips.activeMoveAnimation);
+		EngineHost.SetTouch(1, Program.PadPoint("rightPad", new Vector2(-1, 0)));
+		EngineHost.Run(0.5f, Dt);
+		Assert.Equal("back_up", clips.activeMoveAnimation);
+		Assert.True(mine.animation.IsPlaying("back_up"));
+	}
+
+	// Issue 20: each spawn counts once on the host (through EnemyAdded), so a wave is 10 + 5 * level zombies.
+	[Fact]
+	public void HostsWaveLastsTenPlusFivePerLevelSpawns()
+	{
+		PickConstructionWorld();
+		Until(() => GameObject.Find("NetworkPlayer(Clone)") != null, "the world");
+		MultiplayerLevelManager levels = (MultiplayerLevelManager)GameObject.Find("MultiplayerLevelManager").GetComponent(typeof(MultiplayerLevelManager));
+		int level = levels.levelNumber;
+		for (int i = 1; i < 10 + 5 * level; i++)
+			levels.Spawn();
+		Assert.Equal(level, levels.levelNumber);
+		levels.Spawn();
+		Assert.Equal(level + 1, levels.levelNumber);
+	}
 }
