@@ -147,6 +147,9 @@ public class PlayerData : MonoBehaviour
 			Store("multiplayer", 1);
 			break;
 		case "deluxe":
+			Store("maxLevel", 7);
+			Store("powerPack", 1);
+			Store("multiplayer", 1);
 			Store("superPack", 1);
 			break;
 		case "bfr":

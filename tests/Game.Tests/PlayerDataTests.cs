@@ -96,6 +96,8 @@ public class PlayerDataTests
 		Assert.True(PlayerData.superPackPurchased);
 		Assert.Equal(1, PlayerData.checkPower(20));
 		Assert.Equal(1, PlayerData.checkPower(21));
+		// Issue 22: the open power menu's steel rain button shows its charges.
+		Assert.Equal("1", ((SpecialPowerBttn)GameObject.Find("Special_SteelRain").GetComponent(typeof(SpecialPowerBttn))).number.guiText.text);
 
 		// Bought shows bought and is not sold again; the back button closes the store.
 		Assert.False(Buy("levelpack", false).busy);
@@ -104,6 +106,19 @@ public class PlayerDataTests
 		EngineHost.Step(0.02f);
 		EngineHost.Step(0.02f);
 		Assert.Empty(Object.FindObjectsOfType(typeof(StoreMenu)));
+	}
+
+	// Issue 22: the deluxe pack is the bundle of the level pack, the power pack and multiplayer.
+	[Fact]
+	public void PaidDeluxeOpensTheLevelsThePowerPackAndMultiplayer()
+	{
+		TestGame.Fresh();
+		Buy("deluxe", true);
+		EngineHost.Step(0.02f);
+		Assert.Equal(7, PlayerData.maxLevel);
+		Assert.Equal(1, PlayerData.checkPower(10));
+		Assert.True(PlayerData.multiplayerUnlocked);
+		Assert.True(PlayerData.superPackPurchased);
 	}
 
 	[Fact]
