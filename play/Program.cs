@@ -46,7 +46,7 @@ public static class Program
 		Stopwatch clock = Stopwatch.StartNew();
 		double elapsed = 0;
 		NetworkPeerType peer = Network.peerType;
-		string seen = null;
+		string seen = null, scene = null;
 		while (seconds < 0 || elapsed < seconds)
 		{
 			while (keys && Console.KeyAvailable)
@@ -83,6 +83,8 @@ public static class Program
 			moveHeld -= Step; aimHeld -= Step; defenseHeld -= Step; specialHeld -= Step; pauseHeld -= Step; continueHeld -= Step;
 
 			elapsed += Step;
+			if (Application.loadedLevelName != scene)
+				Console.WriteLine("scene: " + (scene = Application.loadedLevelName));
 			if (elapsed >= nextStatus)
 			{
 				nextStatus += 1;

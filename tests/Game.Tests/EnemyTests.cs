@@ -6,11 +6,13 @@ using Xunit;
 // chokepoints), the explosions that hit them and EnemyStats.
 public class EnemyTests
 {
-	// Level 1 with its grunt removed, a player that does not heal, and the score at zero.
+	// Level 1 with its grunt and tutorial triggers (which stop bolts) removed, a player that does not heal, and the
+	// score at zero.
 	internal static GameObject Level()
 	{
 		GameObject player = TestGame.Level1();
 		foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy")) Object.DestroyImmediate(e);
+		foreach (TutorialTrigger t in Object.FindObjectsOfType(typeof(TutorialTrigger))) Object.DestroyImmediate(t.gameObject);
 		Stats(player).healthRegenSpeed = 0;
 		Stats(player).health = 100;
 		ScoreManager.currentScore = 0;
@@ -338,27 +340,25 @@ public class EnemyTests
 		TestGame.NoErrors();
 	}
 
-	// A chokepoint blocks the way until destroyed; it goes off once, and a breakable with EnemyStats ignores blasts.
+	// A breakable with EnemyStats (a gatling, a tube) ignores blasts and goes off once, when it is killed (Level 1's
+	// chokepoint, which the pulse opens, is walked through in LevelFlowTests).
 	[Fact]
-	public void ChokepointBlocksTheWayUntilDestroyedThenOpens()
+	public void BreakableWithEnemyStatsIgnoresBlastsAndGoesOffOnceWhenKilled()
 	{
-		GameObject player = Level();
-		GameObject choke = Make("ChokePoint", new Vector3(0, 0, 3), typeof(BoxCollider), typeof(Animation), typeof(EnemyStats), typeof(DestroyableObject), typeof(ChokePointController));
+		Level();
+		GameObject breakable = Make("Breakable", new Vector3(0, 0, 30), typeof(BoxCollider), typeof(Animation), typeof(EnemyStats), typeof(DestroyableObject));
 		EngineHost.Step(0.02f);
-		CharacterController character = (CharacterController)player.GetComponent(typeof(CharacterController));
-		character.Move(new Vector3(0, 0, 5));
-		Assert.True(player.transform.position.z < 1.6f);
-
-		choke.SendMessage("Explode");
-		Assert.True(choke.collider.enabled);
-		Enemy(choke).GotHit(101);
+		breakable.SendMessage("Explode");
+		Assert.True(breakable.collider.enabled);
+		Enemy(breakable).GotHit(101);
 		EngineHost.Step(0.02f);
-		Assert.False(choke.collider.enabled);
-		Assert.Equal("explode", choke.animation.Internal_Current);
-		character.Move(new Vector3(0, 0, 5));
-		Assert.True(player.transform.position.z > 5);
+		Assert.False(breakable.collider.enabled);
+		Assert.Equal("explode", breakable.animation.Internal_Current);
+		breakable.animation.Stop();
+		breakable.SendMessage("Die");
+		Assert.Null(breakable.animation.Internal_Current);
 		EngineHost.Run(1.3f);
-		Assert.True(choke == null);
+		Assert.True(breakable == null);
 		TestGame.NoErrors();
 	}
 

@@ -33,7 +33,8 @@ public class LevelFlowTests
 		Assert.True(spawners[0].transform.position.z > 90);
 	}
 
-	// Level n as play/ builds Level 1, with level n's objects and manager in place of Level 1's; steps `seconds`.
+	// Level n as play/ builds Level 1, with level n's objects and manager in place of Level 1's (Level 1's tutorial
+	// triggers, chokepoint, checkpoint and boss trigger stay, and no test of those levels reaches them); steps `seconds`.
 	static GameObject LoadLevel(int level, float seconds, int progress = 1)
 	{
 		TestGame.Fresh();
@@ -217,17 +218,16 @@ public class LevelFlowTests
 	public void CheckPointMovesThePlayersRespawnPointAndShowsItsPopup()
 	{
 		GameObject player = TestGame.Level1(0.2f);
-		Vector3 at = new Vector3(0, 1, 40);
-		Trigger(typeof(CheckPointController), at);
+		Vector3 at = GameObject.Find("CheckPoint").transform.position;
 		GameObject other = new GameObject("Other");
 		other.transform.position = at;
 		other.AddComponent<CharacterController>();
 		EngineHost.Step(0.02f);
-		Assert.NotNull(GameObject.Find("CheckPointController"));
+		Assert.NotNull(GameObject.Find("CheckPoint"));
 
 		player.transform.position = at;
 		EngineHost.Step(0.02f);
-		Assert.Null(GameObject.Find("CheckPointController"));
+		Assert.Null(GameObject.Find("CheckPoint"));
 		Assert.Equal(at, ((PlayerStats)player.GetComponent(typeof(PlayerStats))).initalPos);
 		Assert.NotNull(GameObject.Find("CheckPointPopup(Clone)"));
 		EngineHost.Run(4.1f);
@@ -308,9 +308,9 @@ public class LevelFlowTests
 	}
 
 	// Issue 7, boss triggers: only the player sets one off; the boss triggers load their scene three seconds later
-	// under the closing loading screen, the cutscene trigger loads Level 1 at once.
+	// under the closing loading screen, the cutscene trigger loads Level 1 at once (Level 1's own boss trigger is
+	// reached in Level1PlaysThroughItsTutorialsChokePointAndCheckPointIntoTheBossTrigger).
 	[Theory]
-	[InlineData(typeof(Boss1Trigger), "Boss1Entrance")]
 	[InlineData(typeof(Boss2Trigger), "Boss2")]
 	[InlineData(typeof(Boss3Trigger), "Boss3")]
 	[InlineData(typeof(Boss4Trigger), "Boss4")]
@@ -383,26 +383,49 @@ public class LevelFlowTests
 		Assert.NotNull(powers.GetComponent(power));
 	}
 
-	// Issue 7, tutorials: in Level 1's tutorial the pulse trigger unlocks the pulse, gives back the defense button
-	// and shows its tutorial, which pauses the level; the tutorial's continue button resumes and removes it.
-	[Fact]
-	public void TutorialTriggerShowsItsTutorialAndContinueResumes()
+	// Walks the player forward with the left pad for `seconds`, pressing the continue button of each tutorial that
+	// pauses the level; returns the tutorials shown.
+	static string Walk(float seconds)
 	{
-		GameObject player = TestGame.Level1(0.2f);
-		Assert.Null(GameObject.Find("DefenseButton"));
-		GameObject trigger = new GameObject("PulseTrigger");
-		trigger.transform.position = player.transform.position;
-		trigger.AddComponent<SphereCollider>().isTrigger = true;
-		trigger.AddComponent<TutorialTrigger>().tutorialType = TutorialType.Pulse;
-		EngineHost.Run(0.06f);
-		Assert.Null(GameObject.Find("PulseTrigger"));
-		Assert.Equal(1, PlayerData.checkPower(1));
-		Assert.NotNull(GameObject.Find("DefenseButton"));
-		Assert.Equal(0f, Time.timeScale);
+		string shown = "";
+		for (float t = 0; t < seconds; t += 0.02f)
+		{
+			EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
+			EngineHost.Step(0.02f);
+			foreach (TutorialObject tutorial in Object.FindObjectsOfType(typeof(TutorialObject)))
+			{
+				Assert.Equal(0f, Time.timeScale);
+				shown += tutorial.type + " ";
+				Tap("ContinueButton");
+				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+		return shown;
+	}
 
-		Tap("ContinueButton");
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Null(GameObject.Find("PulseTutorial(Clone)"));
+	// Issue 17: play/'s Level 1 on a new game, played through: walking on shows the shoot and pulse tutorials (the
+	// pulse one unlocks the pulse and gives back the defense button), the chokepoint holds the player until the
+	// pulse opens it, the checkpoint moves the respawn point, the fly tutorial shows, and the boss trigger at the end
+	// loads Boss1Entrance under the closing loading screen.
+	[Fact]
+	public void Level1PlaysThroughItsTutorialsChokePointAndCheckPointIntoTheBossTrigger()
+	{
+		GameObject player = TestGame.Level1(3.5f, 1);
+		Object.DestroyImmediate(GameObject.FindGameObjectWithTag("LevelObjects"));
+		foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy")) Object.DestroyImmediate(e);
+		Assert.Null(GameObject.Find("DefenseButton"));
+		Assert.Equal("Shoot Pulse ", Walk(4));
+		Assert.Equal(1, PlayerData.checkPower(1));
+		Assert.True(player.transform.position.z < 94, "at " + player.transform.position);
+
+		Tap("DefenseButton");
+		EngineHost.Run(0.2f);
+		Assert.False(GameObject.Find("ChokePoint").collider.enabled);
+		Assert.Equal("Fly ", Walk(4));
+		Assert.Equal(110f, ((PlayerStats)player.GetComponent(typeof(PlayerStats))).initalPos.z);
+		Assert.NotNull(GameObject.Find("LoadingScreenEnd(Clone)"));
+		EngineHost.Run(3.1f);
+		Assert.Equal("Boss1Entrance", Application.loadedLevelName);
 		TestGame.NoExceptions();
 	}
 
@@ -414,17 +437,13 @@ public class LevelFlowTests
 	[InlineData(2, 0f, false)]
 	public void MoveTutorialTriggerWaitsFourSecondsAndOnlyHelpsAPlayerAtTheStart(int progress, float moved, bool help)
 	{
-		GameObject player = LoadLevel(1, 0.2f, progress);
+		GameObject player = TestGame.Level1(0.2f, progress);
 		Object.Destroy(GameObject.Find("Grunt(Clone)"));
 		player.transform.position += new Vector3(moved, 0, 0);
-		GameObject trigger = new GameObject("MoveTrigger");
-		trigger.transform.position = player.transform.position;
-		trigger.AddComponent<SphereCollider>().isTrigger = true;
-		trigger.AddComponent<TutorialTrigger>().tutorialType = TutorialType.Move;
-		EngineHost.Run(3.9f);
-		Assert.Equal(progress == 1, GameObject.Find("MoveTrigger") != null);
-		EngineHost.Run(0.2f);
-		Assert.Null(GameObject.Find("MoveTrigger"));
+		EngineHost.Run(3.6f);
+		Assert.Equal(progress == 1, GameObject.Find("MoveTutorialTrigger") != null);
+		EngineHost.Run(0.4f);
+		Assert.Null(GameObject.Find("MoveTutorialTrigger"));
 		Assert.Equal(progress == 1 ? 1 : 0, PlayerData.checkPower(0));
 		Assert.Equal(help, GameObject.Find("MoveTutorial(Clone)") != null);
 	}

@@ -17,10 +17,12 @@ public static class TestGame
 		GameManager.SetMultiplayer(false);
 	}
 
-	// Loads Level 1 as play/ does and steps until its loading wait is over; returns the player.
-	public static GameObject Level1(float seconds = 3.5f)
+	// Loads Level 1 as play/ does and steps until its loading wait is over; returns the player. Unless asked for
+	// the tutorial (progress 1, a new game) it is a replay, so the level's tutorials do not pause it.
+	public static GameObject Level1(float seconds = 3.5f, int progress = 2)
 	{
 		Fresh();
+		PlayerPrefs.SetInt("progress", progress);
 		EngineHost.RegisterScene("Level1", Level1Scene.Build);
 		Application.LoadLevel("Level1");
 		EngineHost.Run(seconds, 0.02f);
