@@ -39,9 +39,11 @@ namespace UnityEngine
 			if (Time.deltaTime > 0f) CallAll("FixedUpdate");
 			PhysicsStep(Time.deltaTime);
 			CallAll("Update");
-			// As the engine's delayed calls: what was made before or during Update starts before this frame's coroutines.
+			// As the engine's delayed calls: what was made before or during Update starts before this frame's coroutines,
+			// what the coroutines made before LateUpdate (and so before the end-of-frame resumptions).
 			Starts();
 			Resume(false);
+			Starts();
 			CallAll("LateUpdate");
 			GuiBeginFrame();
 			CallAll("OnGUI");

@@ -154,4 +154,23 @@ public class MultiplayerTests : IDisposable
 		Network.Disconnect();
 		Until(() => Saw(second, l => l == "peer: Disconnected"), "the client to see the host go");
 	}
+
+	// Issue 19: a power orb the host's player touches gives it a new primary power, whose icon goes on the right pad.
+	[Fact]
+	public void APowerOrbSetsTheNewPowersPadIcon()
+	{
+		PickConstructionWorld();
+		Until(() => GameObject.Find("NetworkPlayer(Clone)") != null, "the host's player");
+		GameObject mine = GameObject.Find("NetworkPlayer(Clone)");
+		PlayerAttackController attack = (PlayerAttackController)mine.GetComponent(typeof(PlayerAttackController));
+		Until(() => attack.enabled && attack.attackBttn != null, "the host's powers");
+		EngineHost.Run(2 * Dt, Dt);
+		GUITexture pad = (GUITexture)attack.attackBttn.GetComponent(typeof(GUITexture));
+		pad.texture = null;
+		Network.Instantiate(Resources.Load("Network/PrimaryOrb"), mine.transform.position, Quaternion.identity, 1);
+		EngineHost.Run(4 * Dt, Dt);
+		Assert.Empty(GameObject.FindObjectsOfType(typeof(MultiplaterPowerOrbController)));
+		Assert.Equal(attack.primaryAttack.buttonTextureName, pad.texture.name);
+		TestGame.NoExceptions();
+	}
 }
