@@ -157,8 +157,8 @@ namespace UnityEngine
 			return list;
 		}
 
-		// Moves the box (center, half) by motion one axis at a time (y, x, z), stopping at the faces of
-		// non-trigger colliders not under self and not ignored with the movers; reports the blocked sides.
+		// Moves the box (center, half) by motion straight to the first non-trigger collider in the way (not under self,
+		// not ignored with the movers), then slides on with the rest less the axes it met; reports the blocked sides.
 		internal static Vector3 Internal_Sweep(Transform self, List<Collider> movers, Vector3 center, Vector3 half, Vector3 motion, out CollisionFlags flags)
 		{
 			List<Vector3> boxes = new List<Vector3>();
@@ -175,27 +175,75 @@ namespace UnityEngine
 				boxes.Add(mn); boxes.Add(mx);
 			}
 			flags = CollisionFlags.None;
-			Vector3 moved = Vector3.zero;
-			foreach (int a in new[] { 1, 0, 2 })
+			Vector3 moved = Vector3.zero, rest = motion;
+			int met = 0;
+			for (int pass = 0; pass < 4; pass++)
 			{
-				float d = motion[a];
-				if (d == 0f) continue;
-				bool blocked = false;
+				float first = 1f, t;
+				int axes = 0;
 				for (int k = 0; k < boxes.Count; k += 2)
 				{
-					Vector3 mn = boxes[k], mx = boxes[k + 1];
-					bool across = true;
-					for (int b = 0; b < 3; b++)
-						if (b != a && (center[b] - half[b] >= mx[b] - Eps || center[b] + half[b] <= mn[b] + Eps)) across = false;
-					if (!across) continue;
-					float gap = d > 0f ? mn[a] - (center[a] + half[a]) : mx[a] - (center[a] - half[a]);
-					if (d > 0f ? (gap >= -Eps && gap < d) : (gap <= Eps && gap > d)) { d = gap; blocked = true; }
+					int hit = Deeper(center, half, rest, boxes[k], boxes[k + 1]);
+					t = 0f;
+					if (hit < 0) hit = Hit(center, half, rest, boxes[k], boxes[k + 1], out t);
+					if (hit != 0 && t < first) { first = t; axes = hit; }
 				}
-				if (blocked) flags |= a != 1 ? CollisionFlags.Sides : (motion.y > 0f ? CollisionFlags.Above : CollisionFlags.Below);
-				center[a] += d;
-				moved[a] = d;
+				center += rest * first;
+				moved += rest * first;
+				if (axes == 0) break;
+				met |= axes;
+				for (int a = 0; a < 3; a++)
+					if ((axes >> a & 1) != 0)
+					{
+						flags |= a != 1 ? CollisionFlags.Sides : (rest.y > 0f ? CollisionFlags.Above : CollisionFlags.Below);
+						rest[a] = 0f;
+					}
+				rest *= 1f - first;
 			}
+			for (int a = 0; a < 3; a++) if ((met >> a & 1) == 0) moved[a] = motion[a];
 			return moved;
+		}
+
+		// When the box (c, h) moving by m first meets [mn, mx] (touching within Eps does not count): the time (0..1)
+		// and the axes (bits) of the faces it meets; 0 if it does not.
+		static int Hit(Vector3 c, Vector3 h, Vector3 m, Vector3 mn, Vector3 mx, out float t)
+		{
+			float enter = float.NegativeInfinity, exit = 1f;
+			Vector3 at = Vector3.zero;
+			t = 0f;
+			for (int i = 0; i < 3; i++)
+			{
+				float lo = mn[i] - h[i] - c[i] + Eps, hi = mx[i] + h[i] - c[i] - Eps;
+				if (m[i] == 0f) { if (lo >= 0f || hi <= 0f) return 0; continue; }
+				at[i] = System.Math.Min(lo / m[i], hi / m[i]);
+				enter = System.Math.Max(enter, at[i]);
+				exit = System.Math.Min(exit, System.Math.Max(lo / m[i], hi / m[i]));
+			}
+			if (!(enter < exit && exit > 0f)) return 0;
+			int axes = 0;
+			for (int i = 0; i < 3; i++)
+				if (m[i] != 0f && (enter - at[i]) * System.Math.Abs(m[i]) <= Eps)
+				{
+					axes |= 1 << i;
+					t = System.Math.Max(t, at[i] - Eps / System.Math.Abs(m[i]));
+				}
+			return axes;
+		}
+
+		// A collider the box (c, h) already overlaps by more than Eps on every axis stops only motion m deeper in on the
+		// axis of its shortest way out: that axis's bit, or 0; -1 if it does not overlap so.
+		static int Deeper(Vector3 c, Vector3 h, Vector3 m, Vector3 mn, Vector3 mx)
+		{
+			int axis = 0;
+			float least = float.MaxValue, way = 0f;
+			for (int i = 0; i < 3; i++)
+			{
+				float down = c[i] + h[i] - mn[i], up = mx[i] - c[i] + h[i];
+				if (down <= Eps || up <= Eps) return -1;
+				if (down < least) { least = down; axis = i; way = -1f; }
+				if (up < least) { least = up; axis = i; way = 1f; }
+			}
+			return m[axis] * way < 0f ? 1 << axis : 0;
 		}
 
 		internal static void Internal_Step(float dt)

@@ -353,6 +353,23 @@ public class BossTests
 		TestGame.NoExceptions();
 	}
 
+	// Issue 19: boss 3's wave pulls the player in by 200 / its distance (100 m at 2 m); the pull stops at the boss,
+	// also once a fist has pushed the player into it.
+	[Fact]
+	public void Boss3sWavePullLeavesThePlayerAtTheBoss()
+	{
+		Boss3FightController boss = Fight<Boss3FightController>(3);
+		Clear("BossGirder(Clone)");
+		Player().transform.position = new Vector3(0, 0, 13);
+		for (int punch = 0; punch < 3; punch++)
+		{
+			Assert.True(Until(() => boss.punching, 3));
+			Assert.True(Off(new Vector2(boss.transform.position.x, boss.transform.position.z), Player()) < 3);
+			Assert.Equal(0f, Player().transform.position.y, 2);
+			Assert.True(Until(() => !boss.punching, 3));
+		}
+	}
+
 	// Boss 4 throws volleys of four lava balls at a far player; close in it backs off behind its flamethrower, which
 	// burns the player; then it escapes to the waypoint farthest away.
 	[Fact]
