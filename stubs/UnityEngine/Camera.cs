@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		const float NearClipPlane = 0.3f;
+		const float NearClipPlane = 0.3f, FarClipPlane = 1000f;
 		public float fieldOfView = 60f;
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 
@@ -33,6 +33,15 @@ namespace UnityEngine
 			Vector3 local = new Vector3((2f * position.x / Screen.width - 1f) * w, (2f * position.y / Screen.height - 1f) * h, 1f);
 			Vector3 dir = transform.TransformDirection(local);
 			return new Ray(transform.position + dir * NearClipPlane, dir);
+		}
+
+		// Whether a point is in view: between the clip planes and within the field of view.
+		internal bool Internal_Sees(Vector3 p)
+		{
+			Vector3 d = p - transform.position;
+			float z = Vector3.Dot(d, transform.forward), h = z * (float)System.Math.Tan(fieldOfView * System.Math.PI / 360.0);
+			return z >= NearClipPlane && z <= FarClipPlane && Mathf.Abs(Vector3.Dot(d, transform.up)) <= h
+				&& Mathf.Abs(Vector3.Dot(d, transform.right)) <= h * Screen.width / Screen.height;
 		}
 	}
 

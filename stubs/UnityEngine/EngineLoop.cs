@@ -45,6 +45,7 @@ namespace UnityEngine
 			Resume(false);
 			Starts();
 			CallAll("LateUpdate");
+			Renderer.Internal_Cull();
 			GuiBeginFrame();
 			CallAll("OnGUI");
 			Resume(true);

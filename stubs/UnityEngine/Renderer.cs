@@ -1,4 +1,5 @@
-// Stand-in for the Unity 4 engine: Renderer, Material, Texture, Texture2D, ParticleEmitter (values kept, nothing drawn).
+// Stand-in for the Unity 4 engine: Renderer (told when it comes into or leaves a camera's view), Material, Texture, Texture2D,
+// ParticleEmitter (values kept, nothing drawn).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +8,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material[] m_Materials = { new Material() };
-		bool m_Instanced;
+		bool m_Instanced, m_Visible;
 
 		// As in Unity, reading materials gives this renderer its own copies of the shared materials.
 		public Material[] materials
@@ -26,7 +27,24 @@ namespace UnityEngine
 			set { Material[] m = materials; if (m.Length == 0) m = new Material[1]; m[0] = value; m_Materials = m; }
 		}
 
-		protected internal override void Internal_Cloned(Component original) { m_Instanced = false; }
+		protected internal override void Internal_Cloned(Component original) { m_Instanced = m_Visible = false; }
+
+		// After LateUpdate: a renderer whose position came into an enabled camera's view, or left the last one, is told.
+		internal static void Internal_Cull()
+		{
+			Camera[] cameras = Camera.allCameras;
+			foreach (GameObject go in GameObject.Internal_All)
+				if (!go.Internal_Destroyed && go.Internal_ActiveInHierarchy)
+					foreach (Component c in go.Internal_Components.ToArray())
+					{
+						Renderer r = c as Renderer;
+						if (r == null || r.Internal_Destroyed) continue;
+						bool seen = r.enabled && System.Array.Exists(cameras, cam => cam.Internal_Sees(r.transform.position));
+						if (seen == r.m_Visible) continue;
+						r.m_Visible = seen;
+						go.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+					}
+		}
 	}
 
 	public class Material : Object

@@ -46,6 +46,25 @@ public class HazardTests
 		TestGame.NoErrors();
 	}
 
+	// Issue 19: a cannon fires only while a camera sees it: left behind by the camera following the player it stops,
+	// and back in view it fires again.
+	[Fact]
+	public void LavaballCannonFiresOnlyWhileInView()
+	{
+		GameObject player = Level();
+		GameObject cannon = Make("Cannon", new Vector3(0, 2, 6), typeof(Renderer), typeof(LavaballCannon));
+		((LavaballCannon)cannon.GetComponent(typeof(LavaballCannon))).fireInterval = 0.5f;
+		EngineHost.Step(0.02f);
+		player.transform.position = new Vector3(0, 1, 200);
+		EngineHost.Run(6f);
+		Assert.Equal(0, Count<LavaballController>());
+
+		player.transform.position = new Vector3(0, 1, 0);
+		EngineHost.Run(3f);
+		Assert.True(Count<LavaballController>() > 0);
+		TestGame.NoErrors();
+	}
+
 	// The beam's box is laid between the two posts; the bars start off, and come on after offTime.
 	[Fact]
 	public void LaserBarsSpanTheirPostsAndSwitchOffAndOn()
