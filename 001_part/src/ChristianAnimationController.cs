@@ -140,7 +140,7 @@ public class ChristianAnimationController : MonoBehaviour {
 					animation[activeMoveAnimation].normalizedSpeed = 1.5f * (curSpeed/playerController.speed);
 					
 				}
-				else if (moveAttackAngle < pi7Ov4 && moveAttackAngle > pi5Ov4)
+				else if (moveAttackAngle < piOv4)
 				{
 					
 					if (curSpeed > playerController.walkSpeed) {

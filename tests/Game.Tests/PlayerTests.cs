@@ -40,7 +40,8 @@ public class PlayerTests
 		TestGame.NoExceptions();
 	}
 
-	// Aiming ahead on the right pad while moving sideways or back picks the strafe and back-up clips.
+	// Aiming ahead on the right pad while moving sideways or back picks the strafe and back-up clips; moving ahead
+	// runs forward again.
 	[Theory]
 	[InlineData(1, 0, "walk_right")]
 	[InlineData(-1, 0, "walk_left")]
@@ -54,6 +55,10 @@ public class PlayerTests
 		EngineHost.Run(0.5f);
 		Assert.Equal(clip, clips.activeMoveAnimation);
 		Assert.True(player.animation.IsPlaying(clip));
+		// Moving the way it aims runs forward again.
+		EngineHost.SetTouch(0, Program.PadPoint("leftPad", new Vector2(0, 1)));
+		EngineHost.Run(0.5f);
+		Assert.Equal("run_forward", clips.activeMoveAnimation);
 		EngineHost.SetTouch(0, null);
 		EngineHost.SetTouch(1, null);
 		EngineHost.Run(0.5f);
