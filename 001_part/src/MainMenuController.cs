@@ -146,7 +146,7 @@ public class MainMenuController: MonoBehaviour {
 	}
 	
 	public void GameCenterButtonPressed() {
-		
+		Social.ShowLeaderboardUI();
 	}
 	
 	public void OptionsBackButtonPressed(){

@@ -13,8 +13,12 @@ public class ScoreManager : MonoBehaviour {
     currentScore = 0;
   }
 
+  /// <summary>
+  /// Reports the score to the leaderboard of the current level.
+  /// </summary>
   static public void SubmitScore()
   {
+    Social.ReportScore(currentScore, "level" + currentLevel, success => {});
   } 
 
   /// <summary>

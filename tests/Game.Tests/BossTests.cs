@@ -140,7 +140,7 @@ public class BossTests
 	}
 
 	// Loads boss n's scene (registered so RespawnPlayer can reload it) and steps `seconds`.
-	static GameObject Load(int n, bool skipIntro, float seconds)
+	internal static GameObject Load(int n, bool skipIntro, float seconds)
 	{
 		TestGame.Fresh();
 		EngineHost.RegisterScene(Scene[n], () => Build(n, skipIntro));

@@ -100,6 +100,21 @@ public class MenuTests
 		TestGame.NoErrors();
 	}
 
+	// Issue 21: a beaten boss's score goes to its level's leaderboard, which the main menu's Game Center button shows.
+	[Fact]
+	public void BeatenBossScoreIsShownByTheGameCenterButton()
+	{
+		GameObject boss = BossTests.Load(1, true, 2.5f);
+		// As Level 1 leaves them for its boss.
+		ScoreManager.Reset(1);
+		ScoreManager.currentScore = 2345;
+		boss.GetComponent<EnemyStats>().GotHit(1000);
+		EngineHost.Run(15.1f);
+		MainMenu(false, "GameCenterButtonPressed");
+		Click(ButtonPoint(0));
+		Assert.Contains("Leaderboard level1: 3345", EngineHost.Logged);
+	}
+
 	[Fact]
 	public void LaterVisitsSkipTheIntroAndKeepOnePlayerData()
 	{
