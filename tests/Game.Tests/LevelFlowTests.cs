@@ -37,13 +37,13 @@ public class LevelFlowTests
 	// triggers, chokepoint, checkpoint and boss trigger stay, and no test of those levels reaches them); steps `seconds`.
 	static GameObject LoadLevel(int level, float seconds, int progress = 1)
 	{
+		if (level == 1)
+			return TestGame.Level1(seconds, progress);
 		TestGame.Fresh();
 		PlayerPrefs.SetInt("progress", progress);
 		EngineHost.RegisterScene("Level" + level, () =>
 		{
 			Level1Scene.Build();
-			if (level == 1)
-				return;
 			Object.DestroyImmediate(GameObject.FindGameObjectWithTag("LevelObjects"));
 			Object.DestroyImmediate(GameObject.FindGameObjectWithTag("LevelManager"));
 			Object.Instantiate(Resources.Load("Level" + level + "/Level" + level + "Objects"), Vector3.zero, Quaternion.identity);

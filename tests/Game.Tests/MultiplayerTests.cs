@@ -53,7 +53,6 @@ public class MultiplayerTests : IDisposable
 		Environment.SetEnvironmentVariable("GAME_PORT", null);
 		GameManager.SetMultiplayer(false);
 		EngineHost.Reset();
-		EngineHost.SetPrefsFile(null);
 		Directory.Delete(home, true);
 	}
 
