@@ -59,8 +59,9 @@ public class HazardTests
 		EngineHost.Run(6f);
 		Assert.Equal(0, Count<LavaballController>());
 
+		// Back in view within a second; what is left of its random start delay (up to 3 s) then runs out.
 		player.transform.position = new Vector3(0, 1, 0);
-		EngineHost.Run(3f);
+		EngineHost.Run(4.5f);
 		Assert.True(Count<LavaballController>() > 0);
 		TestGame.NoErrors();
 	}
