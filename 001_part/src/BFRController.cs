@@ -31,8 +31,7 @@ public class BFRController : UnityEngine.MonoBehaviour
         UnityEngine.RaycastHit hit;
         hit = new UnityEngine.RaycastHit();
         float maxDistance = 100000;
-        // This is used directly as a bit mask, so it selects layers 0 and 3, not layer 9.
-        int layerMask = 9;
+        int layerMask = 1 << 9;
         this.startTransform.position = this.playerTransform.position + new UnityEngine.Vector3(0, 2, 0);
         // The beam object's local X axis points back toward the player.
         this.startTransform.right = -this.playerTransform.forward;

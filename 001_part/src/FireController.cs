@@ -42,7 +42,7 @@ public class FireController : MonoBehaviour {
 	public void Update () {
 		RaycastHit hit = new RaycastHit();
 		
-		int layerMask = 9;
+		int layerMask = 1 << 9;
 		targetDirection = startTransform.up;
 		targetDirection.y =0;
 		if (Physics.Raycast(startTransform.position, targetDirection, out hit,maxDistance,layerMask)) {

@@ -41,9 +41,8 @@ public class FreezePowerController : MonoBehaviour {
 	public virtual void Update () {
 		RaycastHit hit = new RaycastHit();
         
-		// This integer is used as a layer mask, so bits 0 and 3 are tested, not layer 9.
-		int laserlayer = 9;
-		// Does the ray intersect any objects excluding the player layer
+		int laserlayer = 1 << 9;
+		// Does the ray meet an enemy (the enemies' layer, 9)
 	
 		targetDirection = startTransform.up;
 		// Flattens the beam direction so the raycast stays horizontal whatever the hand's tilt.

@@ -41,9 +41,8 @@ public class LaserAttack : MonoBehaviour {
 	public virtual void Update () {
 		RaycastHit hit = new RaycastHit();
 		float maxDistance = 100000;
-		// Used as a layer mask, so bits 0 and 3 are tested, not layer 9.
-		int laserlayer = 9;
-		// Does the ray intersect any objects excluding the player layer
+		int laserlayer = 1 << 9;
+		// Does the ray meet an enemy (the enemies' layer, 9)
 		if (Physics.Raycast (transform.position, transform.right, out hit, maxDistance, laserlayer) ){
 			// With no hit, endTransform stays where it last was.
 			endTransform.position=hit.point;

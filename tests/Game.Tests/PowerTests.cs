@@ -55,6 +55,9 @@ public class PowerTests
 		Assert.NotNull(GameObject.Find(effect));
 		Assert.True(near.health < near.maxHealth, "health " + near.health);
 		Assert.Equal(far.maxHealth, far.health);
+		// The fire and laser beams end on the first enemy along them (the frost's ray sweeps, as its start spins).
+		Transform end = GameObject.Find(effect).transform.Find("end");
+		if (end != null && power != primaryPowers.freeze) Assert.True(Vector3.Distance(end.position, near.transform.position) < 2, "beam ends at " + end.position);
 
 		EngineHost.SetTouch(1, null);
 		EngineHost.Run(0.1f);
