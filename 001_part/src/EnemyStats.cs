@@ -48,6 +48,7 @@ public class EnemyStats : MonoBehaviour {
 			// leaves the enemy alive.
 			if(health < 0 && !dead)
 			{
+				dead = true;
 				if(GameManager.multiplayer)
 				{
 					Network.Instantiate(freezePrefab,gameObject.transform.position, gameObject.transform.rotation,0);

@@ -363,7 +363,7 @@ public class EnemyTests
 	}
 
 	// EnemyStats: a kill needs health below zero and happens once; disabled stats take no damage but flash;
-	// a freezing kill leaves the freeze prefab in the enemy's place.
+	// a freezing kill leaves one freeze prefab in the enemy's place, however many freezes land that frame.
 	[Fact]
 	public void EnemyStatsKillsBelowZeroOnceFlashesAndFreezesIntoItsPrefab()
 	{
@@ -392,9 +392,11 @@ public class EnemyTests
 		Assert.Equal(((FlashRedWhenHit)other.GetComponentInChildren(typeof(FlashRedWhenHit))).FreezeColor, ((FlashRedWhenHit)other.GetComponentInChildren(typeof(FlashRedWhenHit))).activeRendererMaterial.color);
 		Vector3 at = other.transform.position;
 		stats.Freeze(51);
+		stats.Freeze(51);
 		EngineHost.Step(0.02f);
 		Assert.True(other == null);
 		Assert.Equal(at, GameObject.Find("IceBlock(Clone)").transform.position);
+		Assert.Single(Object.FindObjectsOfType(typeof(GameObject)).Where(o => o.name == "IceBlock(Clone)"));
 		TestGame.NoErrors();
 	}
 }
