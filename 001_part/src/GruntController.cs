@@ -51,8 +51,8 @@ public class GruntController : MonoBehaviour {
   public void Reset() {
     stats.Reset();
     transform.position = initialPos;
-    // Grunt clips default to ClampForever, holding the last frame instead of looping.
-    animation.wrapMode = WrapMode.ClampForever;
+    // Grunt clips loop by default; knockback, get-up and the deaths set their own wrap modes below.
+    animation.wrapMode = WrapMode.Loop;
     animation["grunt_attack_melee"].layer = 0;
     animation["grunt_run_forward"].layer = -1;
     animation["grunt_walk"].layer = -1;
