@@ -99,11 +99,11 @@ public class EliteGruntController : MonoBehaviour {
     animation["elite_strafe_left"].layer = -1;
     animation["elite_alerted"].layer = -1;
     animation["elite_idle"].layer = -1;
-    animation["elite_back_up"].wrapMode = WrapMode.ClampForever;
-    animation["elite_run_forward"].wrapMode = WrapMode.ClampForever;
-    animation["elite_walk_forward"].wrapMode = WrapMode.ClampForever;
-    animation["elite_strafe_right"].wrapMode = WrapMode.ClampForever;
-    animation["elite_strafe_left"].wrapMode = WrapMode.ClampForever;
+    animation["elite_back_up"].wrapMode = WrapMode.Loop;
+    animation["elite_run_forward"].wrapMode = WrapMode.Loop;
+    animation["elite_walk_forward"].wrapMode = WrapMode.Loop;
+    animation["elite_strafe_right"].wrapMode = WrapMode.Loop;
+    animation["elite_strafe_left"].wrapMode = WrapMode.Loop;
     animation["elite_alerted"].wrapMode = WrapMode.ClampForever;
     // Death and knockback use layer 1 so they win over both attack and movement clips.
     animation["elite_die2"].layer = 1;
