@@ -28,18 +28,19 @@ public class GruntPunchAttackController : MonoBehaviour {
 		
 		// animate grunt
 		animation.CrossFadeQueued("grunt_attack_melee", 0.1f, QueueMode.PlayNow);
+		yield return new WaitForSeconds(punchHitTime);
 		
 		// see if got player
 		GameObject player = GameObject.FindWithTag("Player");
 	
-    // The hit is checked at once, not after punchHitTime, against the player's position now.
+    // The hit is checked once punchHitTime has passed, against the player's position then.
     if (Vector3.Distance(player.transform.position, gameObject.transform.position) < punchRadius) {
       // get hit
       player.SendMessage("GotHit", punchHitPoints);
     }
 			
-		// grunts can't attack right away again, rest for punchtime
-		yield return new WaitForSeconds(punchTime);
+		// grunts can't attack right away again, rest out the rest of punchTime
+		yield return new WaitForSeconds(punchTime - punchHitTime);
 		
 		busy = false;
 	}
