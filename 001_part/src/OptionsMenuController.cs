@@ -25,7 +25,7 @@ public class OptionsMenuController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float dist = Vector3.Distance(transform.position, cam.transform.position);
-		float angle = Vector3.AngleBetween(cam.transform.forward, (transform.position - cam.transform.position).normalized);
+		float angle = Vector3.Angle(cam.transform.forward, (transform.position - cam.transform.position).normalized);
 		
 		// The menu shows only while the camera is closer than minCameraDist and the angle to this
 		// object is below minCameraAngle.

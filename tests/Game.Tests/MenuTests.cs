@@ -222,14 +222,19 @@ public class MenuTests
 		TestGame.NoErrors();
 	}
 
-	[Fact]
-	public void OptionsHideWhenTheCameraIsFar()
+	// Options and the store hide when the camera is far, or near but facing away.
+	[Theory]
+	[InlineData(8f)]
+	[InlineData(-2f)]
+	public void OptionsAndStoreHideWhenTheCameraIsFarOrFacesAway(float z)
 	{
 		OptionsMenuController options = Options();
-		options.transform.position = new Vector3(0, 0, 8);
-		EngineHost.Step(0.02f);
+		options.transform.position = new Vector3(0, 0, z);
+		new GameObject("Store").AddComponent<StoreController>().transform.position = new Vector3(0, 0, z);
+		EngineHost.Run(0.1f);
 		Assert.False(options.showMenu);
 		Assert.DoesNotContain("Options Menu", EngineHost.GuiShown);
+		Assert.Empty(Object.FindObjectsOfType(typeof(StoreMenu)));
 	}
 
 	// The world map: "Map", the camera gliding between two spots, level buttons 1 to 4 tagged Controls, whose colliders
