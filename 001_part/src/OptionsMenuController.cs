@@ -50,9 +50,12 @@ public class OptionsMenuController : MonoBehaviour {
 			scale = .5f;
 		
 		Labels();
-		ResetGameButton();
-		BackButton();
-		SoundSwitch();
+		// While the credits show, the buttons under them are not drawn, so a click only closes the credits.
+		if(!showCredits){
+			ResetGameButton();
+			BackButton();
+			SoundSwitch();
+		}
 		
 		Credits();
 	}
@@ -92,7 +95,7 @@ public class OptionsMenuController : MonoBehaviour {
 				mute = true;
 		}
 		
-		// Volume is reapplied on every GUI pass, so the global listener matches the mute flag
+		// Volume is reapplied on every GUI pass that draws the switch, so the global listener matches the mute flag
 		// while the menu is shown.
 		if(mute)
 			AudioListener.volume = 0;
@@ -102,7 +105,7 @@ public class OptionsMenuController : MonoBehaviour {
 	}
 	
 	public void Credits(){
-		if(GUI.Button(new Rect(400*scale, 420*scale, 300*scale, 100*scale), "Credits"))
+		if(!showCredits && GUI.Button(new Rect(400*scale, 420*scale, 300*scale, 100*scale), "Credits"))
 			showCredits = true;
 		
 		// The blank full-screen button catches any click and closes the credits. The image is

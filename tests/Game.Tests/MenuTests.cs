@@ -216,6 +216,14 @@ public class MenuTests
 		Assert.True(options.showCredits);
 		GuiClick(400, 20);
 		Assert.False(options.showCredits);
+		// Over Back or Credits, a click on the credits only closes them.
+		GuiClick(275, 235);
+		GuiClick(100, 248);
+		Assert.False(options.showCredits);
+		Assert.NotEqual("menu_return_from_options", GameObject.Find("MainMenu").animation.Internal_Current);
+		GuiClick(275, 235);
+		GuiClick(275, 235);
+		Assert.False(options.showCredits);
 
 		GuiClick(100, 248);
 		Assert.Equal("menu_return_from_options", GameObject.Find("MainMenu").animation.Internal_Current);
