@@ -35,7 +35,7 @@ public class MapController : MonoBehaviour {
 				touch = Input.GetTouch(n);
 				Ray ray = Camera.main.ScreenPointToRay(touch.position);
 				RaycastHit hit = default(RaycastHit);
-				if (Physics.Raycast(ray, out hit, 10000f)) {
+				if (touch.phase == TouchPhase.Began && Physics.Raycast(ray, out hit, 10000f)) {
 					GameObject touchedObject = hit.transform.gameObject;
 					BttnPressed(touchedObject);
 					break;

@@ -329,6 +329,21 @@ public class MenuTests
 		Assert.NotNull(Level(2).GetComponent(typeof(ScaleUpFast)));
 	}
 
+	// A finger held on a control that is no level button presses it once.
+	[Fact]
+	public void MapPressesAHeldControlOnce()
+	{
+		Map(2);
+		GameObject sign = new GameObject("Sign");
+		sign.tag = "Controls";
+		sign.AddComponent<BoxCollider>();
+		Place(sign, new Vector2(240, 290));
+		EngineHost.SetTouches(new Vector2(240, 290));
+		EngineHost.Run(0.1f);
+		Assert.Single(sign.GetComponents(typeof(ScaleUpFast)));
+		Assert.Single(Level(1).GetComponents(typeof(ScaleDownFast)));
+	}
+
 	// The level select's back button: the camera glides to its second spot, then the main menu loads, once.
 	[Fact]
 	public void RayCastBackButtonReturnsToTheMainMenu()
