@@ -32,7 +32,7 @@ public class FadeInOutController : MonoBehaviour
 		gui.color = color;
 	}
 
-	public virtual void OnGUI()
+	public virtual void Update()
 	{
 		if (gui != null)
 		{
