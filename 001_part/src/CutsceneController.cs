@@ -41,7 +41,7 @@ public class CutsceneController : MonoBehaviour
 				}
 			}
 		}
-		if (Input.GetMouseButtonDown(0))
+		if (frameTimer >= 0 && Input.GetMouseButtonDown(0))
 		{
 			if (frames.Length > activeFrameIndex)
 			{
@@ -59,8 +59,8 @@ public class CutsceneController : MonoBehaviour
 
 	public virtual void TotallyFinished()
 	{
-		// Pushes the timer far below 1.5 so touches stop advancing lines during the closing
-		// transition; mouse clicks are not gated by the timer.
+		// Pushes the timer far below zero so neither touches nor clicks advance lines during the
+		// closing transition.
 		frameTimer = -100000;
 		StartCoroutine_Auto(LoadLevel(nextLevelName));
 	}
