@@ -122,6 +122,11 @@ public class MarketingManager : MonoBehaviour
 		WWW www = null;
 		www = new WWW(imagePath);
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			print(RuntimeServices.op_Addition("Error downloading: ", www.error));
+			yield break;
+		}
 		adImage = www.texture;
 		SendMessage("ShowAd");
 	}
