@@ -216,20 +216,33 @@ public class MenuTests
 		Assert.True(options.showCredits);
 		GuiClick(400, 20);
 		Assert.False(options.showCredits);
+		// Over Back or Credits, a click on the credits only closes them.
+		GuiClick(275, 235);
+		GuiClick(100, 248);
+		Assert.False(options.showCredits);
+		Assert.NotEqual("menu_return_from_options", GameObject.Find("MainMenu").animation.Internal_Current);
+		GuiClick(275, 235);
+		GuiClick(275, 235);
+		Assert.False(options.showCredits);
 
 		GuiClick(100, 248);
 		Assert.Equal("menu_return_from_options", GameObject.Find("MainMenu").animation.Internal_Current);
 		TestGame.NoErrors();
 	}
 
-	[Fact]
-	public void OptionsHideWhenTheCameraIsFar()
+	// Options and the store hide when the camera is far, or near but facing away.
+	[Theory]
+	[InlineData(8f)]
+	[InlineData(-2f)]
+	public void OptionsAndStoreHideWhenTheCameraIsFarOrFacesAway(float z)
 	{
 		OptionsMenuController options = Options();
-		options.transform.position = new Vector3(0, 0, 8);
-		EngineHost.Step(0.02f);
+		options.transform.position = new Vector3(0, 0, z);
+		new GameObject("Store").AddComponent<StoreController>().transform.position = new Vector3(0, 0, z);
+		EngineHost.Run(0.1f);
 		Assert.False(options.showMenu);
 		Assert.DoesNotContain("Options Menu", EngineHost.GuiShown);
+		Assert.Empty(Object.FindObjectsOfType(typeof(StoreMenu)));
 	}
 
 	// The world map: "Map", the camera gliding between two spots, level buttons 1 to 4 tagged Controls, whose colliders
@@ -314,6 +327,21 @@ public class MenuTests
 		Assert.False(map.loadingLevel);
 		Tap(LevelPoint(2));
 		Assert.NotNull(Level(2).GetComponent(typeof(ScaleUpFast)));
+	}
+
+	// A finger held on a control that is no level button presses it once.
+	[Fact]
+	public void MapPressesAHeldControlOnce()
+	{
+		Map(2);
+		GameObject sign = new GameObject("Sign");
+		sign.tag = "Controls";
+		sign.AddComponent<BoxCollider>();
+		Place(sign, new Vector2(240, 290));
+		EngineHost.SetTouches(new Vector2(240, 290));
+		EngineHost.Run(0.1f);
+		Assert.Single(sign.GetComponents(typeof(ScaleUpFast)));
+		Assert.Single(Level(1).GetComponents(typeof(ScaleDownFast)));
 	}
 
 	// The level select's back button: the camera glides to its second spot, then the main menu loads, once.
