@@ -137,7 +137,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 
 	/// <summary>
 	/// Spawn sends this to all peers, including the sender. It delays the next spawn, counts one
-	/// enemy off, and advances the level at zero.
+	/// enemy off, and at zero the server advances the level.
 	/// </summary>
 	[RPC]
 	public virtual void EnemyAdded()
@@ -168,10 +168,15 @@ public class MultiplayerLevelManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Advances locally and sends the new number, so other peers match the label and tuning.
+	/// Only the server advances, and it sends the new number, so other peers match the label and
+	/// tuning.
 	/// </summary>
 	public virtual void NextLevel()
 	{
+		if (Network.peerType != NetworkPeerType.Server)
+		{
+			return;
+		}
 		Debug.Log((object)RuntimeServices.op_Addition("Loading Level ", checked(levelNumber + 1).ToString()));
 		SetLevel(checked(levelNumber + 1));
 		((Component)this).networkView.RPC("SyncLevel", RPCMode.Others, levelNumber);

@@ -203,6 +203,8 @@ public class MultiplayerTests : IDisposable
 	}
 
 	// Issue 20: each spawn counts once on the host (through EnemyAdded), so a wave is 10 + 5 * level zombies.
+	// Issue 26: only the host advances, so a late joiner, whose level 1 wave of 15 runs out first, does not send the
+	// host back to the start of its wave.
 	[Fact]
 	public void HostsWaveLastsTenPlusFivePerLevelSpawns()
 	{
@@ -216,6 +218,17 @@ public class MultiplayerTests : IDisposable
 		Assert.Equal(level, levels.levelNumber);
 		levels.Spawn();
 		Assert.Equal(level + 1, levels.levelNumber);
+
+		ConcurrentQueue<string> client = Join();
+		Until(() => Saw(client, l => l.Contains("NetworkPlayer(Clone)Remote@")), "the host's player on the late joiner");
+		for (int i = 0; i < 15; i++)
+			levels.Spawn();
+		Until(() => client.Count(l => l == "RemoteEnemyAdded") >= 15, "the joiner to count the spawns");
+		Stopwatch answered = Stopwatch.StartNew();
+		Until(() => answered.Elapsed.TotalSeconds > 0.5, "any answer from the joiner");
+		for (int i = 15; i < 10 + 5 * (level + 1); i++)
+			levels.Spawn();
+		Assert.Equal(level + 2, levels.levelNumber);
 	}
 
 	// Issue 19: a power orb the host's player touches gives it a new primary power, whose icon goes on the right pad.
