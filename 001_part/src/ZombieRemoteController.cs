@@ -9,6 +9,7 @@ public class ZombieRemoteController : MonoBehaviour {
 public CharacterController character;
 public Transform mixTransform;
 public GameObject shadow;
+public bool dead;
 
 
 public void Start() {
@@ -48,7 +49,7 @@ public void Update () {
     	animation.CrossFade("grunt_run_forward");
 	   	animation.CrossFade("grunt_attack_melee");
 		   			
-		if (character.isGrounded) {
+		if (character.isGrounded && !dead) {
 			shadow.active = true;
 		} else {
 			shadow.active = false;
@@ -74,6 +75,7 @@ public void Die() {
 			break;
 	}
 		
+	dead = true;
 	Transform shadow = gameObject.transform.FindChild("shadow");
 	shadow.active = false;	
 	
