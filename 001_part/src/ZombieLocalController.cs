@@ -55,9 +55,9 @@ public void UpdatePlayerFinder() {
 				}
 			}
 		}
-		// This re-reads the stats of the chosen player, because the loop leaves the field set to
+		// This re-reads the stats of the chosen player, if any, because the loop leaves the field set to
 		// the last player checked.
-		playerStats = (PlayerStats)player.GetComponent(typeof(PlayerStats));
+		if (player != null) playerStats = (PlayerStats)player.GetComponent(typeof(PlayerStats));
 	}
 	
 	
@@ -149,8 +149,8 @@ public void UpdatePlayerFinder() {
 				
 		    	Vector3 moveDir = (player.transform.position - transform.position);
 		    
-		   		moveDir.Normalize();
 		   		moveDir.y = 0;
+		   		moveDir.Normalize();
 		
 				// Steering turns gradually: at 60 fps each frame moves about 1/60 of the way
 				// toward the new direction.
