@@ -136,8 +136,8 @@ public class MultiplayerLevelManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Spawn sends this to all peers, including the sender. It delays the next spawn, counts one
-	/// enemy off, and at zero the server advances the level.
+	/// Spawn sends this to all peers, including the sender. It delays the next spawn and counts one
+	/// enemy off; once none are left to spawn, Update advances the level when no enemies are left.
 	/// </summary>
 	[RPC]
 	public virtual void EnemyAdded()
@@ -145,7 +145,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 		Debug.Log((object)"RemoteEnemyAdded");
 		spawnCounter = spawnRate;
 		totalEnemies = checked(totalEnemies - 1);
-		if (totalEnemies <= 0)
+		if (totalEnemies < 0)
 		{
 			NextLevel();
 		}

@@ -202,9 +202,9 @@ public class MultiplayerTests : IDisposable
 		Assert.True(mine.animation.IsPlaying("back_up"));
 	}
 
-	// Issue 20: each spawn counts once on the host (through EnemyAdded), so a wave is 10 + 5 * level zombies.
-	// Issue 26: only the host advances, so a late joiner, whose level 1 wave of 15 runs out first, does not send the
-	// host back to the start of its wave.
+	// Issue 20: each spawn counts once on the host (through EnemyAdded), so a wave is 10 + 5 * level zombies; issue 26:
+	// the level advances once the wave is spawned and its zombies are gone, on the host only, so a late joiner, whose
+	// level 1 wave of 15 runs out first, does not send the host back to the start of its wave.
 	[Fact]
 	public void HostsWaveLastsTenPlusFivePerLevelSpawns()
 	{
@@ -213,22 +213,25 @@ public class MultiplayerTests : IDisposable
 		Until(() => GameObject.Find("NetworkPlayer(Clone)") != null, "the world");
 		MultiplayerLevelManager levels = (MultiplayerLevelManager)GameObject.Find("MultiplayerLevelManager").GetComponent(typeof(MultiplayerLevelManager));
 		int level = levels.levelNumber;
-		for (int i = 1; i < 10 + 5 * level; i++)
+		for (int i = 0; i < 10 + 5 * level; i++)
 			levels.Spawn();
+		Assert.Equal(0, levels.totalEnemies);
+		EngineHost.Run(levels.spawnRate + Dt, Dt);
 		Assert.Equal(level, levels.levelNumber);
-		levels.Spawn();
+		foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("Enemy"))
+			UnityEngine.Object.DestroyImmediate(zombie);
+		EngineHost.Run(levels.spawnRate + Dt, Dt);
 		Assert.Equal(level + 1, levels.levelNumber);
 
 		ConcurrentQueue<string> client = Join();
 		Until(() => Saw(client, l => l.Contains("NetworkPlayer(Clone)Remote@")), "the host's player on the late joiner");
-		for (int i = 0; i < 15; i++)
+		for (int i = 0; i < 10 + 5 * (level + 1); i++)
 			levels.Spawn();
-		Until(() => client.Count(l => l == "RemoteEnemyAdded") >= 15, "the joiner to count the spawns");
+		Until(() => client.Count(l => l == "RemoteEnemyAdded") >= 10 + 5 * (level + 1), "the joiner to count the spawns");
 		Stopwatch answered = Stopwatch.StartNew();
 		Until(() => answered.Elapsed.TotalSeconds > 0.5, "any answer from the joiner");
-		for (int i = 15; i < 10 + 5 * (level + 1); i++)
-			levels.Spawn();
-		Assert.Equal(level + 2, levels.levelNumber);
+		Assert.Equal(level + 1, levels.levelNumber);
+		Assert.Equal(0, levels.totalEnemies);
 	}
 
 	// Issue 19: a power orb the host's player touches gives it a new primary power, whose icon goes on the right pad.
