@@ -161,6 +161,7 @@ public class Boss4FightController : MonoBehaviour
 				fireAttacking = true;
 				animationPart.animation.PlayQueued("fire_start_flamethrower", QueueMode.PlayNow, PlayMode.StopSameLayer);
 				yield return new WaitForSeconds(animationPart.animation["fire_start_flamethrower"].length);
+				if(dead || state != lavaBossState.Attack) yield break;
 				animationPart.animation.PlayQueued("fire_sustain_flamethrower", QueueMode.PlayNow, PlayMode.StopSameLayer);
 				// Removes any flame left over before attaching a new one, so only one flame object
 				// exists at a time.

@@ -399,6 +399,20 @@ public class BossTests
 		TestGame.NoExceptions();
 	}
 
+	// Issue 26: a flamethrower still starting up when boss 4 dies or jumps away is never lit.
+	[Theory]
+	[InlineData(true)] [InlineData(false)]
+	public void Boss4LightsNoFlameOnceItDiedOrJumpedDuringTheStartUp(bool dies)
+	{
+		Boss4FightController boss = Fight<Boss4FightController>(4);
+		boss.jumpTime = 100;
+		Player().transform.position = new Vector3(0, 0, 8);
+		Assert.True(Until(() => boss.fireAttacking, 1));
+		if (dies) boss.GetComponent<EnemyStats>().GotHit(1000); else boss.jumpTime = 0;
+		Assert.False(Until(() => GameObject.Find("BossFirepower(Clone)") != null, 1.5f));
+		TestGame.NoExceptions();
+	}
+
 	// Boss 5 closes in leaning forward and its stretched fists hit the player; then it hides and comes out at the
 	// waypoint farthest away.
 	[Fact]
