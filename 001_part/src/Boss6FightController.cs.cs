@@ -148,8 +148,8 @@ public class Boss6FightController : MonoBehaviour
 				UpdateAttack();
 				break;
 			case earthBossState.Run:
-				// UpdateRun is started as a new coroutine every frame while in Run; during
-				// comingUp each copy waits and then sets Attack.
+				// UpdateRun is started as a new coroutine every frame while in Run; only the
+				// first copy in comingUp plays the emerge clip, waits and then sets Attack.
 				StartCoroutine_Auto(UpdateRun());
 				break;
 		}
@@ -254,6 +254,8 @@ public class Boss6FightController : MonoBehaviour
 					
 					case burrowState.comingUp:
 						animationPart.animation.PlayQueued("earth_leave_underground",QueueMode.PlayNow,PlayMode.StopAll);
+						// Leaves comingUp, so the copies started during the wait do nothing.
+						bState = burrowState.goingDown;
 						yield return new WaitForSeconds(animationPart.animation["earth_leave_underground"].length);
 						state = earthBossState.Attack;
 						break;

@@ -429,7 +429,8 @@ public class BossTests
 		TestGame.NoExceptions();
 	}
 
-	// Boss 6 raises rock spikes under the player; then it dives underground, charges at the player and comes up.
+	// Boss 6 raises rock spikes under the player; then it dives underground, charges at the player and comes up, its
+	// emerge clip playing through once (issue 26).
 	[Fact]
 	public void Boss6RaisesRocksAndBurrows()
 	{
@@ -443,6 +444,9 @@ public class BossTests
 		float far = Vector3.Distance(boss.transform.position, Player().transform.position);
 		EngineHost.Run(0.2f);
 		Assert.True(Vector3.Distance(boss.transform.position, Player().transform.position) < far - 5);
+		Assert.True(Until(() => boss.animationPart.animation.IsPlaying("earth_leave_underground"), 2));
+		EngineHost.Run(0.5f);
+		Assert.True(boss.animationPart.animation["earth_leave_underground"].time > 0.4f);
 		Assert.True(Until(() => boss.state == earthBossState.Attack, 4));
 		TestGame.NoExceptions();
 	}
