@@ -104,7 +104,7 @@ public class Boss2FightController : MonoBehaviour
 		}
 		if (playerStats.dead)
 		{
-			animationPart.animation.PlayQueued("laserman_idle", global::UnityEngine.QueueMode.PlayNow, global::UnityEngine.PlayMode.StopAll);
+			animationPart.animation.Play("laserman_idle", global::UnityEngine.PlayMode.StopAll);
 			return;
 		}
 		// If it fell below ground, it is put back at its starting height.

@@ -146,7 +146,7 @@ public class Boss3FightController : MonoBehaviour
 		}
 		if (playerStats.dead)
 		{
-			animationPart.animation.PlayQueued("wave_idle", QueueMode.PlayNow, PlayMode.StopAll);
+			animationPart.animation.Play("wave_idle", PlayMode.StopAll);
 			return;
 		}
 		// Falling below world height zero snaps the boss back to its spawn height instead of

@@ -96,7 +96,7 @@ public class Boss4FightController : MonoBehaviour
 	public virtual void  Update (){
 		if(dead) return;
 		if(playerStats.dead) {
-			animationPart.animation.PlayQueued("fire_idle", QueueMode.PlayNow, PlayMode.StopAll);
+			animationPart.animation.Play("fire_idle", PlayMode.StopAll);
 		} else {
 			// Falling below zero height snaps the boss back to the height it had at Start, keeping
 			// x and z, so it cannot fall out of the arena.

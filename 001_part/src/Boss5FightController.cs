@@ -138,7 +138,7 @@ public class Boss5FightController : MonoBehaviour
         if (playerStats.dead)
         {
             // we're dead, just stop!
-            animationPart.animation.PlayQueued("stretch_idle", QueueMode.PlayNow, PlayMode.StopAll);
+            animationPart.animation.Play("stretch_idle", PlayMode.StopAll);
         }
         else
         {

@@ -122,7 +122,7 @@ public class Boss6FightController : MonoBehaviour
 		if(dead)return;
 		// Once the player is dead the boss only idles and never moves again.
 		if(playerStats.dead){
-			animationPart.animation.PlayQueued("earth_idle",QueueMode.PlayNow,PlayMode.StopAll);		
+			animationPart.animation.Play("earth_idle",PlayMode.StopAll);		
 			return;
 		}
 		

@@ -107,7 +107,7 @@ public class BossFightController : MonoBehaviour
 		if(dead){ return; } //do nothing when dead
 		
 		if(playerStats.dead){ //play idle if player have been defeated
-			animation.PlayQueued("tornadoman_idle", QueueMode.PlayNow, PlayMode.StopAll);
+			animation.Play("tornadoman_idle", PlayMode.StopAll);
 			return;
 		}
 
