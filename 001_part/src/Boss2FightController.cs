@@ -159,7 +159,7 @@ public class Boss2FightController : MonoBehaviour
 		{
 			// The laser fires only when the torso faces within 5 degrees of the turret target set
 			// in LateUpdate, after at most MinLaserDist.
-			float angle = Vector3.AngleBetween(mixTransform.right, desiredTurretRotation);
+			float angle = Vector3.Angle(mixTransform.right, desiredTurretRotation);
 			if (angle < 5)
 			{
 				LaserOn();
