@@ -318,7 +318,7 @@ public class Boss5FightController : MonoBehaviour
                 animationPart.animation.PlayQueued("stretch_attack_sweep", QueueMode.PlayNow, 0);
                 break;
             case 2:
-                animationPart.animation.PlayQueued("stretch_attack_straight", QueueMode.PlayNow, 0);
+                animationPart.animation.PlayQueued("stretch_attack_overhead", QueueMode.PlayNow, 0);
                 break;
         }
     }
