@@ -177,8 +177,8 @@ public class BossFightController : MonoBehaviour
 			ChargeTornado.SetActiveRecursively(true);
 			
 			
-			// Leaves chargeCounter as it is, so the first direction is taken on the first charge
-			// frame where the counter is below zero.
+			// The first charge frame takes a fresh direction, not the last charge's.
+			chargeCounter = 0;
 			state = bossState.charge;
 			Instantiate( Resources.Load("Boss/Sounds/Boss1Attack"), transform.position, Quaternion.identity );
 		}
