@@ -4,10 +4,13 @@ using System.Collections;
 [System.Serializable]
 public class Boss2Trigger : MonoBehaviour {
 	
+	bool loading;
+	
 	public IEnumerator OnTriggerEnter(Collider other)
 	{
-		if(other.CompareTag("Player"))
+		if(other.CompareTag("Player") && !loading)
 		{
+			loading = true;
 			// The three-second wait gives the loading overlay time to show before the scene loads.
 			Instantiate(Resources.Load("Transitions/LoadingScreenEnd"), new Vector3(0.5f,0.5f,1), Quaternion.identity );
 			yield return new WaitForSeconds(3);

@@ -3,6 +3,7 @@ using System.Collections;
 [System.Serializable]
 public class Boss5Trigger : MonoBehaviour
 {
+	bool loading;
 	public Boss5Trigger()
 	{
 	}
@@ -10,8 +11,9 @@ public class Boss5Trigger : MonoBehaviour
     {
         // Only the player triggers this. The 3-second wait lets the loading transition play before
         // Boss5 loads.
-        if (other.CompareTag("Player"))
+        if (other.CompareTag("Player") && !loading)
         {
+            loading = true;
             Instantiate(Resources.Load("Transitions/LoadingScreenEnd"), new Vector3(.5f,.5f,1), Quaternion.identity);
             yield return new WaitForSeconds(3);
             Application.LoadLevel("Boss5");
