@@ -96,7 +96,7 @@ public class Boss4FightController : MonoBehaviour
 	public virtual void  Update (){
 		if(dead) return;
 		if(playerStats.dead) {
-			animationPart.animation.PlayQueued("fire_idle", QueueMode.PlayNow, PlayMode.StopAll);
+			animationPart.animation.Play("fire_idle", PlayMode.StopAll);
 		} else {
 			// Falling below zero height snaps the boss back to the height it had at Start, keeping
 			// x and z, so it cannot fall out of the arena.
@@ -161,6 +161,7 @@ public class Boss4FightController : MonoBehaviour
 				fireAttacking = true;
 				animationPart.animation.PlayQueued("fire_start_flamethrower", QueueMode.PlayNow, PlayMode.StopSameLayer);
 				yield return new WaitForSeconds(animationPart.animation["fire_start_flamethrower"].length);
+				if(dead || state != lavaBossState.Attack) yield break;
 				animationPart.animation.PlayQueued("fire_sustain_flamethrower", QueueMode.PlayNow, PlayMode.StopSameLayer);
 				// Removes any flame left over before attaching a new one, so only one flame object
 				// exists at a time.

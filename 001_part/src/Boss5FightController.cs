@@ -138,7 +138,7 @@ public class Boss5FightController : MonoBehaviour
         if (playerStats.dead)
         {
             // we're dead, just stop!
-            animationPart.animation.PlayQueued("stretch_idle", QueueMode.PlayNow, PlayMode.StopAll);
+            animationPart.animation.Play("stretch_idle", PlayMode.StopAll);
         }
         else
         {
@@ -318,7 +318,7 @@ public class Boss5FightController : MonoBehaviour
                 animationPart.animation.PlayQueued("stretch_attack_sweep", QueueMode.PlayNow, 0);
                 break;
             case 2:
-                animationPart.animation.PlayQueued("stretch_attack_straight", QueueMode.PlayNow, 0);
+                animationPart.animation.PlayQueued("stretch_attack_overhead", QueueMode.PlayNow, 0);
                 break;
         }
     }

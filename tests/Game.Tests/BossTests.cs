@@ -399,6 +399,20 @@ public class BossTests
 		TestGame.NoExceptions();
 	}
 
+	// Issue 26: a flamethrower still starting up when boss 4 dies or jumps away is never lit.
+	[Theory]
+	[InlineData(true)] [InlineData(false)]
+	public void Boss4LightsNoFlameOnceItDiedOrJumpedDuringTheStartUp(bool dies)
+	{
+		Boss4FightController boss = Fight<Boss4FightController>(4);
+		boss.jumpTime = 100;
+		Player().transform.position = new Vector3(0, 0, 8);
+		Assert.True(Until(() => boss.fireAttacking, 1));
+		if (dies) boss.GetComponent<EnemyStats>().GotHit(1000); else boss.jumpTime = 0;
+		Assert.False(Until(() => GameObject.Find("BossFirepower(Clone)") != null, 1.5f));
+		TestGame.NoExceptions();
+	}
+
 	// Boss 5 closes in leaning forward and its stretched fists hit the player; then it hides and comes out at the
 	// waypoint farthest away.
 	[Fact]
@@ -415,7 +429,8 @@ public class BossTests
 		TestGame.NoExceptions();
 	}
 
-	// Boss 6 raises rock spikes under the player; then it dives underground, charges at the player and comes up.
+	// Boss 6 raises rock spikes under the player; then it dives underground, charges at the player and comes up, its
+	// emerge clip playing through once (issue 26).
 	[Fact]
 	public void Boss6RaisesRocksAndBurrows()
 	{
@@ -429,6 +444,9 @@ public class BossTests
 		float far = Vector3.Distance(boss.transform.position, Player().transform.position);
 		EngineHost.Run(0.2f);
 		Assert.True(Vector3.Distance(boss.transform.position, Player().transform.position) < far - 5);
+		Assert.True(Until(() => boss.animationPart.animation.IsPlaying("earth_leave_underground"), 2));
+		EngineHost.Run(0.5f);
+		Assert.True(boss.animationPart.animation["earth_leave_underground"].time > 0.4f);
 		Assert.True(Until(() => boss.state == earthBossState.Attack, 4));
 		TestGame.NoExceptions();
 	}
