@@ -116,7 +116,7 @@ public class Boss2FightControllerV1 : MonoBehaviour {
 			return;
 		
 		if (playerStats.dead)
-			animationPart.animation.PlayQueued("laserman_idle",  QueueMode.PlayNow, PlayMode.StopAll);
+			animationPart.animation.Play("laserman_idle", PlayMode.StopAll);
 		else { 
 			// Guards against falling through the floor by putting the boss back at its starting
 			// height.
