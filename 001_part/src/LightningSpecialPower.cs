@@ -57,9 +57,12 @@ public class LightningSpecialPower : BaseSpecialPower
 	}
 	
 	/// <summary>
-	/// Does not re-enable the special button or stop a running ActivateBarrier coroutine.
+	/// Stops a running ActivateBarrier coroutine; ShowButton re-enables the special button once the
+	/// lockout is over.
 	/// </summary>
 	public override void CancelPowerAndReset() {
+		StopAllCoroutines();
+		StartCoroutine(ShowButton());
 		isPowerActive = false;
 		inUse = false;
 		

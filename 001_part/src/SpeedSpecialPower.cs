@@ -52,9 +52,12 @@ gameObject.GetComponentInChildren<PowerMaterialChange>().StartUsingPower();
 }
 
 /// <summary>
-/// Null check on player because this can run while the player is being torn down.
+/// Null check on player because this can run while the player is being torn down. A running
+/// ActivateSpeed is stopped; ShowButton brings the button back once the lockout is over.
 /// </summary>
 public	override void CancelPowerAndReset(){
+	StopAllCoroutines();
+	StartCoroutine(ShowButton());
 	inUse = false;
 	isPowerActive = false;
 	if (player != null)

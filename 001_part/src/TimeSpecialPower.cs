@@ -67,9 +67,13 @@ public class TimeSpecialPower : BaseSpecialPower {
 	}
 
 	/// <summary>
-	/// Clears both flags and restores timeScale, but the running coroutine is not stopped here.
+	/// Clears both flags, restores timeScale and stops a running ActivateTimeStop; ShowButton brings
+	/// the button back once the lockout is over.
 	/// </summary>
 	public override void CancelPowerAndReset () {
+
+		StopAllCoroutines ();
+		StartCoroutine (ShowButton ());
 
 		// Stop the attack
 
