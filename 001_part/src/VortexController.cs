@@ -31,6 +31,7 @@ public class VortexController : MonoBehaviour {
 					// Flattening before normalizing keeps the pull horizontal, so heights are
 					// kept.
 					distance.y = 0;
+					float flatDist = distance.magnitude;
 					distance.Normalize();
 
 					// Interpolate gravitational value by the distance between the points
@@ -40,9 +41,10 @@ public class VortexController : MonoBehaviour {
 					if (currDist < radius) {
 						// Check if the target is on the center
 						if (currDist > 1) {
-							// The step is radius/distance capped at 5 per frame: at distance 10
-							// with radius 15 it moves 1.5, and at 2 it moves 5.
-							trgt.gameObject.transform.position = trgt.gameObject.transform.position - distance * Mathf.Min(5.0f, radius/currDist);
+							// The step is radius/distance capped at 5 per frame and at the flat
+							// distance left, so it stops at the centre: at distance 10 with radius
+							// 15 it moves 1.5, and at 2 it moves 2.
+							trgt.gameObject.transform.position = trgt.gameObject.transform.position - distance * Mathf.Min(Mathf.Min(5.0f, radius/currDist), flatDist);
 						} else {
 							// Walk them into the centre if possible
 							Vector3 position = trgt.gameObject.transform.position;

@@ -123,11 +123,14 @@ public class PowerTests
 		TestGame.NoExceptions();
 	}
 
-	[Fact]
-	public void VortexPullsEnemiesInForFiveSecondsThenThrowsThemOut()
+	// From 8 m the pull lands inside the last metre; from 3 m a full step would carry it past the centre.
+	[Theory]
+	[InlineData(8f)]
+	[InlineData(3f)]
+	public void VortexPullsEnemiesInForFiveSecondsThenThrowsThemOut(float x)
 	{
 		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.vortex);
-		EnemyStats grunt = Grunt(8, 0);
+		EnemyStats grunt = Grunt(x, 0);
 		GameObject button = GameObject.Find("DefenseButton");
 		Press("DefenseButton");
 		EngineHost.Run(0.2f);
