@@ -18,11 +18,12 @@ public class ClawPrimaryPower : BasePrimaryPower {
 	
 	/// <summary>
 	/// Called every frame the button is held: the first call spawns the claw effect, later calls
-	/// count the 10-second limit down and remove it once the limit passes.
+	/// count the 10-second limit down and remove it once the limit passes; NoAttack (the button let
+	/// go) resets the count for the next press.
 	/// </summary>
 	override public void Attack (){
 		inUse = true;
-		if(!attackObject) {
+		if(!attackObject && newAttackCount >= 0) {
 			newAttackCount = 10;
 			if(GameManager.multiplayer)attackObject = Network.Instantiate(Resources.Load("Network/NetworkClawPower"),gameObject.transform.position, gameObject.transform.rotation,0) as GameObject;
 			else attackObject = Instantiate(Resources.Load("Powers/ClawPower"),gameObject.transform.position, gameObject.transform.rotation) as GameObject;
@@ -38,13 +39,17 @@ public class ClawPrimaryPower : BasePrimaryPower {
 			
 		} else {
 			newAttackCount -= Time.deltaTime;
-			if(newAttackCount < 0)RemoveAttack();
+			if(newAttackCount < 0){
+				((PowerMaterialChange)gameObject.GetComponentInChildren(typeof(PowerMaterialChange))).StopUsingPower();
+				RemoveAttack();
+			}
 		}
 		animation.CrossFade("attack_melee");
 	}
 
 	override public void NoAttack(){
 		inUse = false; 
+		newAttackCount = 0;
         // Blending to weight 0 fades the melee animation out instead of cutting it off.
         animation.Blend("attack_melee", 0);
         if(attackObject) {

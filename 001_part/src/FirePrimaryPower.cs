@@ -34,11 +34,11 @@ public class FirePrimaryPower : BasePrimaryPower {
 
 	/// <summary>
 	/// Called every frame while held; the fire beam spawns once and is removed after 5 seconds of
-	/// holding.
+	/// holding, until NoAttack (the button let go) resets the count for the next press.
 	/// </summary>
 	override public void Attack (){
 		inUse = true;
-		if(!attackObject) {
+		if(!attackObject && newAttackCount >= 0) {
 			newAttackCount = 5;
 			if(GameManager.multiplayer)attackObject = Network.Instantiate(Resources.Load("Network/NetworkFirePower"),gameObject.transform.position, gameObject.transform.rotation,0) as GameObject;
 			else attackObject = Instantiate(Resources.Load("Powers/FirePower"),gameObject.transform.position, gameObject.transform.rotation) as GameObject;
@@ -61,13 +61,17 @@ public class FirePrimaryPower : BasePrimaryPower {
 			
 		} else {
 			newAttackCount -= Time.deltaTime;
-			if(newAttackCount < 0)RemoveAttack();
+			if(newAttackCount < 0){
+				((PowerMaterialChange)gameObject.GetComponentInChildren(typeof(PowerMaterialChange))).StopUsingPower();
+				RemoveAttack();
+			}
 		}
 		animation.CrossFade("attack_still");
 	}
 
 	override public void NoAttack(){
 		inUse = false; 
+		newAttackCount = 0;
         animation.Blend("attack_still", 0);
         if(attackObject) {
 			((PowerMaterialChange)gameObject.GetComponentInChildren(typeof(PowerMaterialChange))).StopUsingPower();

@@ -45,7 +45,7 @@ public class FreezePrimaryPower : BasePrimaryPower {
 	public override void Attack () {		
 		inUse = true;					
 		// Creates the effect on the first held frame; later frames only count down.
-		if (attackObject == null) {									//if no attack exists, create it
+		if (attackObject == null && newAttackCount >= 0) {			//if no attack exists and time is left, create it
 			newAttackCount = 10;
 			if (GameManager.multiplayer) {
 				attackObject = (GameObject)Network.Instantiate(Resources.Load("Network/NetworkFreezePower"), gameObject.transform.position, gameObject.transform.rotation, 0);
@@ -73,17 +73,19 @@ public class FreezePrimaryPower : BasePrimaryPower {
 			((PowerMaterialChange)gameObject.GetComponentInChildren(typeof(PowerMaterialChange))).StartUsingPower();
 		}
 		else {											//if attack exists, countdown until destroyed
-			// After removal attackObject becomes null, so still holding the trigger starts a fresh
-			// beam with a new 10 second count.
+			// Once the count has run out no new beam is made until NoAttack resets it on release.
 			newAttackCount = newAttackCount - Time.deltaTime;
-			if (newAttackCount < 0)
+			if (newAttackCount < 0) {
+				((PowerMaterialChange)gameObject.GetComponentInChildren(typeof(PowerMaterialChange))).StopUsingPower();
 				RemoveAttack();
+			}
 			
 		}
 		animation.CrossFade("attack_still");  
 	}
 	public override void NoAttack () {
 		inUse = false;
+		newAttackCount = 0;
 		animation.Blend("attack_still", 0);
 
 		if (attackObject != null) {						//when trigger released, remove attack

@@ -32,7 +32,7 @@ public override void Attack ()
 {	
 	inUse = true;
 				
-				if (attackObject == null)
+				if (attackObject == null && newAttackCount >= 0)
 				{
 				
 					// 10 seconds of held attack before the object is removed, measured with
@@ -51,10 +51,13 @@ public override void Attack ()
 				{
 					
 					newAttackCount -= Time.deltaTime;
-					// After removal attackObject becomes null on a later frame, so holding on
-					// spawns a new object.
+					// Once the count has run out no new object is made until NoAttack resets it
+					// on release.
 					if (newAttackCount < 0)
+					{
+						gameObject.GetComponentInChildren<PowerMaterialChange>().StopUsingPower();
 						RemoveAttack();
+					}
 				}
 
 animation.CrossFade("attack_stretch");
@@ -64,6 +67,7 @@ animation.CrossFade("attack_stretch");
 public override void NoAttack () 
 {
 inUse = false;
+newAttackCount = 0;
 	animation.Blend("attack_stretch",0);
 	
 		if (attackObject != null)

@@ -32,7 +32,7 @@ public override void Attack ()
 {	
 	inUse = true;
 				
-				if (attackObject == null)
+				if (attackObject == null && newAttackCount >= 0)
 				{
 				
 					// 10 seconds of held attack before the sword is removed, measured with
@@ -59,8 +59,13 @@ public override void Attack ()
 				{
 					
 					newAttackCount -= Time.deltaTime;
+					// Once the count has run out no new sword is made until NoAttack resets it on
+					// release.
 					if (newAttackCount < 0)
+					{
+						gameObject.GetComponentInChildren<PowerMaterialChange>().StopUsingPower();
 						RemoveAttack();
+					}
 				}
 
 animation.CrossFade("attack_melee");
@@ -70,6 +75,7 @@ animation.CrossFade("attack_melee");
 public override void NoAttack () 
 {
 	inUse = false;
+	newAttackCount = 0;
 	animation.Blend("attack_melee",0);
 	
 		if (attackObject != null)

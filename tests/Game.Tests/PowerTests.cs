@@ -62,6 +62,31 @@ public class PowerTests
 		TestGame.NoExceptions();
 	}
 
+	// Held past its time limit the effect goes and stays gone until the pad is let go and pressed again.
+	[Theory]
+	[InlineData(primaryPowers.claw, "ClawL", 10f)]
+	[InlineData(primaryPowers.fire, "FirePower(Clone)", 5f)]
+	[InlineData(primaryPowers.freeze, "FreezePower(Clone)", 10f)]
+	[InlineData(primaryPowers.stretch, "FistL", 10f)]
+	[InlineData(primaryPowers.sword, "SwordL", 10f)]
+	public void HeldPrimaryEndsAtItsTimeLimitUntilThePadIsPressedAgain(primaryPowers power, string effect, float limit)
+	{
+		Level(power);
+		Vector2 pad = Program.PadPoint("rightPad", new Vector2(0, 1));
+		EngineHost.SetTouch(1, pad);
+		EngineHost.Run(limit - 0.5f);
+		Assert.NotNull(GameObject.Find(effect));
+		EngineHost.Run(2f);
+		Assert.Null(GameObject.Find(effect));
+
+		EngineHost.SetTouch(1, null);
+		EngineHost.Run(0.1f);
+		EngineHost.SetTouch(1, pad);
+		EngineHost.Run(0.3f);
+		Assert.NotNull(GameObject.Find(effect));
+		TestGame.NoExceptions();
+	}
+
 	// Where a world point shows on the screen through the main camera.
 	static Vector2 OnScreen(Vector3 world)
 	{
