@@ -36,7 +36,7 @@ public class FreeLookCamera : MonoBehaviour {
 		// LookAt is skipped when the camera and the look point coincide.
 		if ( this.transform.position - point != Vector3.zero )
 		{
-			if ( Vector2.Distance( new Vector2(this.transform.position.x,this.transform.position.z), new Vector2( point.x, point.y ) ) > minDistToMove )
+			if ( Vector2.Distance( new Vector2(this.transform.position.x,this.transform.position.z), new Vector2( point.x, point.z ) ) > minDistToMove )
 			{
 				this.transform.LookAt(point);
 			} else 
