@@ -77,7 +77,7 @@ public class PlayerControl : MonoBehaviour
 		if (character.isGrounded)
 		{
 			shadow.active = true;
-			if (movement.magnitude > 0.1f)
+			if (curSpeed > 0.1f)
 			{
 				dust.emit = true;
 			}
