@@ -65,6 +65,31 @@ public class PowerTests
 		TestGame.NoExceptions();
 	}
 
+	// Held past its time limit the effect goes and stays gone until the pad is let go and pressed again.
+	[Theory]
+	[InlineData(primaryPowers.claw, "ClawL", 10f)]
+	[InlineData(primaryPowers.fire, "FirePower(Clone)", 5f)]
+	[InlineData(primaryPowers.freeze, "FreezePower(Clone)", 10f)]
+	[InlineData(primaryPowers.stretch, "FistL", 10f)]
+	[InlineData(primaryPowers.sword, "SwordL", 10f)]
+	public void HeldPrimaryEndsAtItsTimeLimitUntilThePadIsPressedAgain(primaryPowers power, string effect, float limit)
+	{
+		Level(power);
+		Vector2 pad = Program.PadPoint("rightPad", new Vector2(0, 1));
+		EngineHost.SetTouch(1, pad);
+		EngineHost.Run(limit - 0.5f);
+		Assert.NotNull(GameObject.Find(effect));
+		EngineHost.Run(2f);
+		Assert.Null(GameObject.Find(effect));
+
+		EngineHost.SetTouch(1, null);
+		EngineHost.Run(0.1f);
+		EngineHost.SetTouch(1, pad);
+		EngineHost.Run(0.3f);
+		Assert.NotNull(GameObject.Find(effect));
+		TestGame.NoExceptions();
+	}
+
 	// Where a world point shows on the screen through the main camera.
 	static Vector2 OnScreen(Vector3 world)
 	{
@@ -126,11 +151,14 @@ public class PowerTests
 		TestGame.NoExceptions();
 	}
 
-	[Fact]
-	public void VortexPullsEnemiesInForFiveSecondsThenThrowsThemOut()
+	// From 8 m the pull lands inside the last metre; from 3 m a full step would carry it past the centre.
+	[Theory]
+	[InlineData(8f)]
+	[InlineData(3f)]
+	public void VortexPullsEnemiesInForFiveSecondsThenThrowsThemOut(float x)
 	{
 		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.vortex);
-		EnemyStats grunt = Grunt(8, 0);
+		EnemyStats grunt = Grunt(x, 0);
 		GameObject button = GameObject.Find("DefenseButton");
 		Press("DefenseButton");
 		EngineHost.Run(0.2f);
@@ -203,6 +231,35 @@ public class PowerTests
 		EngineHost.Run(4.1f);
 		Assert.Equal(20f, control.speed);
 		Assert.Null(GameObject.Find("SpeedTrail(Clone)"));
+		TestGame.NoExceptions();
+	}
+
+	// A special cancelled a second in and started again: the first start's waits end nothing of the second.
+	[Theory]
+	[InlineData(specialPowers.speed, 5f)]
+	[InlineData(specialPowers.fly, 4f)]
+	[InlineData(specialPowers.barrier, 5f)]
+	[InlineData(specialPowers.lightning, 4f)]
+	[InlineData(specialPowers.stop, 10f)]
+	[InlineData(specialPowers.invisibility, 10f)]
+	[InlineData(specialPowers.BFR, 12f)]
+	[InlineData(specialPowers.SteelRain, 5f)]
+	public void ACancelledSpecialLeavesItsNextStartRunningItsFullTime(specialPowers special, float effect)
+	{
+		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, special, 2);
+		GameObject button = GameObject.Find("SpecialButton");
+		Press("SpecialButton");
+		EngineHost.Run(1f);
+		attacks.specialAttack.CancelPowerAndReset();
+		Assert.False(attacks.specialAttack.isPowerActive);
+		attacks.specialAttack.Activate();
+		EngineHost.Run(effect - 0.5f);
+		Assert.True(attacks.specialAttack.isPowerActive);
+		if (special == specialPowers.speed)
+			Assert.Equal(40f, attacks.GetComponent<PlayerControl>().speed);
+		EngineHost.Run(11f);
+		Assert.False(attacks.specialAttack.isPowerActive);
+		Assert.True(button.active);
 		TestGame.NoExceptions();
 	}
 
