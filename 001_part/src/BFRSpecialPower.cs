@@ -92,13 +92,10 @@ public class BFRSpecialPower : BaseSpecialPower
         this.inUse = false;
     }
     /// <summary>
-    /// Also removes the spawned beam and stops a running ActivateAttack; ShowButton brings the button
-    /// back once the lockout is over.
+    /// Also removes the spawned beam; the running coroutine itself is not stopped here.
     /// </summary>
     public override void CancelPowerAndReset()
     {
-        this.StopAllCoroutines();
-        this.StartCoroutine_Auto(this.ShowButton());
         if (this.numText != null)
         {
             this.numText.active = false;

@@ -52,13 +52,10 @@ public class BarrierSpecialPower : BaseSpecialPower
         this.inUse = false;
     }
     /// <summary>
-    /// Null checks let this run even when the player or its stats are gone. A running ActivateBarrier
-    /// is stopped; ShowButton brings the button back once the lockout is over.
+    /// Null checks let this run even when the player or its stats are gone.
     /// </summary>
     public override void CancelPowerAndReset()
     {
-        this.StopAllCoroutines();
-        this.StartCoroutine_Auto(this.ShowButton());
         this.inUse = false;
         this.isPowerActive = false;
         if (this.player != null)

@@ -123,9 +123,6 @@ public class FlyPower : BaseSpecialPower {
 	}
 	
 	public override void CancelPowerAndReset() {
-		// A running flight or landing is stopped; ShowButton brings the button back after the lockout.
-		StopAllCoroutines();
-		StartCoroutine(ShowButton());
 		animation.Blend("fly_land", 0);
 		animation.Blend("fly_hover", 0);
 		inUse = false;

@@ -53,9 +53,6 @@ public class InvisibilitySpecialPower : BaseSpecialPower {
 	}
 	
 	public override void CancelPowerAndReset() {
-		// A running ActivateTimeStop is stopped; ShowButton brings the button back after the lockout.
-		StopAllCoroutines();
-		StartCoroutine(ShowButton());
 		inUse = false;
 		isPowerActive = false;
 		player.transform.FindChild("christian_mesh1").gameObject.renderer.enabled=true;

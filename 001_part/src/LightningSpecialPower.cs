@@ -57,12 +57,9 @@ public class LightningSpecialPower : BaseSpecialPower
 	}
 	
 	/// <summary>
-	/// Stops a running ActivateBarrier coroutine; ShowButton re-enables the special button once the
-	/// lockout is over.
+	/// Does not re-enable the special button or stop a running ActivateBarrier coroutine.
 	/// </summary>
 	public override void CancelPowerAndReset() {
-		StopAllCoroutines();
-		StartCoroutine(ShowButton());
 		isPowerActive = false;
 		inUse = false;
 		

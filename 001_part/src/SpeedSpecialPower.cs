@@ -52,12 +52,9 @@ gameObject.GetComponentInChildren<PowerMaterialChange>().StartUsingPower();
 }
 
 /// <summary>
-/// Null check on player because this can run while the player is being torn down. A running
-/// ActivateSpeed is stopped; ShowButton brings the button back once the lockout is over.
+/// Null check on player because this can run while the player is being torn down.
 /// </summary>
 public	override void CancelPowerAndReset(){
-	StopAllCoroutines();
-	StartCoroutine(ShowButton());
 	inUse = false;
 	isPowerActive = false;
 	if (player != null)

@@ -102,11 +102,9 @@ animation.CrossFadeQueued ("telekinesis_lift",0.1f,QueueMode.PlayNow);
 }
 
 /// <summary>
-/// Stops a running ActivateRain; ShowButton brings the button back once the lockout is over.
+/// Does not stop a running ActivateRain, which can still enable the button and count later.
 /// </summary>
 public	override void CancelPowerAndReset(){
-	StopAllCoroutines();
-	StartCoroutine(ShowButton());
 	if (numText != null)
 		numText.active = false;
 	inUse = false;

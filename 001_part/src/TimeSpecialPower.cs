@@ -67,13 +67,9 @@ public class TimeSpecialPower : BaseSpecialPower {
 	}
 
 	/// <summary>
-	/// Clears both flags, restores timeScale and stops a running ActivateTimeStop; ShowButton brings
-	/// the button back once the lockout is over.
+	/// Clears both flags and restores timeScale, but the running coroutine is not stopped here.
 	/// </summary>
 	public override void CancelPowerAndReset () {
-
-		StopAllCoroutines ();
-		StartCoroutine (ShowButton ());
 
 		// Stop the attack
 

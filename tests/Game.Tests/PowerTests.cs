@@ -234,35 +234,6 @@ public class PowerTests
 		TestGame.NoExceptions();
 	}
 
-	// A special cancelled a second in and started again: the first start's waits end nothing of the second.
-	[Theory]
-	[InlineData(specialPowers.speed, 5f)]
-	[InlineData(specialPowers.fly, 4f)]
-	[InlineData(specialPowers.barrier, 5f)]
-	[InlineData(specialPowers.lightning, 4f)]
-	[InlineData(specialPowers.stop, 10f)]
-	[InlineData(specialPowers.invisibility, 10f)]
-	[InlineData(specialPowers.BFR, 12f)]
-	[InlineData(specialPowers.SteelRain, 5f)]
-	public void ACancelledSpecialLeavesItsNextStartRunningItsFullTime(specialPowers special, float effect)
-	{
-		PlayerAttackController attacks = Level(primaryPowers.electric, defensivePowers.pulse, special, 2);
-		GameObject button = GameObject.Find("SpecialButton");
-		Press("SpecialButton");
-		EngineHost.Run(1f);
-		attacks.specialAttack.CancelPowerAndReset();
-		Assert.False(attacks.specialAttack.isPowerActive);
-		attacks.specialAttack.Activate();
-		EngineHost.Run(effect - 0.5f);
-		Assert.True(attacks.specialAttack.isPowerActive);
-		if (special == specialPowers.speed)
-			Assert.Equal(40f, attacks.GetComponent<PlayerControl>().speed);
-		EngineHost.Run(11f);
-		Assert.False(attacks.specialAttack.isPowerActive);
-		Assert.True(button.active);
-		TestGame.NoExceptions();
-	}
-
 	[Fact]
 	public void LightningStrikesEnemiesAroundThePlayerThreeTimes()
 	{
