@@ -258,11 +258,5 @@ namespace UnityEngine
 			foreach (Coroutine co in s_Routines)
 				if ((object)co.Internal_Owner.Internal_GameObject == go) co.Internal_Done = true;
 		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in s_Routines)
-				if ((object)co.Internal_Owner == owner) co.Internal_Done = true;
-		}
 	}
 }

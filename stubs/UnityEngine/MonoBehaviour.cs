@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 }
