@@ -396,7 +396,7 @@ public class EnemyTests
 		EngineHost.Step(0.02f);
 		Assert.True(other == null);
 		Assert.Equal(at, GameObject.Find("IceBlock(Clone)").transform.position);
-		Assert.Single(Object.FindObjectsOfType(typeof(GameObject)).Where(o => o.name == "IceBlock(Clone)"));
+		Assert.Single(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "IceBlock(Clone)");
 		TestGame.NoErrors();
 	}
 }
