@@ -63,12 +63,17 @@ namespace AdServer
 				HttpListenerContext context;
 				try { context = listener.GetContext(); }
 				catch (Exception) { return; }
-				string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-				byte[] answer;
-				lock (this)
-					answer = Answer(context.Request.Url.AbsolutePath, HttpUtility.ParseQueryString(body), context.Response);
-				context.Response.OutputStream.Write(answer, 0, answer.Length);
-				context.Response.Close();
+				// A client gone, or the server stopped, while a request is answered loses only that answer.
+				try
+				{
+					string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+					byte[] answer;
+					lock (this)
+						answer = Answer(context.Request.Url.AbsolutePath, HttpUtility.ParseQueryString(body), context.Response);
+					context.Response.OutputStream.Write(answer, 0, answer.Length);
+					context.Response.Close();
+				}
+				catch (Exception) { }
 			}
 		}
 
