@@ -86,8 +86,8 @@ public class Boss3FightController : MonoBehaviour
 		wayPoints = new UnityScript.Lang.Array();
 		// Every direct child of the object tagged "BossTarget" becomes a stomp destination; with
 		// no children the list stays empty and a later jump has no spot to land on.
-		global::System.Object transform = GameObject.FindGameObjectWithTag("BossTarget").transform;
-		global::System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
+		global::System.Object bossTarget = GameObject.FindGameObjectWithTag("BossTarget").transform;
+		global::System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(bossTarget);
 		while (enumerator.MoveNext())
 		{
 			global::System.Object obj = enumerator.Current;
@@ -100,9 +100,9 @@ public class Boss3FightController : MonoBehaviour
 			{
 				transform2 = ((Transform)obj);
 			}
-			Transform transform3 = (Transform)transform2;
-			wayPoints.Add(transform3);
-			UnityRuntimeServices.Update(enumerator, transform3);
+			Transform wayPoint = transform2;
+			wayPoints.Add(wayPoint);
+			UnityRuntimeServices.Update(enumerator, wayPoint);
 		}
 		// Reset runs only after girder, player and waypoints are found, because it hides the
 		// girder and plays the opening sound.
@@ -153,12 +153,9 @@ public class Boss3FightController : MonoBehaviour
 		// letting it drop forever.
 		if (!(this.gameObject.transform.position.y >= 0f))
 		{
-			float expr = initialY;
 			Vector3 position = this.gameObject.transform.position;
-			float x;
-			position.y = (x = expr);
-			Vector3 position2;
-			this.gameObject.transform.position = (position2 = position);
+			position.y = initialY;
+			this.gameObject.transform.position = position;
 		}
 		// Each state adds its own velocity to this; gravity and deltaTime are applied once
 		// afterwards, so states add speeds, not per-frame distances.
@@ -198,14 +195,11 @@ public class Boss3FightController : MonoBehaviour
 			{
 				punchDelayCount -= Time.deltaTime;
 				base.transform.forward = Vector3.Lerp(base.transform.forward, directionToPlayer, Time.deltaTime * turnSpeed);
-				int num = 0;
 				Vector3 forward = base.transform.forward;
-				float y;
 				// Flattening forward keeps the boss upright when the player stands higher or
 				// lower.
-				forward.y = (y = (float)num);
-				Vector3 forward2;
-				base.transform.forward = (forward2 = forward);
+				forward.y = 0;
+				base.transform.forward = forward;
 				movement += base.transform.forward * moveSpeed;
 				animationPart.animation.CrossFade("wave_run_forward");
 				// Punch clears punching only after its clip ends, so this one-second delay counts
@@ -224,12 +218,9 @@ public class Boss3FightController : MonoBehaviour
 		else if (!punching)
 		{
 			base.transform.forward = Vector3.Lerp(base.transform.forward, directionToPlayer, Time.deltaTime * turnSpeed);
-			int num2 = 0;
 			Vector3 forward3 = base.transform.forward;
-			float y2;
-			forward3.y = (y2 = (float)num2);
-			Vector3 forward4;
-			base.transform.forward = (forward4 = forward3);
+			forward3.y = 0;
+			base.transform.forward = forward3;
 			girderCount -= Time.deltaTime;
 			if (!(girderCount >= 0f))
 			{
@@ -265,7 +256,7 @@ public class Boss3FightController : MonoBehaviour
 			{
 				transform = ((Transform)obj);
 			}
-			Transform transform2 = (Transform)transform;
+			Transform transform2 = transform;
 			dist = Vector3.Distance(transform2.position, this.gameObject.transform.position);
 			UnityRuntimeServices.Update(enumerator, transform2);
 			// The first waypoint always beats the starting maxDist of zero, so any non-empty list
@@ -316,13 +307,12 @@ public class Boss3FightController : MonoBehaviour
 			ActivateFists();
 			// Range(0, 4) gives 0 to 3, so melee2 plays three times in four.
 			int attackIndex = UnityEngine.Random.Range(0, 4);
-			int expr = attackIndex;
-			if (expr == 0)
+			if (attackIndex == 0)
 			{
 				animationPart.animation.PlayQueued("wave_attack_melee1", QueueMode.PlayNow, PlayMode.StopSameLayer);
 				WaveAttack();
 			}
-			else if (expr == 1 || expr == 2 || expr == 3)
+			else if (attackIndex == 1 || attackIndex == 2 || attackIndex == 3)
 			{
 				animationPart.animation.PlayQueued("wave_attack_melee2", QueueMode.PlayNow, PlayMode.StopSameLayer);
 				WaveAttack();
@@ -341,13 +331,13 @@ public class Boss3FightController : MonoBehaviour
 	public virtual void WaveAttack()
 	{
 		GameObject waveAttack = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Wave"), this.gameObject.transform.position, this.gameObject.transform.rotation));
-		float num = Vector3.Distance(targetPlayer.transform.position, transform.position);
-		if (!(num >= 50f))
+		float distance = Vector3.Distance(targetPlayer.transform.position, transform.position);
+		if (!(distance >= 50f))
 		{
 			CharacterController characterController = ((CharacterController)(targetPlayer.GetComponent(typeof(CharacterController))));
 			// The pull grows as the player gets closer: 200 / 10 = 20 units at 10 away, 4 units at
 			// 50.
-			characterController.Move((transform.position - targetPlayer.transform.position).normalized * (200f / num));
+			characterController.Move((transform.position - targetPlayer.transform.position).normalized * (200f / distance));
 		}
 	}
 
@@ -419,8 +409,7 @@ public class Boss3FightController : MonoBehaviour
 			// The orb is placed at the world origin first, then laid on its parent's anchor
 			// through local position with unit scale.
 			orb.transform.position = Vector3.zero;
-			Vector3 vector3;
-			orb.transform.localScale = (vector3 = new Vector3(1f, 1f, 1f));
+			orb.transform.localScale = new Vector3(1f, 1f, 1f);
 			orb.transform.localPosition = Vector3.zero;
 			targetPlayer.animation.PlayQueued("get_orb", QueueMode.PlayNow);
 			yield return new WaitForSeconds(3f);

@@ -38,15 +38,15 @@ public class LaserPowerSync : MonoBehaviour {
 		// Write and read must use the same order: object position, start, end, then Y rotation.
 		if (stream.isWriting)
 		{
-			Vector3 startPos = objectTransform.position;
-			Vector3 desStartPos = startTransform.position;
-			Vector3 desEndPos = endTransform.position;	
+			Vector3 objectPos = objectTransform.position;
+			Vector3 startPos = startTransform.position;
+			Vector3 endPos = endTransform.position;	
 			// Only yaw is sent, so remote copies lose any pitch or roll.
 			float yRotation = objectTransform.rotation.eulerAngles.y;
 			
+			stream.Serialize(ref objectPos);
 			stream.Serialize(ref startPos);
-			stream.Serialize(ref desStartPos);
-			stream.Serialize(ref desEndPos);
+			stream.Serialize(ref endPos);
 			stream.Serialize(ref yRotation);
 		}
 		else

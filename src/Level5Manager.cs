@@ -40,11 +40,11 @@ public class Level5Manager : BaseLevelManager
 
         for (var i = 0; i < areaSpawners.Length; i++)
         {
-            GameObject uaa = areaSpawners[i]; 
+            GameObject spawner = areaSpawners[i]; 
             // Spawners behind the player on z are removed, so only areas ahead of the respawn
             // point spawn again.
-            if (uaa.transform.position.z < player.transform.position.z)
-			    Destroy(uaa);
+            if (spawner.transform.position.z < player.transform.position.z)
+			    Destroy(spawner);
         }
 
     }

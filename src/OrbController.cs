@@ -20,10 +20,10 @@ public class OrbController : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate()
 	{
-		if (findingPlayer && (Object)playerTarget != (Object)null)
+		if (findingPlayer && playerTarget != null)
 		{
-			((Component)this).gameObject.transform.position = Vector3.Lerp(((Component)this).gameObject.transform.position, playerTarget.position, Time.deltaTime);
-			if ((Object)mainCam != (Object)null)
+			gameObject.transform.position = Vector3.Lerp(gameObject.transform.position, playerTarget.position, Time.deltaTime);
+			if (mainCam != null)
 			{
 				mainCam.fieldOfView = Mathf.Lerp(mainCam.fieldOfView, 10f, Time.deltaTime);
 			}
@@ -36,11 +36,11 @@ public class OrbController : MonoBehaviour
 	/// </summary>
 	public virtual void FindPlayer()
 	{
-		GameObject val = GameObject.FindGameObjectWithTag("Player");
-		playerTarget = val.transform.Find("christian/ribs/chest/arm_l/forearm_l/hand_l");
-		playerHeadTransform = val.transform.Find("christian/ribs/chest/neck/head");
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		playerTarget = player.transform.Find("christian/ribs/chest/arm_l/forearm_l/hand_l");
+		playerHeadTransform = player.transform.Find("christian/ribs/chest/neck/head");
 		findingPlayer = true;
-		GameObject val2 = GameObject.FindGameObjectWithTag("MainCamera");
-		mainCam = (Camera)(object)val2.GetComponent(typeof(Camera));
+		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+		mainCam = (Camera)mainCamera.GetComponent(typeof(Camera));
 	}
 }

@@ -17,8 +17,8 @@ public class PowerMenuController : MonoBehaviour
 		// Waits until the end of the frame so every button's Start and Refresh have run before the
 		// equipped powers are marked.
 		yield return new WaitForEndOfFrame();
-		buttons = ((Component)this).gameObject.GetComponentsInChildren(typeof(PowerBttn));
-		PowersObject pO = (PowersObject)(object)GameObject.FindGameObjectWithTag("Powers").GetComponent(typeof(PowersObject));
+		buttons = gameObject.GetComponentsInChildren(typeof(PowerBttn));
+		PowersObject powersObject = (PowersObject)GameObject.FindGameObjectWithTag("Powers").GetComponent(typeof(PowersObject));
 		int p = 0;
 		Component[] array = buttons;
 		int length = array.Length;
@@ -26,33 +26,33 @@ public class PowerMenuController : MonoBehaviour
 		{
 			// The primary button only updates the info panel. Defensive and special buttons only
 			// move their cursor, and only when checkPower is above zero.
-			switch (((PowerBttn)(object)array[p]).generalType)
+			switch (((PowerBttn)array[p]).generalType)
 			{
 			case generalPowerType.Primary:
 			{
 				// The cast assumes each button's generalType matches its subclass.
-				PrimaryPowerBttn activePower = (PrimaryPowerBttn)(object)(PowerBttn)(object)array[p];
-				if (activePower.powerType == pO.primary)
+				PrimaryPowerBttn activePower = (PrimaryPowerBttn)array[p];
+				if (activePower.powerType == powersObject.primary)
 				{
-					((PowerBttn)activePower).SetSelected();
+					activePower.SetSelected();
 				}
 				break;
 			}
 			case generalPowerType.Defensive:
 			{
-				DefensivePowerBttn activePowerD = (DefensivePowerBttn)(object)(PowerBttn)(object)array[p];
-				if (activePowerD.powerType == pO.defense && PlayerData.checkPower(((PowerBttn)(object)array[p]).powerNumber) > 0)
+				DefensivePowerBttn activePowerD = (DefensivePowerBttn)array[p];
+				if (activePowerD.powerType == powersObject.defense && PlayerData.checkPower(((PowerBttn)array[p]).powerNumber) > 0)
 				{
-					((PowerBttn)activePowerD).SetCursor();
+					activePowerD.SetCursor();
 				}
 				break;
 			}
 			case generalPowerType.Special:
 			{
-				SpecialPowerBttn activePowerS = (SpecialPowerBttn)(object)(PowerBttn)(object)array[p];
-				if (activePowerS.powerType == pO.special && PlayerData.checkPower(((PowerBttn)(object)array[p]).powerNumber) > 0)
+				SpecialPowerBttn activePowerS = (SpecialPowerBttn)array[p];
+				if (activePowerS.powerType == powersObject.special && PlayerData.checkPower(((PowerBttn)array[p]).powerNumber) > 0)
 				{
-					((PowerBttn)activePowerS).SetCursor();
+					activePowerS.SetCursor();
 				}
 				break;
 			}

@@ -18,10 +18,10 @@ public class RayCastButtonManager : MonoBehaviour {
 	
 	public virtual void Update() {
 		
-		int i = Input.touchCount;
+		int touchCount = Input.touchCount;
 		Touch touch = default(Touch);
-		if (i > 0) {
-			for (int n = 0; n < i; n++) {
+		if (touchCount > 0) {
+			for (int n = 0; n < touchCount; n++) {
 				touch = Input.GetTouch(n);
 				Ray ray = Camera.main.ScreenPointToRay(touch.position);
 				RaycastHit hit = default(RaycastHit);

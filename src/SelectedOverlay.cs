@@ -9,7 +9,7 @@ public class SelectedOverlay : MonoBehaviour
 
 	public virtual void Start()
 	{
-		gui = (GUITexture)(object)((Component)this).GetComponent(typeof(GUITexture));
+		gui = (GUITexture)GetComponent(typeof(GUITexture));
 	}
 
 	/// <summary>
@@ -22,13 +22,13 @@ public class SelectedOverlay : MonoBehaviour
 		Vector2 powerOffset = default(Vector2);
 		powerOffset.x = centerGui.pixelInset.x + centerGui.pixelInset.width / 2f;
 		powerOffset.y = centerGui.pixelInset.y + centerGui.pixelInset.height / 2f;
-		float num = powerOffset.x - gui.pixelInset.width / 2f;
+		float corner = powerOffset.x - gui.pixelInset.width / 2f;
 		Rect pixelInset = gui.pixelInset;
-		pixelInset.x = num;
+		pixelInset.x = corner;
 		gui.pixelInset = pixelInset;
-		num = powerOffset.y - gui.pixelInset.height / 2f;
+		corner = powerOffset.y - gui.pixelInset.height / 2f;
 		Rect pixelInset2 = gui.pixelInset;
-		pixelInset2.y = num;
+		pixelInset2.y = corner;
 		gui.pixelInset = pixelInset2;
 	}
 }

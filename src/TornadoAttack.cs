@@ -23,9 +23,9 @@ public class TornadoAttack : MonoBehaviour
 		thePlayer = GameObject.FindGameObjectWithTag("Player");
 		// Keeps the tornado's own collider from pushing against the player so the damage trigger
 		// decides contact.
-		Physics.IgnoreCollision(thePlayer.collider, ((Component)this).gameObject.collider);
-		direction = ((Component)this).gameObject.transform.forward;
-		character = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
+		Physics.IgnoreCollision(thePlayer.collider, gameObject.collider);
+		direction = gameObject.transform.forward;
+		character = (CharacterController)GetComponent(typeof(CharacterController));
 		velocity = direction * speed;
 	}
 
@@ -33,7 +33,7 @@ public class TornadoAttack : MonoBehaviour
 	{
 		if (thePlayer != null)
 		{
-			dirToPlayer = thePlayer.transform.position - ((Component)this).gameObject.transform.position;
+			dirToPlayer = thePlayer.transform.position - gameObject.transform.position;
 			dirToPlayer.Normalize();
 		}
 		// Homing accelerates velocity toward the player rather than setting it, so the path
@@ -53,7 +53,7 @@ public class TornadoAttack : MonoBehaviour
 			Die();
 		}
 		// Destroys the tornado once it rises above height 35.
-		if (!(((Component)this).transform.position.y <= 35))
+		if (!(transform.position.y <= 35))
 		{
 			Die();
 		}
@@ -61,7 +61,7 @@ public class TornadoAttack : MonoBehaviour
 
 	public virtual void Die()
 	{
-		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	public virtual void Main()
