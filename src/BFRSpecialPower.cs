@@ -23,8 +23,8 @@ public class BFRSpecialPower : BaseSpecialPower
     {
         if (this.player != null)
         {
-            this.button = ((PlayerAttackController)(object)this.player.GetComponent(typeof(PlayerAttackController)) as PlayerAttackController).specialPowerBttn;
-            this.numText = ((SpecialButton)(object)this.button.GetComponent(typeof(SpecialButton)) as SpecialButton).numberText;
+            this.button = (this.player.GetComponent(typeof(PlayerAttackController)) as PlayerAttackController).specialPowerBttn;
+            this.numText = (this.button.GetComponent(typeof(SpecialButton)) as SpecialButton).numberText;
             // 21 is the id this power uses for its charge count in PlayerData.
             this.numRemaining = PlayerData.checkPower(21);
             this.numText.active = false;
@@ -32,7 +32,7 @@ public class BFRSpecialPower : BaseSpecialPower
             // The count stays hidden until any leftover special cooldown has expired.
             if (this.powerController.specialAttackCounter > 0)
             {
-                yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.powerController.specialAttackCounter);
+                yield return new UnityEngine.WaitForSeconds(this.powerController.specialAttackCounter);
                 this.numText.active = true;
             }
 
@@ -67,26 +67,26 @@ public class BFRSpecialPower : BaseSpecialPower
         this.animation.CrossFadeQueued("attack_burst", 0.1f, UnityEngine.QueueMode.PlayNow, UnityEngine.PlayMode.StopSameLayer);
         if (GameManager.multiplayer)
         {
-            this.attack = (UnityEngine.GameObject)(object)UnityEngine.Network.Instantiate(UnityEngine.Resources.Load("Network/NetworkBFR"), this.gameObject.transform.position, this.gameObject.transform.rotation, 1) as UnityEngine.GameObject;
+            this.attack = UnityEngine.Network.Instantiate(UnityEngine.Resources.Load("Network/NetworkBFR"), this.gameObject.transform.position, this.gameObject.transform.rotation, 1) as UnityEngine.GameObject;
         }
 
         else
         {
-            this.attack = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Powers/BFR"), this.gameObject.transform.position, this.gameObject.transform.rotation) as UnityEngine.GameObject;
+            this.attack = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Powers/BFR"), this.gameObject.transform.position, this.gameObject.transform.rotation) as UnityEngine.GameObject;
         }
 
         // Parenting makes the beam follow the player; the sound is parented to the beam so both go
         // away together.
         this.attack.transform.parent = this.gameObject.transform;
-        this.sound = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Sounds/BFRSound"), UnityEngine.Vector3.zero, this.gameObject.transform.rotation) as UnityEngine.GameObject;
+        this.sound = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Sounds/BFRSound"), UnityEngine.Vector3.zero, this.gameObject.transform.rotation) as UnityEngine.GameObject;
         this.sound.transform.parent = this.attack.transform;
         this.sound.transform.localPosition = UnityEngine.Vector3.zero;
-        ((PowerMaterialChange)(object)this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StartUsingPower();
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.effectDuration);
-        ((PowerMaterialChange)(object)this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
+        (this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StartUsingPower();
+        yield return new UnityEngine.WaitForSeconds(this.effectDuration);
+        (this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
         this.RemoveAttack();
         this.isPowerActive = false;
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.rechargeTime);
+        yield return new UnityEngine.WaitForSeconds(this.rechargeTime);
         this.player.SendMessage("enableSpecialButton");
         this.numText.active = true;
         this.inUse = false;
@@ -103,7 +103,7 @@ public class BFRSpecialPower : BaseSpecialPower
 
         this.inUse = false;
         this.isPowerActive = false;
-        ((PowerMaterialChange)(object)this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
+        (this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
         this.RemoveAttack();
     }
     public virtual void RemoveAttack()

@@ -258,12 +258,12 @@ public class Boss2FightControllerV1 : MonoBehaviour {
 		// seconds of player movement.
 		fireDirection = characterPos + (playerCharacterController.velocity * distToPlayer * magicAimingValue * accuracyModifier) - laserObject.transform.position;
 		
-		Vector3 vec = Random.insideUnitSphere;
-		vec *= randomFactor;
+		Vector3 spread = Random.insideUnitSphere;
+		spread *= randomFactor;
 		
 		// The bolt prefab travels along its local right axis, so right is set to the negated aim
 		// direction plus a random offset up to randomFactor long.
-		laserObject.transform.right = -fireDirection + vec;
+		laserObject.transform.right = -fireDirection + spread;
 		
 		// Keeps a bolt that spawns inside the boss's collider from hitting the boss.
 		Physics.IgnoreCollision(laserObject.collider, gameObject.collider);
@@ -280,10 +280,10 @@ public class Boss2FightControllerV1 : MonoBehaviour {
 		accuracyModifier = 1 + Random.Range(-accuracy, accuracy);
 		fireDirection = characterPos + (playerCharacterController.velocity * distToPlayer * magicAimingValue * accuracyModifier) - laserObject.transform.position;
 		
-		Vector3 vec = Random.insideUnitSphere;
-		vec *= randomFactor;
+		Vector3 spread = Random.insideUnitSphere;
+		spread *= randomFactor;
 		
-		laserObject.transform.right = -fireDirection + vec;
+		laserObject.transform.right = -fireDirection + spread;
 		
 		Physics.IgnoreCollision(laserObject.collider, gameObject.collider);
 	}

@@ -41,8 +41,8 @@ public class EnergyBolt : MonoBehaviour {
 	/// Only the direction is set, so the caller places the bolt. A zero vector leaves it standing
 	/// still.
 	/// </summary>
-	public virtual void EliteFire(Vector3 firer) {
-		direction = firer.normalized;
+	public virtual void EliteFire(Vector3 aimDirection) {
+		direction = aimDirection.normalized;
 		this.transform.up = direction;
 		enemy = true;
 	}

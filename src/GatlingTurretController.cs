@@ -36,11 +36,11 @@ public class GatlingTurretController : MonoBehaviour {
 		
 		// if get close enough, open doors
 		
-		var d = Vector3.Distance (player.transform.position, gameObject.transform.position);
+		var distToPlayer = Vector3.Distance (player.transform.position, gameObject.transform.position);
 		
 		// While the player is invisible the trigger range shrinks to 5 units whatever
 		// activeDistance is.
-		if (d < (PlayerStats.Invisible ? 5 : activeDistance)){
+		if (distToPlayer < (PlayerStats.Invisible ? 5 : activeDistance)){
 			
 			animation.CrossFade("gatling_open_doors");
 			

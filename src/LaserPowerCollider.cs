@@ -5,7 +5,7 @@ public class LaserPowerCollider : MonoBehaviour {
 	
 	public virtual void OnTriggerStay (Collider other) {
 		// Deals 7 damage each physics step an enemy stays inside the trigger.
-		if ((EnemyStats)other.gameObject.GetComponent(typeof(EnemyStats)) != null)
+		if (other.gameObject.GetComponent(typeof(EnemyStats)) != null)
 			other.gameObject.SendMessage("GotHit", 7);
 	
 	}

@@ -22,15 +22,15 @@ public override IEnumerator ActuallyStart(){
 }
 
 public override void RespawnPlayer () {
-	var oldLevelManager = GameObject.FindGameObjectWithTag("LevelObjects");
-	var pos = oldLevelManager.transform.position;
-	var rot = oldLevelManager.transform.rotation;
+	var oldLevelObjects = GameObject.FindGameObjectWithTag("LevelObjects");
+	var pos = oldLevelObjects.transform.position;
+	var rot = oldLevelObjects.transform.rotation;
 	
 	// The old objects are destroyed first so only one LevelObjects set exists after the new one is
 	// made.
-	Destroy(oldLevelManager);
+	Destroy(oldLevelObjects);
 	
-	var newLevelManager = (GameObject)Instantiate(Resources.Load("Level3/Level3Objects"), pos, rot);
+	var newLevelObjects = (GameObject)Instantiate(Resources.Load("Level3/Level3Objects"), pos, rot);
 	
 	// destroy all spawners behind the current point
 	var player = GameObject.FindGameObjectWithTag("Player");   

@@ -73,12 +73,12 @@ public class Level5BossManager : BaseLevelManager
         Destroy(mainCamera.GetComponent(typeof(LookAtObject)));
         mainCamera.AddComponent(typeof(FreeLookCamera));
         
-        var cam = (Camera)mainCamera.GetComponent(typeof(Camera)) as Camera;
+        var cam = (Camera)mainCamera.GetComponent(typeof(Camera));
 		cam.fieldOfView = 60;
 		
         FreeLookCamera followPlayerComponent =
             (FreeLookCamera)
-                mainCamera.GetComponent(typeof(FreeLookCamera)) as FreeLookCamera;
+                mainCamera.GetComponent(typeof(FreeLookCamera));
                 // The camera follows slowly for 2 seconds to glide out of the cutscene framing,
                 // then returns to its normal speed.
                 followPlayerComponent.followSpeed = .025f;

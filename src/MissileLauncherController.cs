@@ -75,8 +75,7 @@ public class MissileLauncherController
     public virtual void Detonate() {
         if (hasMissile) {
             ScoreManager.AddScore(ScoreType.missileLauncher);
-            GameObject go = transform.Find("missile_position").gameObject;
-            Destroy(go);
+            Destroy(transform.Find("missile_position").gameObject);
         }
         dead = true;
     }

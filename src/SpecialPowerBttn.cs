@@ -29,10 +29,10 @@ public class SpecialPowerBttn : PowerBttn
 	/// </summary>
 	public virtual void CheckNumbers()
 	{
-		if ((Object)number != (Object)null)
+		if (number != null)
 		{
-			int num = PlayerData.checkPower(((PowerBttn)this).powerNumber);
-			number.guiText.text = num.ToString();
+			int count = PlayerData.checkPower(powerNumber);
+			number.guiText.text = count.ToString();
 		}
 	}
 }
