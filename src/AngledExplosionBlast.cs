@@ -26,9 +26,9 @@ public class AngledExplosionBlast : MonoBehaviour {
 			direction.Normalize();
 			// Only colliders within angle degrees of forward are hit. The default 90 covers the
 			// front half-sphere.
-			float d = Vector3.Angle(gameObject.transform.forward, direction);
+			float angleFromForward = Vector3.Angle(gameObject.transform.forward, direction);
 			
-			if ( d > angle )
+			if ( angleFromForward > angle )
 			{
 				continue;
 			}

@@ -22,14 +22,14 @@ public class AreaSpawner : MonoBehaviour {
 	children = new Spawnable[this.transform.childCount];
 	int i = 0;
 	
-	foreach (Transform tra in transform)
+	foreach (Transform child in transform)
 	{
-		children[i++] = tra.GetComponent(typeof(Spawnable)) as Spawnable;
+		children[i++] = child.GetComponent(typeof(Spawnable)) as Spawnable;
 	}
 	
-	foreach(Spawnable index in children)
+	foreach(Spawnable spawnable in children)
 	{
-		index.Disable();
+		spawnable.Disable();
 	}
 	}
 	
@@ -46,9 +46,9 @@ public class AreaSpawner : MonoBehaviour {
 		{
 			spawned = true;
 		
-			foreach(Spawnable index in children)
+			foreach(Spawnable spawnable in children)
 			{
-				index.Enable();
+				spawnable.Enable();
 			}
 			
 			// Deactivating the object would deactivate the children just enabled with it.

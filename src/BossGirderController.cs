@@ -24,10 +24,10 @@ public class BossGirderController : MonoBehaviour
 	public virtual void BlastTowardPlayer()
 	{
 		player = GameObject.FindGameObjectWithTag("Player");
-		float num = Vector3.Distance(player.transform.position, this.gameObject.transform.position);
+		float distToPlayer = Vector3.Distance(player.transform.position, this.gameObject.transform.position);
 		// From more than 10 away the girder aims straight at the player; closer, it flies along
 		// the right axis it was spawned with.
-		if (!(num <= 10f))
+		if (!(distToPlayer <= 10f))
 		{
 			this.gameObject.transform.right = (player.transform.position - this.gameObject.transform.position).normalized;
 		}

@@ -117,12 +117,12 @@ public class ChristianAnimationController : MonoBehaviour {
 			if (moveAttackAngle < pi3Ov4  && moveAttackAngle > piOv4 )  	//right or left side 45 135
 			{
 				
-				float angle1 = Mathf.Atan2(movement.x, movement.z) * Mathf.Rad2Deg;
-				float angle2 = Mathf.Atan2(attackDir.x, attackDir.z) * Mathf.Rad2Deg;
+				float moveAngle = Mathf.Atan2(movement.x, movement.z) * Mathf.Rad2Deg;
+				float aimAngle = Mathf.Atan2(attackDir.x, attackDir.z) * Mathf.Rad2Deg;
 				
 				// The sign of the signed turn from movement to aim decides the side, for example
 				// aim at 0 and movement at -90 gives +90, which selects walk_left.
-				float deltaAngle = Mathf.DeltaAngle(angle1, angle2);
+				float deltaAngle = Mathf.DeltaAngle(moveAngle, aimAngle);
 				
 				if (deltaAngle >= 0)
 					activeMoveAnimation = "walk_left";

@@ -173,9 +173,8 @@ public class EliteGruntController : MonoBehaviour {
 			transform.LookAt(playerChestTransform);
 			// Flattens the facing to the horizontal plane so the elite does not tilt when the
 			// player's chest is above or below it.
-			float fixRot = 0;
 			Vector3 forward = transform.forward;
-			forward.y = fixRot;
+			forward.y = 0;
 			transform.forward = forward;
 			
 			// attack!				
@@ -363,8 +362,8 @@ public class EliteGruntController : MonoBehaviour {
 
 		stats.dead = true;
 	  // Hides the shadow at death, since Update stops toggling it for dead elites.
-	  Transform s = gameObject.transform.FindChild("shadow");
-	  s.active = false;
+	  Transform shadowTransform = gameObject.transform.FindChild("shadow");
+	  shadowTransform.active = false;
 	}
 	
 	// elite got hit by explosion and was stunned
@@ -374,8 +373,8 @@ public class EliteGruntController : MonoBehaviour {
 			return;
 		
 		// go flying
-		Vector3 vector = (transform.position - exploder.transform.position).normalized;
-		vector.y = 0;
+		Vector3 pushDirection = (transform.position - exploder.transform.position).normalized;
+		pushDirection.y = 0;
 		float distance = Vector3.Distance(exploder.transform.position, gameObject.transform.position);
 		float radius = exploder.radius;
 		// Push falls off with distance: radius 10, force 5 at distance 5 pushes 10 units; at
@@ -383,7 +382,7 @@ public class EliteGruntController : MonoBehaviour {
 		float damage = (radius / distance) * exploder.force;
 		
 		// push away from the explosion by the damage amount
-		character.Move(vector * Mathf.Max(damage, 0));
+		character.Move(pushDirection * Mathf.Max(damage, 0));
 
 		KnockDown();
 	}

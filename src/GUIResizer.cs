@@ -11,12 +11,12 @@ public class GUIResizer : MonoBehaviour {
 		GUITexture gTexture = gameObject.guiTexture;
 		GUIText gText = gameObject.guiText;
 		
-        float scalex = Screen.width;
+        float screenWidth = Screen.width;
 		// Layout is authored for 1000x640; on 2000x1280 both factors become 2.
-		float newScaleX = scalex/1000;
+		float newScaleX = screenWidth/1000;
 		
-		float scaley = Screen.height;
-		float newScaleY = scaley/640;
+		float screenHeight = Screen.height;
+		float newScaleY = screenHeight/640;
 		
 		// Height is scaled by the x factor too, keeping the texture's aspect ratio while only its
 		// y position follows screen height.

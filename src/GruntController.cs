@@ -142,9 +142,8 @@ public class GruntController : MonoBehaviour {
 				if (distToPlayer < (!PlayerStats.Invisible ? minAlertDist : 5)) {
 					// look at player
 					transform.LookAt(player.transform);
-					float fixRot = 0;
 					Vector3 forward = transform.forward;
-					forward.y = fixRot;
+					forward.y = 0;
 					transform.forward = forward;					
 					
 					if (distToPlayer < minChaseDist) {
@@ -252,8 +251,8 @@ public class GruntController : MonoBehaviour {
 		}
 
     stats.dead = true;
-    Transform s = gameObject.transform.FindChild("shadow");
-    s.active = false;
+    Transform shadowTransform = gameObject.transform.FindChild("shadow");
+    shadowTransform.active = false;
   }
 	
   // grunt got hit by explosion and was stunned
@@ -262,14 +261,14 @@ public class GruntController : MonoBehaviour {
       return;
     
     // go flying
-    Vector3 vector = (transform.position - exploder.transform.position).normalized;
-    vector.y = 0;
+    Vector3 pushDirection = (transform.position - exploder.transform.position).normalized;
+    pushDirection.y = 0;
     float distance = Vector3.Distance(exploder.transform.position, gameObject.transform.position);
     float radius = exploder.radius;
     float damage = (radius / distance) * exploder.force;
 
     // push away from the explosion by the damage amount
-    character.Move(vector * Mathf.Max(damage, 0));
+    character.Move(pushDirection * Mathf.Max(damage, 0));
 
     KnockDown();
   }

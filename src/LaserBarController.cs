@@ -19,7 +19,7 @@ public class LaserBarController : MonoBehaviour {
 	public virtual void Start () {
 		//find the mesh, the collider and the posts
 		mainLaser = gameObject.transform.FindChild("laserbars").gameObject;
-		colliderTransform = gameObject.transform.FindChild("colliderTransform") as Transform;
+		colliderTransform = gameObject.transform.FindChild("colliderTransform");
 		boxCol = colliderTransform.gameObject.collider as BoxCollider;
 		post1 = gameObject.transform.FindChild("laserbars1");
 		post2 = gameObject.transform.FindChild("laserbars2");

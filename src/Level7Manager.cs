@@ -32,13 +32,13 @@ public class Level7Manager : BaseLevelManager
 		UnityEngine.Object.Destroy(oldObjects);
 		GameObject newObjects = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Level7/Level7Objects"), savedPos, savedRot);
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
-		GameObject[] axes = GameObject.FindGameObjectsWithTag("AreaSpawner");
+		GameObject[] spawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
 		int i = 0;
-		while (i < ((Array)axes).Length)
+		while (i < spawners.Length)
 		{
-			if (!(axes[i].transform.position.z >= player.transform.position.z))
+			if (!(spawners[i].transform.position.z >= player.transform.position.z))
 			{
-				UnityEngine.Object.Destroy(axes[i]);
+				UnityEngine.Object.Destroy(spawners[i]);
 			}
 			checked
 			{

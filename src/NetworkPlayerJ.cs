@@ -34,13 +34,13 @@ public class NetworkPlayerJ : MonoBehaviour {
 	{
 		if(stream.isWriting)
 		{
-			Vector3 a = this.playerTransform.position;
-			Vector3 b = this.velocity;
-			float c = this.playerTransform.rotation.eulerAngles.y;
+			Vector3 position = this.playerTransform.position;
+			Vector3 sentVelocity = this.velocity;
+			float yRotation = this.playerTransform.rotation.eulerAngles.y;
 			
-			stream.Serialize(ref a);
-			stream.Serialize(ref b);
-			stream.Serialize(ref c);
+			stream.Serialize(ref position);
+			stream.Serialize(ref sentVelocity);
+			stream.Serialize(ref yRotation);
 		}
 		else
 		{
@@ -77,8 +77,8 @@ public class NetworkPlayerJ : MonoBehaviour {
 	}
 	
 	public void PlayerDied () {
-		GameObject temp = GameObject.Find("MultiplayerLevelManager");
+		GameObject levelManager = GameObject.Find("MultiplayerLevelManager");
 		
-		temp.SendMessage("Died");
+		levelManager.SendMessage("Died");
 	}
 }

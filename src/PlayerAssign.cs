@@ -17,9 +17,9 @@ public class PlayerAssign : MonoBehaviour {
 			
 			networkP.SetIsRealPlayer(true);
 			
-			GameObject pwers = GameObject.FindGameObjectWithTag("Powers");
+			GameObject powers = GameObject.FindGameObjectWithTag("Powers");
 			
-			pwers.SendMessage("Load");
+			powers.SendMessage("Load");
 			
 			Instantiate(Resources.Load("Controls"),Vector3.zero,Quaternion.identity);
 			

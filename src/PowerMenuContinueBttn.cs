@@ -11,16 +11,16 @@ public class PowerMenuContinueBttn : ButtonAction
 	/// </summary>
 	public override void OnAction()
 	{
-		GameObject val = GameObject.FindGameObjectWithTag("Player");
-		if ((Object)val != (Object)null)
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		if (player != null)
 		{
-			val.SendMessage("ReloadPowers", SendMessageOptions.DontRequireReceiver);
+			player.SendMessage("ReloadPowers", SendMessageOptions.DontRequireReceiver);
 		}
-		GameObject val2 = GameObject.FindGameObjectWithTag("LevelManager");
-		if ((Object)val2 != (Object)null)
+		GameObject levelManager = GameObject.FindGameObjectWithTag("LevelManager");
+		if (levelManager != null)
 		{
-			val2.SendMessage("Resume", SendMessageOptions.DontRequireReceiver);
-			Object.Destroy((Object)((Component)((Component)this).gameObject.transform.parent).gameObject);
+			levelManager.SendMessage("Resume", SendMessageOptions.DontRequireReceiver);
+			Object.Destroy(gameObject.transform.parent.gameObject);
 		}
 		else
 		{

@@ -12,10 +12,10 @@ public class TornadoDamage : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if ((PlayerStats)((Component)other).GetComponentInChildren(typeof(PlayerStats)) != null)
+		if ((PlayerStats)other.GetComponentInChildren(typeof(PlayerStats)) != null)
 		{
-			((Component)other).SendMessage("GotHit", tornadoDamage);
-			((Component)this).SendMessageUpwards("Die");
+			other.SendMessage("GotHit", tornadoDamage);
+			SendMessageUpwards("Die");
 		}
 	}
 
