@@ -48,9 +48,9 @@ public class BoltController : MonoBehaviour
 			{
 				// When the bolt's time runs out, its end point is moved to height 1000 to take the
 				// bolt out of view.
-				int depth = 1000;
+				int hiddenHeight = 1000;
 				Vector3 endPosition = endTransform.position;
-				endPosition.y = depth;
+				endPosition.y = hiddenHeight;
 				endTransform.position = endPosition;
 			}
 		}

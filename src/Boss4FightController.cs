@@ -101,11 +101,9 @@ public class Boss4FightController : MonoBehaviour
 			// Falling below zero height snaps the boss back to the height it had at Start, keeping
 			// x and z, so it cannot fall out of the arena.
 			if(gameObject.transform.position.y < 0) {
-				Vector3 pos6 = gameObject.transform.position;
-				float y5;
-				pos6.y = y5 = initialY;
-				Vector3 pos01;
-				gameObject.transform.position = pos01 = pos6;
+				Vector3 pos = gameObject.transform.position;
+				pos.y = initialY;
+				gameObject.transform.position = pos;
 			}
 			movement = Vector3.zero;
 			distToPlayer = Vector3.Distance(gameObject.transform.position, targetPlayer.transform.position);
@@ -143,16 +141,11 @@ public class Boss4FightController : MonoBehaviour
 			yield break;
 		}
 		transform.forward = Vector3.Lerp(transform.forward, directionToPlayer, Time.deltaTime * turnSpeed);
-		int y6;
-		int y7 = y6 = 0;
-		Vector3 dir03;
-		Vector3 dir02 = dir03 = transform.forward;
-		float y;
+		Vector3 flatForward = transform.forward;
 		// Flattens the facing to the horizontal plane so the boss never tilts toward a player
 		// above or below it.
-		dir02.y = y = y7;
-		Vector3 dir01;
-		transform.forward = dir01 = dir02;
+		flatForward.y = 0;
+		transform.forward = flatForward;
 		if(distToPlayer < MinAttackDist) {
 			movement -= transform.forward * moveSpeed * 0.5f;
 			animationPart.animation.CrossFade("fire_move_backward");
@@ -203,8 +196,7 @@ public class Boss4FightController : MonoBehaviour
 		float dist;
 		// Picks the waypoint farthest from the boss. If there are no waypoints, or all of them are
 		// at zero distance, farthestWayPoint stays null and reading its position fails.
-		foreach (Transform elt in wayPoints) {
-			Transform wayPoint = elt;
+		foreach (Transform wayPoint in wayPoints) {
 			dist = Vector3.Distance(wayPoint.position, gameObject.transform.position);
 			if(dist > maxDist) {
 				maxDist = dist;
@@ -225,12 +217,9 @@ public class Boss4FightController : MonoBehaviour
 		// a turn toward the waypoint.
 		transform.forward = Vector3.Lerp(transform.forward, directionToPlayer, Time.deltaTime * turnSpeed);
 		Vector3 moveDirection;
-		int y2 = 0;
-		Vector3 dir = transform.forward;
-		float y;
-		dir.y = y = y2;
-		Vector3 dir0;
-		transform.forward = dir0 = dir;
+		Vector3 flatForward = transform.forward;
+		flatForward.y = 0;
+		transform.forward = flatForward;
 		if(movingToNewSpot) {
 			// The 5 unit radius ends the escape. Distance counts the y difference too, so a
 			// waypoint far above or below the boss's height may never count as reached.

@@ -44,10 +44,10 @@ public class CutsceneFrame : MonoBehaviour {
 		
 		float resScale = 1f;
 		
-		float h = (float)Screen.width + 0;
+		float screenWidth = (float)Screen.width + 0;
 		// Layout assumes a 960 px wide reference. On a 1920 px screen resScale is 2, giving left
 		// -960, top -640 and text at -500.
-		resScale = h / 960f;
+		resScale = screenWidth / 960f;
 		
 		float newLeftPos = -480f * resScale;
 		Rect inset = image.pixelInset;
@@ -72,7 +72,7 @@ public class CutsceneFrame : MonoBehaviour {
 		image.pixelInset = inset;
 		
 		// currentTextIndex must lie within ActiveStrings, and an empty array throws here.
-		text.text = (string)ActiveStrings[currentTextIndex];
+		text.text = ActiveStrings[currentTextIndex];
 	}
 	
 	public virtual void NextLine() {
@@ -81,7 +81,7 @@ public class CutsceneFrame : MonoBehaviour {
 		if ( currentTextIndex < ActiveStrings.Length - 1 )
 		{
 			currentTextIndex += 1;
-			text.text = (string)ActiveStrings[currentTextIndex];
+			text.text = ActiveStrings[currentTextIndex];
 		} else 
 		{
 			// frameNumber is compared to numScenes, so the frame whose number equals the frame

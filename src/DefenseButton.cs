@@ -13,14 +13,13 @@ public class DefenseButton : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		int i = Input.touchCount;
+		int touchCount = Input.touchCount;
 		
 		// There is no touch phase check, so Defense is sent every frame for every touch inside the
 		// button, held touches included.
-		for ( int j = 0; j < i; j += 1 )
+		for ( int j = 0; j < touchCount; j += 1 )
 		{
 			Touch touch = Input.GetTouch(j);
-			Vector2 position = touch.position;
 			if ( gui.HitTest(touch.position) )
 			{
 				characterAC.SendMessage("Defense");

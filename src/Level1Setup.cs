@@ -9,13 +9,11 @@ public class Level1Setup : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		GameObject[] obs = GameObject.FindGameObjectsWithTag("InitialSpawn");
+		GameObject[] spawns = GameObject.FindGameObjectsWithTag("InitialSpawn");
 		int i = 0;
-		GameObject[] spawns = obs;
 		for (int count = spawns.Length; i < count; i++)
 		{
-			GameObject ob = spawns[i];
-			ob.SendMessage("Spawn");
+			spawns[i].SendMessage("Spawn");
 		}
 	}
 

@@ -34,15 +34,14 @@ public class Level2Manager
         Quaternion curEnvRot = env.transform.rotation;
         Destroy(env);
         GameObject level2Objs = (GameObject)Instantiate(Resources.Load("Level2/Level2Objects"), curEnvPos, curEnvRot);
-        GameObject pl = GameObject.FindGameObjectWithTag("Player");
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
         GameObject[] areaSpawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
-        int num = 0;
-        GameObject[] unityStupidVarName = areaSpawners;
-        int unityStupidCount = unityStupidVarName.Length;
+        int i = 0;
+        int count = areaSpawners.Length;
         // Spawners behind the player (lower z) are removed so passed areas do not spawn again
         // after a respawn.
-        for ( ; num < unityStupidCount; num++) {
-            if (!(unityStupidVarName[num].transform.position.z >= pl.transform.position.z)) Destroy(unityStupidVarName[num]);
+        for ( ; i < count; i++) {
+            if (!(areaSpawners[i].transform.position.z >= player.transform.position.z)) Destroy(areaSpawners[i]);
         }
     }
     public override void Main() {}

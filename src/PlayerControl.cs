@@ -93,8 +93,7 @@ public class PlayerControl : MonoBehaviour
 		}
 		// Joystick input is turned into world space using the camera, so pushing up moves away
 		// from the camera.
-		Vector3 vector = cameraTransform.TransformDirection(new Vector3(moveJoystick.position.x, 0, moveJoystick.position.y));
-		movement = vector;
+		movement = cameraTransform.TransformDirection(new Vector3(moveJoystick.position.x, 0, moveJoystick.position.y));
 		// The small forward bias means Normalize always has a non-zero vector, so with no input
 		// the direction points forward instead of zero.
 		movement += minMovement;
@@ -106,13 +105,13 @@ public class PlayerControl : MonoBehaviour
 		{
 			return;
 		}
-		Vector2 vector2 = new Vector2(Mathf.Abs(moveJoystick.position.x), Mathf.Abs(moveJoystick.position.y));
+		Vector2 absInput = new Vector2(Mathf.Abs(moveJoystick.position.x), Mathf.Abs(moveJoystick.position.y));
 		// Speed follows the larger of the two absolute stick axes, times 2; for example with
 		// x=0.5, y=0.8 it becomes 20*0.8*2=32.
-		float num = speed * ((!(vector2.x <= vector2.y)) ? vector2.x : vector2.y) * 2;
+		float targetSpeed = speed * ((!(absInput.x <= absInput.y)) ? absInput.x : absInput.y) * 2;
 		// Lerping with deltaTime*10 eases toward the target speed, reaching it in about a tenth of
 		// a second.
-		curSpeed = Mathf.Lerp(curSpeed, num, Time.deltaTime * 10f);
+		curSpeed = Mathf.Lerp(curSpeed, targetSpeed, Time.deltaTime * 10f);
 		movement *= curSpeed;
 		if (playerStats.useGravity)
 		{
@@ -158,13 +157,13 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void FaceMovementDirection()
 	{
-		Vector3 vector = character.velocity;
-		vector.y = 0;
+		Vector3 flatVelocity = character.velocity;
+		flatVelocity.y = 0;
 		// Below 0.1 of horizontal velocity the facing stays as it was, so the player doesn't snap
 		// around when standing still or pushed into a wall.
-		if (!(vector.magnitude <= 0.1f))
+		if (!(flatVelocity.magnitude <= 0.1f))
 		{
-			thisTransform.forward = vector.normalized;
+			thisTransform.forward = flatVelocity.normalized;
 		}
 	}
 

@@ -195,8 +195,8 @@ public void Die() {
 	}
 		
 	stats.dead = true;
-	Transform shadow = gameObject.transform.FindChild("shadow");
-	shadow.active = false;	
+	Transform shadowTransform = gameObject.transform.FindChild("shadow");
+	shadowTransform.active = false;	
 	
 	// Only the owner tells the other peers; RPCMode.All would call this method again at once.
 	if (networkView.isMine) networkView.RPC("Die", RPCMode.Others);
