@@ -18,7 +18,7 @@ public class BaseSpecialPower : BasePower
             // or extend this wait.
             if (this.powerController.specialAttackCounter > 0)
             {
-                yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.powerController.specialAttackCounter);
+                yield return new UnityEngine.WaitForSeconds(this.powerController.specialAttackCounter);
                 this.player.SendMessage("enableSpecialButton");
             }
 

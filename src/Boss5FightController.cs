@@ -67,7 +67,7 @@ public class Boss5FightController : MonoBehaviour
         character = (CharacterController)GetComponent(typeof(CharacterController));
         targetPlayer = GameObject.FindGameObjectWithTag("Player");
         playerCharacterController = (CharacterController)targetPlayer.GetComponent(typeof(CharacterController));
-        playerStats = (PlayerStats)targetPlayer.GetComponent(typeof(PlayerStats)) as PlayerStats;
+        playerStats = (PlayerStats)targetPlayer.GetComponent(typeof(PlayerStats));
         wayPoints = new UnityScript.Lang.Array();
         // Waypoints are the children of the object tagged BossTarget; with none, JumpToNewSpot has
         // no farthest point to move to.
@@ -245,9 +245,8 @@ public class Boss5FightController : MonoBehaviour
                 movement += transform.forward * moveSpeed;
                 animationPart.animation.CrossFade("stretch_run_forward");
                 // and start looking forward...
-                var y = 0;
                 var levelForward = transform.forward;
-                levelForward.y = y;
+                levelForward.y = 0;
                 transform.forward = levelForward;
             } // if not punching, we can just chug towards the player...
         }
@@ -312,13 +311,13 @@ public class Boss5FightController : MonoBehaviour
         switch (punchRoll)
         {
             case 0:
-                animationPart.animation.PlayQueued("stretch_attack_straight", QueueMode.PlayNow, 0);
+                animationPart.animation.PlayQueued("stretch_attack_straight", QueueMode.PlayNow, PlayMode.StopSameLayer);
                 break;
             case 1:
-                animationPart.animation.PlayQueued("stretch_attack_sweep", QueueMode.PlayNow, 0);
+                animationPart.animation.PlayQueued("stretch_attack_sweep", QueueMode.PlayNow, PlayMode.StopSameLayer);
                 break;
             case 2:
-                animationPart.animation.PlayQueued("stretch_attack_overhead", QueueMode.PlayNow, 0);
+                animationPart.animation.PlayQueued("stretch_attack_overhead", QueueMode.PlayNow, PlayMode.StopSameLayer);
                 break;
         }
     }

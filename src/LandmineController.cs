@@ -12,9 +12,9 @@ public class LandmineController : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		((Component)this).animation.Stop();
+		animation.Stop();
 		yield return new WaitForSeconds(Random.Range(1f, 4f));
-		((Component)this).animation.Play();
+		animation.Play();
 	}
 
 	public virtual void Update()
@@ -25,12 +25,12 @@ public class LandmineController : MonoBehaviour
 	{
 		// The player takes 50 damage through GotHit. Any object carrying a MineDetonator also sets
 		// the mine off.
-		if (((Component)other).CompareTag("Player"))
+		if (other.CompareTag("Player"))
 		{
-			((Component)other).SendMessage("GotHit", 50);
+			other.SendMessage("GotHit", 50);
 			Detonate();
 		}
-		if ((MineDetonator)(object)((Component)other).GetComponent(typeof(MineDetonator)) != (Object)null)
+		if ((MineDetonator)other.GetComponent(typeof(MineDetonator)) != null)
 		{
 			Detonate();
 		}
@@ -48,7 +48,7 @@ public class LandmineController : MonoBehaviour
 	public virtual void Detonate()
 	{
 		ScoreManager.AddScore(ScoreType.mine);
-		Object.Instantiate(Resources.Load("NoBlastExplosion"), ((Component)this).gameObject.transform.position, ((Component)this).gameObject.transform.rotation);
-		Object.Destroy((Object)((Component)this).gameObject);
+		Object.Instantiate(Resources.Load("NoBlastExplosion"), gameObject.transform.position, gameObject.transform.rotation);
+		Object.Destroy(gameObject);
 	}
 }

@@ -41,9 +41,9 @@ public class Level4Manager : BaseLevelManager
 		// spawned again.
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		GameObject[] areaSpawners = GameObject.FindGameObjectsWithTag("AreaSpawner");
-		foreach(GameObject curaS in areaSpawners){
-			if(curaS.transform.position.z < player.transform.position.z){
-				Destroy(curaS);
+		foreach(GameObject spawner in areaSpawners){
+			if(spawner.transform.position.z < player.transform.position.z){
+				Destroy(spawner);
 			}
 		}
 	}

@@ -21,11 +21,11 @@ public class LevelButtonController : MonoBehaviour {
 			renderObj.renderer.material = activeMaterial;
 			levelActive = true;
 			
-			SphereCollider coliider = (SphereCollider) gameObject.AddComponent(typeof(SphereCollider));
+			SphereCollider sphereCollider = (SphereCollider) gameObject.AddComponent(typeof(SphereCollider));
 			// The collider is offset from the object's origin, presumably to line up with
 			// renderObj.
-			coliider.radius = 10;
-			coliider.center = new Vector3(0, -20, 13);
+			sphereCollider.radius = 10;
+			sphereCollider.center = new Vector3(0, -20, 13);
 		}
 		
 	}

@@ -112,10 +112,9 @@ public void Start () {
 	// Setup the animation times
 	animation.SyncLayer(-1);
 	
-	var meleeBlock = animation["attack_melee"];
 	// This overrides the Loop set on attack_melee above, and the last assignment is the one that
 	// stays.
-	meleeBlock.wrapMode = WrapMode.Once;
+	animation["attack_melee"].wrapMode = WrapMode.Once;
 	animation["attack_sustained"].wrapMode = WrapMode.Loop;
 	
 	animation["attack_melee"].AddMixingTransform (mixTransform);

@@ -6,8 +6,8 @@ public class RainCollider : MonoBehaviour
 	public void OnTriggerEnter (Collider other) 
 	{
 		// Only objects that carry EnemyStats take 50 damage when entering the trigger.
-		var enemyState = (EnemyStats)other.gameObject.GetComponent(typeof(EnemyStats));
-		if (enemyState != null)
+		var enemyStats = (EnemyStats)other.gameObject.GetComponent(typeof(EnemyStats));
+		if (enemyStats != null)
 			other.gameObject.SendMessage("GotHit", 50);
 	}
 }

@@ -50,13 +50,13 @@ public override void Attack ()
 					if (Physics.Raycast (Attackray, out AttackrayHit, 100 )) {
 					
 						StartCoroutine(TelekinesisAttack(AttackrayHit.point));
-						Vector3 pointTemp = AttackrayHit.point-playerController.gameObject.transform.position;
+						Vector3 attackDir = AttackrayHit.point-playerController.gameObject.transform.position;
 
-						pointTemp = pointTemp.normalized;
+						attackDir = attackDir.normalized;
 						// y is zeroed after normalizing, so the facing vector is usually shorter
 						// than 1.
-						pointTemp.y = 0;
-						playerController.SetAttackDirection(pointTemp);
+						attackDir.y = 0;
+						playerController.SetAttackDirection(attackDir);
 						
 
 						// Ends the loop, so at most one throw starts per frame.
