@@ -18,8 +18,8 @@ public class BaseLevelManager : MonoBehaviour {
 			PO = (GameObject)Instantiate(Resources.Load("Powers/PowersObject"), Vector3.zero, Quaternion.identity);
 		}
 
-		GameObject PD = GameObject.FindGameObjectWithTag("PlayerData");
-		if (PD == null) {
+		GameObject playerData = GameObject.FindGameObjectWithTag("PlayerData");
+		if (playerData == null) {
 			Instantiate(Resources.Load("PlayerData"), new Vector3(0, 0, 0), Quaternion.identity);
 		}
 	}

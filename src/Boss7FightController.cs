@@ -23,7 +23,7 @@ public class Boss7FightController : MonoBehaviour
     
     //PLAYER TO CHASE
     public GameObject targetPlayer;
-    public PlayerStats playerStats = null as PlayerStats;
+    public PlayerStats playerStats = null;
 
     public lavaBossState state;
     
@@ -78,8 +78,8 @@ public class Boss7FightController : MonoBehaviour
 		playerStats = targetPlayer.GetComponent(typeof(PlayerStats)) as PlayerStats;
 
 		wayPoints = new Array();
-		Transform obj = (GameObject.FindGameObjectWithTag("BossTarget")).transform;
-		foreach(Transform trans in obj)
+		Transform wayPointParent = (GameObject.FindGameObjectWithTag("BossTarget")).transform;
+		foreach(Transform trans in wayPointParent)
 		{
 			wayPoints.Add(trans);
 		}
@@ -340,7 +340,7 @@ public class Boss7FightController : MonoBehaviour
         GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         // The free-look camera is removed before LookAtObject is added so the two do not both
         // drive the camera.
-        Object.Destroy((FreeLookCamera)mainCamera.GetComponent(typeof(FreeLookCamera)));
+        Object.Destroy(mainCamera.GetComponent(typeof(FreeLookCamera)));
         mainCamera.AddComponent(typeof(LookAtObject));
         LookAtObject look = mainCamera.GetComponent(typeof(LookAtObject)) as LookAtObject;
         mainCamera.camera.fieldOfView = 36;

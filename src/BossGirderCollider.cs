@@ -10,13 +10,13 @@ public class BossGirderCollider : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		float num = 1.5f;
+		float damage = 1.5f;
 		// Damage grows with the parent rigidbody's speed: at 20 units per second a hit deals 30.
-		num *= ((this.collider.gameObject.transform.parent).gameObject.rigidbody.velocity.magnitude);
+		damage *= ((this.collider.gameObject.transform.parent).gameObject.rigidbody.velocity.magnitude);
 		PlayerStats playerStats = ((PlayerStats)(other.GetComponent(typeof(PlayerStats))));
 		if (playerStats != null)
 		{
-			playerStats.GotHit(num);
+			playerStats.GotHit(damage);
 			// Only this collider object is destroyed, so a girder harms the player once.
 			UnityEngine.Object.Destroy(this.gameObject);
 		}

@@ -25,7 +25,7 @@ public class CutsceneController : MonoBehaviour
 		// Touches count only after 1.5 seconds since the last advance; clicks skip this wait.
 		if (frameTimer > 1.5)
 		{
-			if (((System.Array)Input.touches).Length > 0)
+			if (Input.touches.Length > 0)
 			{
 				Touch touch = Input.touches[0];
 				// Compares the whole Touch struct, so an identical touch seen again next frame

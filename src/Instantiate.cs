@@ -11,12 +11,12 @@ public class Instantiate : MonoBehaviour
 	{
 		// Each peer spawns its own player in network group 3 at this object's position and
 		// rotation.
-		Network.Instantiate((Object)Player, ((Component)this).transform.position, ((Component)this).transform.rotation, 3);
+		Network.Instantiate(Player, transform.position, transform.rotation, 3);
 	}
 
 	public virtual void OnPlayerDisconnected(NetworkPlayer player)
 	{
-		Debug.Log((object)"Server destroying player");
+		Debug.Log("Server destroying player");
 		// Clears the leaver's buffered group 3 calls so later joiners do not recreate its player,
 		// then removes its objects.
 		Network.RemoveRPCs(player, 3);

@@ -97,7 +97,7 @@ public class Level6BossManager : BaseLevelManager
 				
 		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		// Removed before FreeLookCamera is added, so only one rig drives the camera.
-		Destroy(mainCamera.GetComponent(typeof(LookAtObject))as LookAtObject);
+		Destroy(mainCamera.GetComponent(typeof(LookAtObject)));
 		mainCamera.AddComponent(typeof(FreeLookCamera));
 		
 		Camera cam = mainCamera.GetComponent(typeof(Camera))as Camera;
@@ -112,7 +112,7 @@ public class Level6BossManager : BaseLevelManager
 		followPlayerComponent.followSpeed = followPlayerComponent.defaultFollowSpeed;
 		
 		
-		Destroy(boss.GetComponent(typeof(BossIntroController))as BossIntroController);
+		Destroy(boss.GetComponent(typeof(BossIntroController)));
 		// The fight controller is added only after the real player exists, since its Start looks
 		// up the Player tag.
 		boss.AddComponent(typeof(Boss6FightController));		

@@ -55,13 +55,13 @@ public class MultiplayerLevelManager : MonoBehaviour
 		// Layers 10 and 11 ignore each other, and layer 9 objects ignore one another.
 		Physics.IgnoreLayerCollision(10, 11);
 		Physics.IgnoreLayerCollision(9, 9);
-		GameObject val = GameObject.FindGameObjectWithTag("PlayerData");
-		if ((Object)val == (Object)null)
+		GameObject playerData = GameObject.FindGameObjectWithTag("PlayerData");
+		if (playerData == null)
 		{
 			Object.Instantiate(Resources.Load("PlayerData"), new Vector3(0f, 0f, 0f), Quaternion.identity);
 		}
-		GameObject val2 = GameObject.FindGameObjectWithTag("Powers");
-		if ((Object)val2 == (Object)null)
+		GameObject powers = GameObject.FindGameObjectWithTag("Powers");
+		if (powers == null)
 		{
 			Object.Instantiate(Resources.Load("Powers/PowersObject"), new Vector3(0f, 0f, 0f), Quaternion.identity);
 		}
@@ -142,7 +142,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 	[RPC]
 	public virtual void EnemyAdded()
 	{
-		Debug.Log((object)"RemoteEnemyAdded");
+		Debug.Log("RemoteEnemyAdded");
 		spawnCounter = spawnRate;
 		totalEnemies = checked(totalEnemies - 1);
 		if (totalEnemies < 0)
@@ -157,9 +157,9 @@ public class MultiplayerLevelManager : MonoBehaviour
 	/// </summary>
 	public virtual void Died()
 	{
-		((Component)this).networkView.RPC("OtherPlayerDied", RPCMode.All, new object[0]);
+		networkView.RPC("OtherPlayerDied", RPCMode.All, new object[0]);
 		SetLevel(0);
-		((Component)this).networkView.RPC("SyncLevel", RPCMode.Others, levelNumber);
+		networkView.RPC("SyncLevel", RPCMode.Others, levelNumber);
 	}
 
 	[RPC]
@@ -179,7 +179,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 		}
 		Debug.Log((object)RuntimeServices.op_Addition("Loading Level ", checked(levelNumber + 1).ToString()));
 		SetLevel(checked(levelNumber + 1));
-		((Component)this).networkView.RPC("SyncLevel", RPCMode.Others, levelNumber);
+		networkView.RPC("SyncLevel", RPCMode.Others, levelNumber);
 	}
 
 	[RPC]
@@ -197,12 +197,12 @@ public class MultiplayerLevelManager : MonoBehaviour
 		levelNumber = level;
 		label.text = RuntimeServices.op_Addition("Level ", levelNumber.ToString());
 		totalEnemies = 0;
-		float num = level;
-		enemySpeed = 10f + 1.5f * num;
-		enemyHealth = 100f + 15f * num;
+		float floatLevel = level;
+		enemySpeed = 10f + 1.5f * floatLevel;
+		enemyHealth = 100f + 15f * floatLevel;
 		totalEnemies = checked(10 + 5 * level);
 		activeSpawners = 2;
-		spawnRate = 2f - num / 5f;
+		spawnRate = 2f - floatLevel / 5f;
 		spawnRate = Mathf.Max(spawnRate, 0.1f);
 		desiredEnemiesOnScreen = 3;
 		// The first spawn of a level waits 10 seconds plus up to four spawn intervals. At level 3
@@ -212,7 +212,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 
 	public virtual void Spawn()
 	{
-		((Component)this).networkView.RPC("EnemyAdded", RPCMode.All, new object[0]);
+		networkView.RPC("EnemyAdded", RPCMode.All, new object[0]);
 		// Picks index 0 to activeSpawners minus 1, so at least that many spawner children are
 		// needed.
 		int num = Random.Range(0, activeSpawners);
@@ -221,8 +221,8 @@ public class MultiplayerLevelManager : MonoBehaviour
 		{
 			obj = RuntimeServices.Coerce(obj, typeof(Transform));
 		}
-		Transform val = (Transform)obj;
-		((Component)val).gameObject.SendMessage("Spawn");
+		Transform spawner = (Transform)obj;
+		spawner.gameObject.SendMessage("Spawn");
 	}
 
 	public virtual void SpawnOrb()
@@ -230,7 +230,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 		// Resets the timer before spawning, so orbs keep coming every 15 to 59 seconds.
 		orbCounter = Random.Range(15, 60);
 		// The values 1 to 3 pick a primary, defense or special orb with equal odds.
-		int num = checked(Random.Range(0, 3) + 1);
+		int orbType = checked(Random.Range(0, 3) + 1);
 		if (!RuntimeServices.EqualityOperator(orbPositions, null))
 		{
 			int num2 = orbPositions.length;
@@ -240,19 +240,19 @@ public class MultiplayerLevelManager : MonoBehaviour
 			{
 				obj = RuntimeServices.Coerce(obj, typeof(Transform));
 			}
-			Transform val = (Transform)obj;
-			Vector3 position = val.position;
-			switch (num)
+			Transform orbPosition = (Transform)obj;
+			Vector3 position = orbPosition.position;
+			switch (orbType)
 			{
 			case 1:
 				// Orbs are created in network group 1 so every peer sees them.
-				Network.Instantiate((Object)PrimaryOrb, position, Quaternion.identity, 1);
+				Network.Instantiate(PrimaryOrb, position, Quaternion.identity, 1);
 				break;
 			case 2:
-				Network.Instantiate((Object)DefenseOrb, position, Quaternion.identity, 1);
+				Network.Instantiate(DefenseOrb, position, Quaternion.identity, 1);
 				break;
 			case 3:
-				Network.Instantiate((Object)SpecialOrb, position, Quaternion.identity, 1);
+				Network.Instantiate(SpecialOrb, position, Quaternion.identity, 1);
 				break;
 			}
 		}

@@ -41,20 +41,20 @@ public class PowerBttn : MonoBehaviour
 	{
 		locked = false;
 		hidden = false;
-		pwrObj = (PowersObject)(object)GameObject.FindGameObjectWithTag("Powers").GetComponent(typeof(PowersObject));
-		infoController = (PowerInfoController)(object)((Component)gameObject.transform.parent).gameObject.GetComponentInChildren(typeof(PowerInfoController));
-		gui = (GUITexture)(object)((Component)this).GetComponent(typeof(GUITexture));
+		pwrObj = (PowersObject)GameObject.FindGameObjectWithTag("Powers").GetComponent(typeof(PowersObject));
+		infoController = (PowerInfoController)gameObject.transform.parent.gameObject.GetComponentInChildren(typeof(PowerInfoController));
+		gui = (GUITexture)GetComponent(typeof(GUITexture));
 		gui.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		switch (generalType)
 		{
 		case generalPowerType.Primary:
-			selectedOverlay = (SelectedOverlay)(object)GameObject.Find("AttackSelector").GetComponent(typeof(SelectedOverlay));
+			selectedOverlay = (SelectedOverlay)GameObject.Find("AttackSelector").GetComponent(typeof(SelectedOverlay));
 			break;
 		case generalPowerType.Defensive:
-			selectedOverlay = (SelectedOverlay)(object)GameObject.Find("DefenseSelector").GetComponent(typeof(SelectedOverlay));
+			selectedOverlay = (SelectedOverlay)GameObject.Find("DefenseSelector").GetComponent(typeof(SelectedOverlay));
 			break;
 		case generalPowerType.Special:
-			selectedOverlay = (SelectedOverlay)(object)GameObject.Find("SpecialSelector").GetComponent(typeof(SelectedOverlay));
+			selectedOverlay = (SelectedOverlay)GameObject.Find("SpecialSelector").GetComponent(typeof(SelectedOverlay));
 			break;
 		}
 		// Unowned powers numbered 0 to 9 are hidden, 10 to 19 are dimmed to alpha 0.2, and 20 and

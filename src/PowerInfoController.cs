@@ -17,7 +17,7 @@ public class PowerInfoController : MonoBehaviour
 
 	public virtual void Start()
 	{
-		gui = (GUITexture)(object)((Component)this).GetComponent(typeof(GUITexture));
+		gui = (GUITexture)GetComponent(typeof(GUITexture));
 	}
 
 	/// <summary>
@@ -27,18 +27,18 @@ public class PowerInfoController : MonoBehaviour
 	public virtual void InfoChanged(PowerBttn powerBttn)
 	{
 		currentPowerBttn = powerBttn;
-		Texture val;
+		Texture lockedTexture;
 		if (currentPowerBttn.locked)
 		{
-			val = (Texture)(object)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Menus/PowerMenu/PowerInfo/", powerBttn.infoTextName), "_locked"));
-			if ((Object)val != (Object)null)
+			lockedTexture = (Texture)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Menus/PowerMenu/PowerInfo/", powerBttn.infoTextName), "_locked"));
+			if (lockedTexture != null)
 			{
-				gui.texture = val;
+				gui.texture = lockedTexture;
 			}
 		}
 		else
 		{
-			gui.texture = (Texture)(object)Resources.Load(RuntimeServices.op_Addition("Menus/PowerMenu/PowerInfo/", powerBttn.infoTextName));
+			gui.texture = (Texture)Resources.Load(RuntimeServices.op_Addition("Menus/PowerMenu/PowerInfo/", powerBttn.infoTextName));
 		}
 	}
 
@@ -69,7 +69,7 @@ public class PowerInfoController : MonoBehaviour
 	public virtual void RefreshPowerMenu()
 	{
 		attemptingPurchase = false;
-		((Component)((Component)this).transform.parent).BroadcastMessage("Refresh", SendMessageOptions.DontRequireReceiver);
+		transform.parent.BroadcastMessage("Refresh", SendMessageOptions.DontRequireReceiver);
 		if (currentPowerBttn != null)
 		{
 			currentPowerBttn.SetSelected();
