@@ -20,7 +20,7 @@ public class BasePower : UnityEngine.MonoBehaviour
         // With no tagged player, powerController remains unset.
         if (this.player != null)
         {
-            this.powerController = (PlayerAttackController)(object)this.player.GetComponent(typeof(PlayerAttackController)) as PlayerAttackController;
+            this.powerController = this.player.GetComponent(typeof(PlayerAttackController)) as PlayerAttackController;
         }
     }
     public virtual void Update()

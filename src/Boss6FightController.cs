@@ -128,9 +128,8 @@ public class Boss6FightController : MonoBehaviour
 		
 		////////////////
 		if(gameObject.transform.position.y < 0){
-		Vector3 newPosition;
 		// Snaps back to the spawn height if the controller falls below y 0.
-		gameObject.transform.position = newPosition = new Vector3(gameObject.transform.position.x,initialY,gameObject.transform.position.z);
+		gameObject.transform.position = new Vector3(gameObject.transform.position.x,initialY,gameObject.transform.position.z);
 		}
 		////////
 		
@@ -181,10 +180,9 @@ public class Boss6FightController : MonoBehaviour
 		transform.forward = Vector3.Lerp(transform.forward,directionToPlayer,Time.deltaTime*turnSpeed);
 		
 		///////// NEVER LOOK UP / DOWN /////
-		Vector3 flatForward;
 		// Zeroing y keeps the boss upright; the lerp alone could tilt it toward a player above or
 		// below.
-		transform.forward = flatForward = new Vector3(transform.forward.x,0,transform.forward.z);
+		transform.forward = new Vector3(transform.forward.x,0,transform.forward.z);
 		//////////////
 		
 		if(distToPlayer < MinAttackDist){	
@@ -293,8 +291,7 @@ public class Boss6FightController : MonoBehaviour
 		transform.forward = Vector3.Lerp(transform.forward,chargeDirection,Time.deltaTime*turnSpeed);
 		
 		///////// NEVER LOOK UP / DOWN /////
-		Vector3 flatForward;
-		transform.forward = flatForward = new Vector3(transform.forward.x,0,transform.forward.z);
+		transform.forward = new Vector3(transform.forward.x,0,transform.forward.z);
 		
 		movement += chargeDirection*chargeSpeed;		
 	}

@@ -58,9 +58,9 @@ public class Level7BossManager : BaseLevelManager
 		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		UnityEngine.Object.Destroy((LookAtObject)mainCamera.GetComponent(typeof(LookAtObject)));
 		mainCamera.AddComponent(typeof(FreeLookCamera));
-		Camera cam = (Camera)mainCamera.GetComponent(typeof(Camera)) as Camera;
+		Camera cam = mainCamera.GetComponent(typeof(Camera)) as Camera;
 		cam.fieldOfView = 60f;
-		FreeLookCamera followPlayerComponent = (FreeLookCamera)mainCamera.GetComponent(typeof(FreeLookCamera)) as FreeLookCamera;
+		FreeLookCamera followPlayerComponent = mainCamera.GetComponent(typeof(FreeLookCamera)) as FreeLookCamera;
 		followPlayerComponent.followSpeed = 0.025f;
 		yield return new WaitForSeconds(2f);
 		followPlayerComponent.followSpeed = followPlayerComponent.defaultFollowSpeed;

@@ -60,11 +60,11 @@ public class MainMenuController: MonoBehaviour {
 		if(loadingLevel)
 			return;
 		
-		int i = Input.touchCount;
+		int touchCount = Input.touchCount;
 		Touch t = new Touch();
-		if (i > 0)
+		if (touchCount > 0)
 		{
-			for(int w = 0; w < i; w++)
+			for(int w = 0; w < touchCount; w++)
 			{
 				t = Input.GetTouch(w);
 				Ray ray = Camera.main.ScreenPointToRay(t.position);

@@ -77,11 +77,9 @@ public class MarketingManager : MonoBehaviour
 		}
 		string textData = download.text;
 		string[] splitStrings = textData.Split("#"[0]);
-		if (((System.Array)splitStrings).Length > 1)
+		if (splitStrings.Length > 1)
 		{
-			int sbid = default(int);
-			sbid = UnityBuiltins.parseInt(splitStrings[1]);
-			SBID = sbid;
+			SBID = UnityBuiltins.parseInt(splitStrings[1]);
 			PlayerPrefs.SetInt("SBID", SBID);
 			PlayerPrefs.Save();
 		}
@@ -103,12 +101,12 @@ public class MarketingManager : MonoBehaviour
 		}
 		string adData = download.text;
 		string[] splitStrings = adData.Split("#"[0]);
-		if (((System.Array)splitStrings).Length > 5)
+		if (splitStrings.Length > 5)
 		{
 			adLink = splitStrings[1];
 			adText = splitStrings[2];
 			adTitle = splitStrings[3];
-			if (((System.Array)splitStrings).Length > 6)
+			if (splitStrings.Length > 6)
 			{
 				imageNumber = splitStrings[6];
 				StartCoroutine_Auto(LoadImage());
@@ -119,8 +117,7 @@ public class MarketingManager : MonoBehaviour
 	public virtual IEnumerator LoadImage()
 	{
 		imagePath = RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://www.adserver.example/AdManager/Advertisments/AdForAdID", imageNumber), ".png");
-		WWW www = null;
-		www = new WWW(imagePath);
+		WWW www = new WWW(imagePath);
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error))
 		{

@@ -25,16 +25,16 @@ public class PlayerStats : UnityEngine.MonoBehaviour
     {
         initalPos = this.gameObject.transform.position;
         // Assumes an object tagged MainCamera with a Camera component exists when this runs.
-        this.mainCamera = (UnityEngine.Camera)(object)UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(UnityEngine.Camera)) as UnityEngine.Camera;
+        this.mainCamera = UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(UnityEngine.Camera)) as UnityEngine.Camera;
         // The scene's own fog colour replaces the default, so full health shows the level's normal
         // fog.
         this.startFogColor = UnityEngine.RenderSettings.fogColor;
-        this.flashCtrl = (FlashRedWhenHit)(object)this.gameObject.GetComponentInChildren(typeof(FlashRedWhenHit)) as FlashRedWhenHit;
+        this.flashCtrl = this.gameObject.GetComponentInChildren(typeof(FlashRedWhenHit)) as FlashRedWhenHit;
         this.dead = false;
         // dead is cleared first so this first reset does not run the respawn branch.
         this.reset();
         // Waits briefly before reading progress and disabling buttons.
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(0.1f);
+        yield return new UnityEngine.WaitForSeconds(0.1f);
         this.tutorialMode = PlayerData.progress == 1;
         string currentScene = UnityEngine.Application.loadedLevelName;
         // In the first level's tutorial, the defense and special buttons start disabled.
@@ -66,7 +66,7 @@ public class PlayerStats : UnityEngine.MonoBehaviour
             }
             else
             {
-                BaseLevelManager lvlManagerCtrl = (BaseLevelManager)(object)UnityEngine.GameObject.FindGameObjectWithTag("LevelManager").GetComponent(typeof(BaseLevelManager)) as BaseLevelManager;
+                BaseLevelManager lvlManagerCtrl = UnityEngine.GameObject.FindGameObjectWithTag("LevelManager").GetComponent(typeof(BaseLevelManager)) as BaseLevelManager;
                 lvlManagerCtrl.RespawnPlayer();
             }
         }
@@ -132,7 +132,7 @@ public class PlayerStats : UnityEngine.MonoBehaviour
             this.animation.CrossFadeQueued("get_hit2", 0.1f, UnityEngine.QueueMode.PlayNow);
         }
 
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(2.5f);
+        yield return new UnityEngine.WaitForSeconds(2.5f);
     }
     public virtual void Update()
     {

@@ -11,12 +11,12 @@ public class PopUpController : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator Start()
     {
-        this.gui = (UnityEngine.GUITexture)(object)this.GetComponent(typeof(UnityEngine.GUITexture)) as UnityEngine.GUITexture;
-        FadeController FadeCtrl = (FadeController)(object)this.gameObject.GetComponent(typeof(FadeController)) as FadeController;
+        this.gui = this.GetComponent(typeof(UnityEngine.GUITexture)) as UnityEngine.GUITexture;
+        FadeController FadeCtrl = this.gameObject.GetComponent(typeof(FadeController)) as FadeController;
         FadeCtrl.FadeIn();
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.delayTime);
+        yield return new UnityEngine.WaitForSeconds(this.delayTime);
         FadeCtrl.FadeOut();
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.delayTime);
+        yield return new UnityEngine.WaitForSeconds(this.delayTime);
         UnityEngine.Object.Destroy(this.gameObject);
     }
     public PopUpController()

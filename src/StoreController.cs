@@ -22,11 +22,11 @@ public class StoreController : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = Vector3.Distance(((Component)this).transform.position, ((Component)cam).transform.position);
-		float num2 = Vector3.Angle(((Component)cam).transform.forward, (((Component)this).transform.position - ((Component)cam).transform.position).normalized);
+		float cameraDist = Vector3.Distance(transform.position, cam.transform.position);
+		float cameraAngle = Vector3.Angle(cam.transform.forward, (transform.position - cam.transform.position).normalized);
 		// The store shows only while the camera is nearer than minCameraDist and the angle is
 		// below minCameraAngle. Otherwise it is hidden every frame.
-		if (!(num >= minCameraDist) && !(num2 >= minCameraAngle))
+		if (!(cameraDist >= minCameraDist) && !(cameraAngle >= minCameraAngle))
 		{
 			PlayerData.ShowStore();
 		}
