@@ -15,8 +15,8 @@ public class BarrierController : UnityEngine.MonoBehaviour
     }
     public virtual void PushEnemiesAway()
     {
-        UnityEngine.Collider[] charControllerHitColliders = UnityEngine.Physics.OverlapSphere(this.gameObject.transform.position, this.radius);
-        foreach (UnityEngine.Collider hit in charControllerHitColliders)
+        UnityEngine.Collider[] hitColliders = UnityEngine.Physics.OverlapSphere(this.gameObject.transform.position, this.radius);
+        foreach (UnityEngine.Collider hit in hitColliders)
         {
             // Destroyed colliders compare as false in Unity and are skipped.
             if (!hit)

@@ -30,24 +30,24 @@ public class BarrierSpecialPower : BaseSpecialPower
         UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Sounds/BubbleSound"), this.gameObject.transform.position, this.gameObject.transform.rotation);
         this.player.SendMessage("disableSpecialButton");
         this.animation.CrossFadeQueued("attack_burst", 0.1f, UnityEngine.QueueMode.PlayNow, UnityEngine.PlayMode.StopSameLayer);
-        ((PlayerStats)(object)this.player.GetComponent(typeof(PlayerStats)) as PlayerStats).invincible = true;
+        (this.player.GetComponent(typeof(PlayerStats)) as PlayerStats).invincible = true;
         if (GameManager.multiplayer)
         {
-            this.attack = (UnityEngine.GameObject)(object)UnityEngine.Network.Instantiate(UnityEngine.Resources.Load("Network/NetworkBarrier"), this.gameObject.transform.position, this.gameObject.transform.rotation, 1) as UnityEngine.GameObject;
+            this.attack = UnityEngine.Network.Instantiate(UnityEngine.Resources.Load("Network/NetworkBarrier"), this.gameObject.transform.position, this.gameObject.transform.rotation, 1) as UnityEngine.GameObject;
         }
 
         else
         {
-            this.attack = (UnityEngine.GameObject)(object)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Powers/Barrier"), this.gameObject.transform.position, this.gameObject.transform.rotation) as UnityEngine.GameObject;
+            this.attack = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Powers/Barrier"), this.gameObject.transform.position, this.gameObject.transform.rotation) as UnityEngine.GameObject;
         }
 
-        ((PowerMaterialChange)(object)this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StartUsingPower();
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.effectDuration);
-        ((PowerMaterialChange)(object)this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
+        (this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StartUsingPower();
+        yield return new UnityEngine.WaitForSeconds(this.effectDuration);
+        (this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
         this.RemoveAttack();
-        ((PlayerStats)(object)this.player.GetComponent(typeof(PlayerStats)) as PlayerStats).invincible = false;
+        (this.player.GetComponent(typeof(PlayerStats)) as PlayerStats).invincible = false;
         this.isPowerActive = false;
-        yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds(this.rechargeTime);
+        yield return new UnityEngine.WaitForSeconds(this.rechargeTime);
         this.player.SendMessage("enableSpecialButton");
         this.inUse = false;
     }
@@ -60,14 +60,14 @@ public class BarrierSpecialPower : BaseSpecialPower
         this.isPowerActive = false;
         if (this.player != null)
         {
-            PlayerStats plyrStats = (PlayerStats)(object)this.player.GetComponent(typeof(PlayerStats)) as PlayerStats;
+            PlayerStats plyrStats = this.player.GetComponent(typeof(PlayerStats)) as PlayerStats;
             if (plyrStats != null)
             {
                 plyrStats.invincible = false;
             }
         }
 
-        ((PowerMaterialChange)(object)this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
+        (this.gameObject.GetComponentInChildren(typeof(PowerMaterialChange)) as PowerMaterialChange).StopUsingPower();
         this.RemoveAttack();
     }
     public virtual void RemoveAttack()

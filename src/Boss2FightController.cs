@@ -47,13 +47,13 @@ public class Boss2FightController : MonoBehaviour
 	{
 		// Requires children named laserman and shadow and a tagged BossTarget whose children are
 		// the waypoints.
-		animationPart = ((Component)((Component)this).gameObject.transform.FindChild("laserman")).gameObject;
-		initialY = ((Component)this).gameObject.transform.position.y;
-		character = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
+		animationPart = gameObject.transform.FindChild("laserman").gameObject;
+		initialY = gameObject.transform.position.y;
+		character = (CharacterController)GetComponent(typeof(CharacterController));
 		targetPlayer = GameObject.FindGameObjectWithTag("Player");
 		playerCharacterController = (CharacterController)targetPlayer.GetComponent(typeof(CharacterController));
-		playerStats = (object)(PlayerStats)targetPlayer.GetComponent(typeof(PlayerStats)) as PlayerStats;
-		shadow = ((Component)((Component)this).gameObject.transform.Find("shadow")).gameObject;
+		playerStats = (PlayerStats)targetPlayer.GetComponent(typeof(PlayerStats));
+		shadow = gameObject.transform.Find("shadow").gameObject;
 		wayPoints = new global::UnityScript.Lang.Array();
 		Transform waypointsContainer = GameObject.FindGameObjectWithTag("BossTarget").transform;
 		foreach (Transform t in waypointsContainer)
@@ -80,19 +80,19 @@ public class Boss2FightController : MonoBehaviour
 		animationPart.animation["laserman_big_attack"].layer = 0;
 		animationPart.animation["laserman_shooting_spray"].layer = 0;
 		// Shooting clips mix only the torso, so legs keep the move animation while aiming.
-		mixTransform = ((Component)this).gameObject.transform.Find("laserman/laserman/base/torso_direction");
+		mixTransform = gameObject.transform.Find("laserman/laserman/base/torso_direction");
 		animationPart.animation["laserman_shooting_spray"].AddMixingTransform(mixTransform);
 		animationPart.animation["laserman_charging_up"].AddMixingTransform(mixTransform);
 		animationPart.animation["laserman_big_attack"].AddMixingTransform(mixTransform);
 		animationPart.animation["laserman_shooting_righthanded"].AddMixingTransform(mixTransform);
 		animationPart.animation["laserman_shooting_lefthanded"].AddMixingTransform(mixTransform);
-		leftHand = ((Component)this).gameObject.transform.Find("laserman/laserman/base/torso_direction/ribs/chest/arm_l/forearm_l/lasersource_l");
-		laserTargetTransform = ((Component)this).gameObject.transform.Find("laserbeam/laser_target");
-		laserObject = ((Component)((Component)this).gameObject.transform.Find("laserbeam")).gameObject;
+		leftHand = gameObject.transform.Find("laserman/laserman/base/torso_direction/ribs/chest/arm_l/forearm_l/lasersource_l");
+		laserTargetTransform = gameObject.transform.Find("laserbeam/laser_target");
+		laserObject = gameObject.transform.Find("laserbeam").gameObject;
 		animationPart.animation.Stop();
 		animationPart.animation.Play("laserman_idle");
 		state = laserBossState.Attack;
-		UnityEngine.Object.Instantiate(Resources.Load("Boss/Sounds/Boss2Attack"), ((Component)this).transform.position, Quaternion.identity);
+		UnityEngine.Object.Instantiate(Resources.Load("Boss/Sounds/Boss2Attack"), transform.position, Quaternion.identity);
 	}
 
 	public virtual void Update()
@@ -108,15 +108,15 @@ public class Boss2FightController : MonoBehaviour
 			return;
 		}
 		// If it fell below ground, it is put back at its starting height.
-		if (((Component)this).gameObject.transform.position.y < 0)
+		if (gameObject.transform.position.y < 0)
 		{
 			Vector3 tempPos;
-			tempPos = ((Component)this).gameObject.transform.position;
+			tempPos = gameObject.transform.position;
 			tempPos.y = initialY;
-			((Component)this).gameObject.transform.position = tempPos;
+			gameObject.transform.position = tempPos;
 		}
 		movement = Vector3.zero;
-		distToPlayer = Vector3.Distance(((Component)this).gameObject.transform.position, targetPlayer.transform.position);
+		distToPlayer = Vector3.Distance(gameObject.transform.position, targetPlayer.transform.position);
 		laserBossState currentState = state;
 		if (currentState == laserBossState.Attack)
 		{
@@ -143,12 +143,12 @@ public class Boss2FightController : MonoBehaviour
 
 	public virtual void UpdateAttack()
 	{
-		directionToPlayer = (targetPlayer.transform.position - ((Component)this).transform.position).normalized;
-		((Component)this).transform.forward = Vector3.Lerp(((Component)this).transform.forward, directionToPlayer, Time.deltaTime * turnSpeed);
+		directionToPlayer = (targetPlayer.transform.position - transform.position).normalized;
+		transform.forward = Vector3.Lerp(transform.forward, directionToPlayer, Time.deltaTime * turnSpeed);
 		// Stops advancing within MinAttackDist but keeps turning.
 		if (!(distToPlayer <= MinAttackDist))
 		{
-			movement += ((Component)this).transform.forward * moveSpeed;
+			movement += transform.forward * moveSpeed;
 			animationPart.animation.CrossFade("laserman_move_forward");
 		}
 		else
@@ -180,7 +180,7 @@ public class Boss2FightController : MonoBehaviour
 		{
 			attackCounter = (float)UnityEngine.Random.Range(10, 20);
 			state = laserBossState.Run;
-			UnityEngine.Object.Instantiate(Resources.Load("Boss/Sounds/Boss2Attack"), ((Component)this).transform.position, Quaternion.identity);
+			UnityEngine.Object.Instantiate(Resources.Load("Boss/Sounds/Boss2Attack"), transform.position, Quaternion.identity);
 		}
 	}
 
@@ -189,8 +189,8 @@ public class Boss2FightController : MonoBehaviour
 		// One looping sound object per firing stretch, parented so it follows the boss.
 		if (laserSound == null)
 		{
-			laserSound = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sounds/LaserSound"), ((Component)this).transform.position, ((Component)this).transform.rotation);
-			laserSound.transform.parent = ((Component)this).transform;
+			laserSound = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sounds/LaserSound"), transform.position, transform.rotation);
+			laserSound.transform.parent = transform;
 		}
 		laserObject.SetActiveRecursively(true);
 		animationPart.animation.CrossFade("laserman_shooting_lefthanded");
@@ -241,13 +241,13 @@ public class Boss2FightController : MonoBehaviour
 			Transform wp = (Transform)wayPoint;
 			desiredRunPosition = wp.position;
 		}
-		desiredDirection = (desiredRunPosition - ((Component)this).transform.position).normalized;
-		((Component)this).transform.forward = Vector3.Lerp(((Component)this).transform.forward, desiredDirection, Time.deltaTime * turnSpeed);
+		desiredDirection = (desiredRunPosition - transform.position).normalized;
+		transform.forward = Vector3.Lerp(transform.forward, desiredDirection, Time.deltaTime * turnSpeed);
 		// Runs at twice the chase speed.
-		movement += ((Component)this).transform.forward * moveSpeed * 2f;
+		movement += transform.forward * moveSpeed * 2f;
 		animationPart.animation.CrossFade("laserman_move_forward");
 		// Within 20 units of the waypoint it goes back to attacking and clears the target.
-		if (Vector3.Distance(((Component)this).transform.position, desiredRunPosition) < 20)
+		if (Vector3.Distance(transform.position, desiredRunPosition) < 20)
 		{
 			state = laserBossState.Attack;
 			desiredRunPosition = Vector3.zero;
@@ -263,7 +263,7 @@ public class Boss2FightController : MonoBehaviour
 		{
 			return;
 		}
-		directionToPlayer = targetPlayer.transform.position - ((Component)this).transform.position;
+		directionToPlayer = targetPlayer.transform.position - transform.position;
 		directionToPlayer.y = 0;
 		directionToPlayer.Normalize();
 		// The torso's right axis points away from the player, so the negative direction is its
@@ -286,23 +286,23 @@ public class Boss2FightController : MonoBehaviour
 		}
 		LaserOff();
 		dead = true;
-		UnityEngine.Object.Instantiate(Resources.Load("Boss/Sounds/Boss2Die"), ((Component)this).transform.position, Quaternion.identity);
+		UnityEngine.Object.Instantiate(Resources.Load("Boss/Sounds/Boss2Die"), transform.position, Quaternion.identity);
 		GameObject.FindGameObjectWithTag("LevelManager").SendMessage("HideControls");
 		animationPart.animation.PlayQueued("laserman_die", global::UnityEngine.QueueMode.PlayNow, global::UnityEngine.PlayMode.StopAll);
 		((PlayerStats)targetPlayer.GetComponent(typeof(PlayerStats))).noControl = true;
 		((PlayerAttackController)targetPlayer.GetComponent(typeof(PlayerAttackController))).NoAttack();
 		((PlayerControl)targetPlayer.GetComponent(typeof(PlayerControl))).curSpeed = 0;
-		targetPlayer.transform.LookAt(((Component)this).gameObject.transform);
+		targetPlayer.transform.LookAt(gameObject.transform);
 		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		// Swaps the player camera for a fixed cutscene view on the boss.
 		UnityEngine.Object.Destroy((FreeLookCamera)mainCamera.GetComponent(typeof(FreeLookCamera)));
 		mainCamera.AddComponent(typeof(LookAtObject));
-		LookAtObject look = (object)(LookAtObject)mainCamera.GetComponent(typeof(LookAtObject)) as LookAtObject;
-		look.lookAtObject = ((Component)((Component)this).gameObject.transform.Find("laserman/camera_target")).gameObject;
-		look.positionObject = ((Component)((Component)this).gameObject.transform.Find("laserman/camera_position")).gameObject;
+		LookAtObject look = (LookAtObject)mainCamera.GetComponent(typeof(LookAtObject));
+		look.lookAtObject = gameObject.transform.Find("laserman/camera_target").gameObject;
+		look.positionObject = gameObject.transform.Find("laserman/camera_position").gameObject;
 		yield return new WaitForSeconds(8f);
-		GameObject orb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Powers/PowerOrb"), Vector3.zero, ((Component)this).gameObject.transform.rotation);
-		orb.transform.parent = ((Component)this).gameObject.transform.Find("laserman/orb_position");
+		GameObject orb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Powers/PowerOrb"), Vector3.zero, gameObject.transform.rotation);
+		orb.transform.parent = gameObject.transform.Find("laserman/orb_position");
 		// The local position set after parenting decides where the orb sits.
 		orb.transform.position = Vector3.zero;
 		orb.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -100,9 +100,9 @@ public class InGameSpawner : MonoBehaviour {
 	
 		foreach(GameObject enemy in enemies)
 		{
-			float playerDistance = Vector3.Distance(enemy.transform.position, myPos);
+			float enemyDistance = Vector3.Distance(enemy.transform.position, myPos);
 		
-			if( playerDistance < enemyCareRadius)
+			if( enemyDistance < enemyCareRadius)
 				enemiesInRange++;
 		}
 	
@@ -127,7 +127,7 @@ public class InGameSpawner : MonoBehaviour {
 		animation.CrossFadeQueued("spawner_spawning",0.1f,QueueMode.PlayNow);
 		yield return new WaitForSeconds(0.25f); // little delay before actual spawn
 		
-		GameObject obj = null;
+		GameObject spawned = null;
 		
 		string objPath = null;
 		
@@ -160,11 +160,11 @@ public class InGameSpawner : MonoBehaviour {
 		}
 		
 		// Appears two units below beam_top.
-		obj = Instantiate ( Resources.Load(objPath), spawnerTransform.position + new Vector3(0,-2,0), gameObject.transform.rotation ) as GameObject;
-		obj.transform.parent = gameObject.transform.parent; // Same group as me.
+		spawned = Instantiate ( Resources.Load(objPath), spawnerTransform.position + new Vector3(0,-2,0), gameObject.transform.rotation ) as GameObject;
+		spawned.transform.parent = gameObject.transform.parent; // Same group as me.
 		
 		// The new enemy ignores the spawner's own collider so it is not pushed out of the spawn
 		// point.
-		Physics.IgnoreCollision(obj.collider, collider);
+		Physics.IgnoreCollision(spawned.collider, collider);
 	}
 }

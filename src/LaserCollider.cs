@@ -13,9 +13,9 @@ public class LaserCollider : MonoBehaviour {
     /// Unity calls this every physics step during overlap, so damage accumulates per step.
     /// </summary>
     public virtual void OnTriggerStay( Collider other ) {
-        var hitScore = ( (PlayerStats) other.GetComponent( typeof(PlayerStats) ) );
-        if ( hitScore != null )
-            hitScore.GotHit( this.damage );
+        var playerStats = ( (PlayerStats) other.GetComponent( typeof(PlayerStats) ) );
+        if ( playerStats != null )
+            playerStats.GotHit( this.damage );
     }
     
     public virtual void Main() {

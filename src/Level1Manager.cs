@@ -23,8 +23,8 @@ public class Level1Manager : BaseLevelManager
 		// Tutorial mode is switched off only once progress is past 1.
 		if (PlayerData.progress > 1)
 		{
-			PlayerStats PS = (PlayerStats)player.GetComponent(typeof(PlayerStats));
-			PS.tutorialMode = false;
+			PlayerStats playerStats = (PlayerStats)player.GetComponent(typeof(PlayerStats));
+			playerStats.tutorialMode = false;
 		}
 	}
 
@@ -34,13 +34,13 @@ public class Level1Manager : BaseLevelManager
 	/// </summary>
 	public override void RespawnPlayer()
 	{
-		GameObject objs = GameObject.FindGameObjectWithTag("LevelObjects");
-		Vector3 pos = objs.transform.position;
-		Quaternion rot = objs.transform.rotation;
+		GameObject oldObjects = GameObject.FindGameObjectWithTag("LevelObjects");
+		Vector3 pos = oldObjects.transform.position;
+		Quaternion rot = oldObjects.transform.rotation;
 		// Destroy is deferred to frame end, so the old objects still exist during the spawner
 		// search below.
-		UnityEngine.Object.Destroy(objs);
-		GameObject converted = (GameObject)UnityEngine.Object.Instantiate(
+		UnityEngine.Object.Destroy(oldObjects);
+		GameObject newObjects = (GameObject)UnityEngine.Object.Instantiate(
 			Resources.Load("Level1/LevelOneObjects"),
 			pos,
 			rot);

@@ -88,15 +88,15 @@ public class MapController : MonoBehaviour {
 		Camera.allCameras[0].SendMessage("SwitchPositions");
 		
 		if (levelController != null) {
-			string l = "Level" + levelController.levelNumber.ToString();
+			string levelName = "Level" + levelController.levelNumber.ToString();
 			// Setting this first stops further presses during the 2 s load delay.
 			loadingLevel = true;
 			
 			// Level 1 goes through its cutscene rather than loading "Level1" directly.
 			if (levelController.levelNumber == 1) {
-				l = "Cutscene1";
+				levelName = "Cutscene1";
 			}
-			StartCoroutine(LoadLevel(l));
+			StartCoroutine(LoadLevel(levelName));
 			}
 		}
 	}
