@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityScript.Lang;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 
 [System.Serializable]
 public class CutsceneController : MonoBehaviour
