@@ -37,14 +37,14 @@ public class Boss1LevelManager : BaseLevelManager {
 		
 		windWall.SendMessage("MoveUp");
 		boss.animation.PlayQueued("tornadoman_intro",QueueMode.PlayNow,PlayMode.StopAll);
-		var bosAnimLength = boss.animation["tornadoman_intro"].length;
+		var bossAnimLength = boss.animation["tornadoman_intro"].length;
 		
-		yield return new WaitForSeconds(bosAnimLength*pctToShowTitleAt);
+		yield return new WaitForSeconds(bossAnimLength*pctToShowTitleAt);
 		
 		Instantiate(Resources.Load("Boss/BossTitle"), new Vector3(0.5f,0.5f,-1), Quaternion.identity);
 		
 		// Waits out the rest of the animation, so the fight starts when the intro ends.
-		yield return new WaitForSeconds(bosAnimLength*(1-pctToShowTitleAt));
+		yield return new WaitForSeconds(bossAnimLength*(1-pctToShowTitleAt));
 		
 		StartCoroutine(SwitchToGameMode());
 	}

@@ -44,11 +44,11 @@ public class Boss2LevelManager
                                       PlayMode.StopAll);
         // The title appears halfway through the intro clip: with a 4 s clip, it shows at 2 s and
         // play resumes 2 s plus 1 s later.
-        float bosAnimLength = bossANIM.animation["laserman_intro"].length;
-        yield return new WaitForSeconds(bosAnimLength * pctToShowTitleAt);
+        float bossAnimLength = bossANIM.animation["laserman_intro"].length;
+        yield return new WaitForSeconds(bossAnimLength * pctToShowTitleAt);
         ((ScrollingTexture)boss.GetComponentInChildren(typeof(ScrollingTexture))).SendMessage("StopAnimating");
         Instantiate(Resources.Load("Boss/BossTitle2"), new Vector3(0.5f, 0.5f, -1), Quaternion.identity);
-        yield return new WaitForSeconds(bosAnimLength * (1 - pctToShowTitleAt));
+        yield return new WaitForSeconds(bossAnimLength * (1 - pctToShowTitleAt));
         yield return new WaitForSeconds(1);
         StartCoroutine(SwitchToGameMode());
     }

@@ -319,13 +319,13 @@ public class Boss6FightController : MonoBehaviour
 		//rocks are animated from top of mountain
 		animationPart.animation.PlayQueued("earth_raise_rock_spike",QueueMode.PlayNow,PlayMode.StopSameLayer);		
 		
-		Vector3 rockBlaskPos = targetPlayer.transform.position;
-		rockBlaskPos+=Random.insideUnitSphere*Random.Range(1f,5f);
+		Vector3 rockBlastPos = targetPlayer.transform.position;
+		rockBlastPos+=Random.insideUnitSphere*Random.Range(1f,5f);
 		// Spawned at this fixed height whatever the player's height, with a random offset of 1 to
 		// 5 units.
-		rockBlaskPos.y = -11.49653f; //height of mountain
+		rockBlastPos.y = -11.49653f; //height of mountain
 		
-		GameObject rockBlast = Instantiate(Resources.Load("Level6/BossEarthAttack"),rockBlaskPos,Quaternion.identity)as GameObject;
+		GameObject rockBlast = Instantiate(Resources.Load("Level6/BossEarthAttack"),rockBlastPos,Quaternion.identity)as GameObject;
 		
 		yield return new WaitForSeconds(animationPart.animation["earth_raise_rock_spike"].length);
 		

@@ -42,15 +42,15 @@ public override IEnumerator ActuallyStart(){
 	
 	// play boss intro	
 	bossANIM.animation.PlayQueued("wave_intro", QueueMode.PlayNow, PlayMode.StopAll);
-	var bosAnimLength = bossANIM.animation["wave_intro"].length;
+	var bossAnimLength = bossANIM.animation["wave_intro"].length;
 	
 	// The title appears partway through the intro; with 0.5 and a 4 second clip it shows at 2
 	// seconds, and the second wait covers the other 2.
-	yield return new WaitForSeconds(bosAnimLength * pctToShowTitleAt);
+	yield return new WaitForSeconds(bossAnimLength * pctToShowTitleAt);
 	
 	Instantiate(Resources.Load("Boss/BossTitle3"), new Vector3(0.5f,0.5f,-1), Quaternion.identity);
 	
-	yield return new WaitForSeconds(bosAnimLength * (1-pctToShowTitleAt));
+	yield return new WaitForSeconds(bossAnimLength * (1-pctToShowTitleAt));
 	
 	
 	yield return new WaitForSeconds(0);

@@ -49,14 +49,14 @@ public class Level4BossManager : BaseLevelManager
 
             //start the boss intro anim
             bossANIM.animation.PlayQueued("fire_intro", QueueMode.PlayNow, PlayMode.StopAll);
-            float bosAnimLength = bossANIM.animation["fire_intro"].length;
+            float bossAnimLength = bossANIM.animation["fire_intro"].length;
             
             //wait till the anim is in the right place to show the title
-            yield return new WaitForSeconds(bosAnimLength * pctToShowTitleAt);
+            yield return new WaitForSeconds(bossAnimLength * pctToShowTitleAt);
             Instantiate(Resources.Load("Boss/BossTitle4"), new Vector3(.5f, .5f, -1f), Quaternion.identity);
             
             //wait for the animation to finish before starting the fight
-            yield return new WaitForSeconds(bosAnimLength * (1-pctToShowTitleAt));
+            yield return new WaitForSeconds(bossAnimLength * (1-pctToShowTitleAt));
             // Waits one more frame after the animation time so the swap happens after the clip has
             // ended.
             yield return new WaitForSeconds(0);

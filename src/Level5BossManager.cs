@@ -45,15 +45,15 @@ public class Level5BossManager : BaseLevelManager
         // now run our intro...
         bossANIM.animation.PlayQueued("stretch_intro", QueueMode.PlayNow, PlayMode.StopAll);
         
-        var bosAnimLength = bossANIM.animation["stretch_intro"].length;
+        var bossAnimLength = bossANIM.animation["stretch_intro"].length;
         
         // The title appears partway through the intro. With pctToShowTitleAt 0.5 and a 4-second
         // clip, that is 2 seconds in, followed by the remaining 2 seconds.
-        yield return new WaitForSeconds(bosAnimLength * (pctToShowTitleAt));
+        yield return new WaitForSeconds(bossAnimLength * (pctToShowTitleAt));
         
         Instantiate(Resources.Load("Boss/BossTitle5"), new Vector3(.5f, .5f, -1f), Quaternion.identity);
         
-        yield return new WaitForSeconds(bosAnimLength * (1-pctToShowTitleAt));
+        yield return new WaitForSeconds(bossAnimLength * (1-pctToShowTitleAt));
         
         yield return new WaitForSeconds(0);
         StartCoroutine(SwitchToGameMode());

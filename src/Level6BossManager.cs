@@ -63,13 +63,13 @@ public class Level6BossManager : BaseLevelManager
 		
 		bossANIM.animation.PlayQueued("earth_intro",QueueMode.PlayNow,PlayMode.StopAll);
 		
-		float bosAnimLength = bossANIM.animation["earth_intro"].length;
+		float bossAnimLength = bossANIM.animation["earth_intro"].length;
 		// With pctToShowTitleAt 0.5 and a 6 second intro, the title appears at 3 s and gameplay
 		// starts at 6 s.
-		yield return new WaitForSeconds(bosAnimLength*pctToShowTitleAt);
+		yield return new WaitForSeconds(bossAnimLength*pctToShowTitleAt);
 		
 		Object.Instantiate(Resources.Load("Boss/BossTitle6"),new Vector3(0.5f,0.5f,-1),Quaternion.identity);						
-		yield return new WaitForSeconds((1-pctToShowTitleAt)*bosAnimLength);
+		yield return new WaitForSeconds((1-pctToShowTitleAt)*bossAnimLength);
 		
 		yield return new WaitForSeconds(0);		
 		/////
