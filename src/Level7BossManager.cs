@@ -39,10 +39,10 @@ public class Level7BossManager : BaseLevelManager
 		UnityEngine.Object.Instantiate(Resources.Load("Transitions/LoadingScreenStart"), new Vector3(0.5f, 0.5f, 1f), Quaternion.identity);
 		yield return new WaitForSeconds(1.5f);
 		bossANIM.animation.PlayQueued("telekinesis_intro", QueueMode.PlayNow, PlayMode.StopAll);
-		float bosAnimLength = bossANIM.animation["telekinesis_intro"].length;
-		yield return new WaitForSeconds(bosAnimLength * pctToShowTitleAt);
+		float bossAnimLength = bossANIM.animation["telekinesis_intro"].length;
+		yield return new WaitForSeconds(bossAnimLength * pctToShowTitleAt);
 		UnityEngine.Object.Instantiate(Resources.Load("Boss/BossTitle7"), new Vector3(0.5f, 0.5f, -1f), Quaternion.identity);
-		yield return new WaitForSeconds(bosAnimLength * (1f - pctToShowTitleAt));
+		yield return new WaitForSeconds(bossAnimLength * (1f - pctToShowTitleAt));
 		yield return new WaitForSeconds(0f);
 		StartCoroutine_Auto(SwitchToGameMode());
 	}
@@ -56,7 +56,7 @@ public class Level7BossManager : BaseLevelManager
 		UnityEngine.Object.Instantiate(Resources.Load("Controls"), new Vector3(0f, 0f, 0f), Quaternion.identity);
 		UnityEngine.Object.Instantiate(Resources.Load("Boss/BossHUD7"), GameManager.bossHUDPos, Quaternion.identity);
 		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
-		UnityEngine.Object.Destroy((LookAtObject)mainCamera.GetComponent(typeof(LookAtObject)));
+		UnityEngine.Object.Destroy(mainCamera.GetComponent(typeof(LookAtObject)));
 		mainCamera.AddComponent(typeof(FreeLookCamera));
 		Camera cam = mainCamera.GetComponent(typeof(Camera)) as Camera;
 		cam.fieldOfView = 60f;
@@ -64,7 +64,7 @@ public class Level7BossManager : BaseLevelManager
 		followPlayerComponent.followSpeed = 0.025f;
 		yield return new WaitForSeconds(2f);
 		followPlayerComponent.followSpeed = followPlayerComponent.defaultFollowSpeed;
-		UnityEngine.Object.Destroy((BossIntroController)boss.GetComponent(typeof(BossIntroController)));
+		UnityEngine.Object.Destroy(boss.GetComponent(typeof(BossIntroController)));
 		boss.AddComponent(typeof(Boss7FightController));
 	}
 

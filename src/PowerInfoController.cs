@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [RequireComponent(typeof(GUITexture))]
 [Serializable]

@@ -9,7 +9,7 @@ using UnityScript.Lang;
 [Serializable]
 public class RainController : MonoBehaviour
 {
-	private float force = (float)50;
+	private float force = 50f;
 
 	/// <summary>
 	/// Runs as a coroutine, so the drop is placed, pushed and then destroyed one second later
@@ -48,7 +48,7 @@ public class RainController : MonoBehaviour
 		transform.forward = forceDirection.normalized;
 		// Uses the unnormalised vector, so impulse strength varies around 50.
 		rigidbody.AddForce(forceDirection * force, ForceMode.Impulse);
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1f);
 		UnityEngine.Object.Destroy(gameObject);
 	}
 
