@@ -71,10 +71,10 @@ public class MultiplayerLevelManager : MonoBehaviour
 	{
 		GameManager.SetMultiplayer(true);
 		spawners = new Array();
-		GameObject val = GameObject.Find("ZombieSpawners");
+		GameObject zombieSpawners = GameObject.Find("ZombieSpawners");
 		// Every child of ZombieSpawners becomes a spawner, in child order, and Spawn only picks
 		// from the first activeSpawners of them.
-		IEnumerator spawnerEnumerator = UnityRuntimeServices.GetEnumerator((object)val.transform);
+		IEnumerator spawnerEnumerator = UnityRuntimeServices.GetEnumerator(zombieSpawners.transform);
 		while (spawnerEnumerator.MoveNext())
 		{
 			object item = spawnerEnumerator.Current;
@@ -82,13 +82,13 @@ public class MultiplayerLevelManager : MonoBehaviour
 			{
 				item = RuntimeServices.Coerce(item, typeof(Transform));
 			}
-			Transform i = (Transform)item;
-			spawners.Add((object)i);
-			UnityRuntimeServices.Update(spawnerEnumerator, (object)i);
+			Transform spawner = (Transform)item;
+			spawners.Add(spawner);
+			UnityRuntimeServices.Update(spawnerEnumerator, spawner);
 		}
 		orbPositions = new Array();
-		GameObject val2 = GameObject.Find("PowerOrbPositions");
-		IEnumerator orbEnumerator = UnityRuntimeServices.GetEnumerator((object)val2.transform);
+		GameObject powerOrbPositions = GameObject.Find("PowerOrbPositions");
+		IEnumerator orbEnumerator = UnityRuntimeServices.GetEnumerator(powerOrbPositions.transform);
 		while (orbEnumerator.MoveNext())
 		{
 			object item2 = orbEnumerator.Current;
@@ -96,9 +96,9 @@ public class MultiplayerLevelManager : MonoBehaviour
 			{
 				item2 = RuntimeServices.Coerce(item2, typeof(Transform));
 			}
-			Transform i2 = (Transform)item2;
-			orbPositions.Add((object)i2);
-			UnityRuntimeServices.Update(orbEnumerator, (object)i2);
+			Transform orbPosition = (Transform)item2;
+			orbPositions.Add(orbPosition);
+			UnityRuntimeServices.Update(orbEnumerator, orbPosition);
 		}
 		// The integer overload excludes the maximum, so the first orb comes after 15 to 59
 		// seconds.
@@ -177,7 +177,7 @@ public class MultiplayerLevelManager : MonoBehaviour
 		{
 			return;
 		}
-		Debug.Log((object)RuntimeServices.op_Addition("Loading Level ", checked(levelNumber + 1).ToString()));
+		Debug.Log(RuntimeServices.op_Addition("Loading Level ", checked(levelNumber + 1).ToString()));
 		SetLevel(checked(levelNumber + 1));
 		networkView.RPC("SyncLevel", RPCMode.Others, levelNumber);
 	}
@@ -215,8 +215,8 @@ public class MultiplayerLevelManager : MonoBehaviour
 		networkView.RPC("EnemyAdded", RPCMode.All, new object[0]);
 		// Picks index 0 to activeSpawners minus 1, so at least that many spawner children are
 		// needed.
-		int num = Random.Range(0, activeSpawners);
-		object obj = spawners[num];
+		int spawnerIndex = Random.Range(0, activeSpawners);
+		object obj = spawners[spawnerIndex];
 		if (!(obj is Transform))
 		{
 			obj = RuntimeServices.Coerce(obj, typeof(Transform));
@@ -233,9 +233,9 @@ public class MultiplayerLevelManager : MonoBehaviour
 		int orbType = checked(Random.Range(0, 3) + 1);
 		if (!RuntimeServices.EqualityOperator(orbPositions, null))
 		{
-			int num2 = orbPositions.length;
-			int num3 = Random.Range(0, num2);
-			object obj = orbPositions[num3];
+			int count = orbPositions.length;
+			int orbIndex = Random.Range(0, count);
+			object obj = orbPositions[orbIndex];
 			if (!(obj is Transform))
 			{
 				obj = RuntimeServices.Coerce(obj, typeof(Transform));

@@ -181,7 +181,7 @@ public class PlayerAttackController : MonoBehaviour
 		{
 			// The defense component is replaced only when the requested type differs from the
 			// current one, so picking the same power keeps its state.
-			needToReload = !RuntimeServices.EqualityOperator(((object)currentPwr).GetType(), c);
+			needToReload = !RuntimeServices.EqualityOperator(currentPwr.GetType(), c);
 		}
 		if (needToReload)
 		{
@@ -211,7 +211,7 @@ public class PlayerAttackController : MonoBehaviour
 		Type comp = ((BaseSpecialPower)powers.gameObject.GetComponent(typeof(BaseSpecialPower))).GetType();
 		if (currentPwr != null)
 		{
-			needToReload = !RuntimeServices.EqualityOperator(((object)currentPwr).GetType(), comp);
+			needToReload = !RuntimeServices.EqualityOperator(currentPwr.GetType(), comp);
 		}
 		if (needToReload)
 		{
