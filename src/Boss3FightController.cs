@@ -91,16 +91,15 @@ public class Boss3FightController : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			global::System.Object obj = enumerator.Current;
-			Transform transform2;
+			Transform wayPoint;
 			if (!(obj is Transform))
 			{
-				transform2 = ((Transform)RuntimeServices.Coerce(obj, typeof(Transform)));
+				wayPoint = ((Transform)RuntimeServices.Coerce(obj, typeof(Transform)));
 			}
 			else
 			{
-				transform2 = ((Transform)obj);
+				wayPoint = ((Transform)obj);
 			}
-			Transform wayPoint = transform2;
 			wayPoints.Add(wayPoint);
 			UnityRuntimeServices.Update(enumerator, wayPoint);
 		}
@@ -247,25 +246,24 @@ public class Boss3FightController : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			global::System.Object obj = enumerator.Current;
-			Transform transform;
+			Transform wayPoint;
 			if (!(obj is Transform))
 			{
-				transform = ((Transform)RuntimeServices.Coerce(obj, typeof(Transform)));
+				wayPoint = ((Transform)RuntimeServices.Coerce(obj, typeof(Transform)));
 			}
 			else
 			{
-				transform = ((Transform)obj);
+				wayPoint = ((Transform)obj);
 			}
-			Transform transform2 = transform;
-			dist = Vector3.Distance(transform2.position, this.gameObject.transform.position);
-			UnityRuntimeServices.Update(enumerator, transform2);
+			dist = Vector3.Distance(wayPoint.position, this.gameObject.transform.position);
+			UnityRuntimeServices.Update(enumerator, wayPoint);
 			// The first waypoint always beats the starting maxDist of zero, so any non-empty list
 			// yields a target.
 			if (!(dist <= maxDist))
 			{
 				maxDist = dist;
-				farthestWayPoint = transform2;
-				UnityRuntimeServices.Update(enumerator, transform2);
+				farthestWayPoint = wayPoint;
+				UnityRuntimeServices.Update(enumerator, wayPoint);
 			}
 		}
 		animationPart.animation.PlayQueued("wave_attack_stomp", QueueMode.PlayNow, PlayMode.StopSameLayer);
